@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace Belrador.ThirdParty.TelerikUI.Modules.SPR.Configuration
+{
+    public partial class SPRConfigurationViewOld : UserControl
+    {        
+        public SPRConfigurationViewOld()
+        {
+            // Loads the XAML layout; no other setup happens here.
+            this.InitializeComponent();
+        }       
+    }
+}

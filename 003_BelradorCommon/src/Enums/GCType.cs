@@ -1,0 +1,18 @@
+namespace Belrador.Common.Enums
+{
+    /// <summary>
+    /// The order matches GCTypeOptions, so the enum value equals the list index.
+    /// </summary>
+    public enum GCType
+    {
+        Unknown,
+        Agilent5890,
+        Agilent,
+        Shimadzu,
+        Thermo,
+        ThermoGCUltra,
+        Varian,
+        Open,
+        Closed
+    }
+}

@@ -1,0 +1,163 @@
+using Belrador.MVVM.Models.Base;
+using Prism.Events;
+using System;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Belrador.Common.Modules.HideBehavior
+{
+    /// <summary>
+    /// Compares the latest value received by its subscriber with the configured ids and turns the
+    /// result into a hidden flag.
+    /// </summary>
+    internal sealed class HideBehaviorMonitor<TValue> : EventAggregatorBindableBase, IHideBehaviorMonitor
+    {
+        private IHideBehaviorSubscriber<TValue> _HideSubscriber;
+        private bool _IsHidden;
+        private IHideBehaviorParameters<TValue> _Parameters;
+        private bool _Disposed;
+
+        internal HideBehaviorMonitor(IHideBehaviorParameters<TValue> parameters)
+        {
+            _Parameters = parameters;
+            Name = parameters.IdName + "Monitor";
+            // With ShowOnIdMatch the element starts hidden until a matching value arrives;
+            // otherwise it starts visible.
+            if (_Parameters.IdMatchBehavior == IdMatchBehavior.ShowOnIdMatch) IsHidden = true;
+        }
+
+        internal HideBehaviorMonitor(IEventAggregator eventAggregator, IHideBehaviorParameters<TValue> parameters) :
+            this(parameters)
+        {
+            base.SetEventAggregator(eventAggregator);
+            InitializeHideSubscriber();
+        }
+
+
+        #region - Events / Event Handlers -
+
+        public event EventHandler<bool> IsHiddenChanged;
+
+        #endregion
+
+        #region - Properties -
+
+        public bool IsHidden
+        {
+            get => _IsHidden;
+            private set
+            {
+                if (SetProperty(ref _IsHidden, value)) RaiseIsHiddenChanged(value);
+            }
+        }
+
+        public string Name { get; private set; }
+
+        #endregion
+
+        #region - Methods -
+
+        #region - Public -
+
+        /// <summary>
+        /// Setting the aggregator again builds a new subscriber without releasing the old one, so
+        /// both stay subscribed.
+        /// </summary>
+        void IHideBehaviorMonitor.SetEventAggregator(IEventAggregator eventAggregator)
+        {
+            base.SetEventAggregator(eventAggregator);
+            InitializeHideSubscriber();
+        }
+
+        #endregion
+
+        #region - Private -
+
+        /// <summary>
+        /// Before any value arrives, the subscriber's Value is default(TValue), so an id equal to
+        /// that default already counts as a match.
+        /// </summary>
+        private void CheckHideIdBehavior()
+        {
+            if (_Parameters.Ids.Contains(_HideSubscriber.Value)) IsHidden = true;
+            else IsHidden = false;
+        }
+
+        private void CheckShowIdBehavior()
+        {
+            if (_Parameters.Ids.Contains(_HideSubscriber.Value)) IsHidden = false;
+            else IsHidden = true;
+        }
+
+        private void HideSubscriber_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateIsHidden();
+        }
+
+        private void InitializeHideSubscriber()
+        {
+            _HideSubscriber = _Parameters.CreateSubscriber(this.EventAggregator);
+            SubscribeToHideSubscriberPropertyChanged();
+        }
+     
+        private void RaiseIsHiddenChanged(bool value)
+        {
+            this.IsHiddenChanged?.Invoke(this, value);
+        }
+
+        private void SubscribeToHideSubscriberPropertyChanged()
+        {
+            if (_HideSubscriber != null)
+                _HideSubscriber.PropertyChanged += HideSubscriber_PropertyChanged;
+        }
+
+        private void UnsubscribeFromHideSubscriberPropertyChanged()
+        {
+            if (_HideSubscriber != null)
+                _HideSubscriber.PropertyChanged -= HideSubscriber_PropertyChanged;   
+        }
+
+        private void UpdateIsHidden()
+        {
+            if (_Parameters.IdMatchBehavior == IdMatchBehavior.ShowOnIdMatch) CheckShowIdBehavior();
+            else CheckHideIdBehavior();
+        }
+
+        #endregion
+
+        #endregion
+
+        #region - IDisposable Members -
+
+        ~HideBehaviorMonitor()
+        {
+            Dispose(false);
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (_Disposed) return;
+
+            if (disposing)
+            {
+                UnsubscribeFromHideSubscriberPropertyChanged();
+                if (_HideSubscriber != null)
+                    _HideSubscriber.Dispose();
+            }
+
+            // This also runs from the finalizer, so the aggregator reference is cleared on every
+            // disposal path.
+            base.SetEventAggregator(null);
+            _Parameters = null;
+
+            _Disposed = true;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Belrador.Common.Modules.Override
+{
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	class OverrideExtensions
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+
+namespace Belrador.Instruments.AutoSamplers.E7650.Models.Trays
+{  
+    /// <summary>
+    /// A grid of three columns by two rows, with a pitch of 4.17 on both axes. It is marked as
+    /// glass.
+    /// </summary>
+    public class HS_ST384_006 : TrayBase
+    {
+        public HS_ST384_006()
+            : base(TrayOptions.HS_ST384_006, new Point(0, 8.751), true)
+        {
+            Description = "Long Tray for 1L Vial/Bottles";
+            Add(new Position(Tray, "1", 3.748, 0.381));
+            Add(new Position(Tray, "2", 3.748, 4.551));
+            Add(new Position(Tray, "3", 7.918, 0.381));
+            Add(new Position(Tray, "4", 7.918, 4.551));
+            Add(new Position(Tray, "5", 12.088, 0.381));
+            Add(new Position(Tray, "6", 12.088, 4.551));
+        }
+    }
+}

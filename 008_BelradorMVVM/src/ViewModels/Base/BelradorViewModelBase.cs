@@ -1,0 +1,66 @@
+using System.ComponentModel;
+using Prism.Events;
+using System.Windows;
+
+using Belrador.MVVM.Models.Base;
+
+
+
+namespace Belrador.MVVM.ViewModels.Base
+{
+    /// <summary>
+    /// Base for screens that use decoupled messaging through the Prism event aggregator. It also
+    /// records whether the code is running inside a visual designer.
+    /// </summary>
+    public abstract class BelradorViewModelBase : EventAggregatorBindableBase
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Default constructor that sets the <see cref="IsDesignTime" /> property.
+        /// </summary>
+        public BelradorViewModelBase()
+        {
+            // A temporary DependencyObject is used because this type is not one itself, and the
+            // design-mode query needs an element to read the attached property from.
+            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            {
+                IsDesignTime = true;
+            }
+        }
+
+        /// <summary>
+        /// Constructor that supplies the <see cref="IEventAggregator" />
+        /// and sets the <see cref="IsDesignTime" /> property.
+        /// </summary>
+        /// <param name="eventAggregator">The event aggregator.</param>
+        public BelradorViewModelBase(IEventAggregator eventAggregator)
+            : base(eventAggregator)
+        {
+            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            {
+                IsDesignTime = true;
+            }
+
+         }
+
+        #endregion Constructors
+
+        #region Properties
+
+        /// <summary>
+        /// Gets a value indicating whether this instance is in design mode.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance is design time; otherwise, <c>false</c>.
+        /// </value>
+        public bool IsDesignTime
+        {
+            // Set only in the constructors, so the value is fixed for the lifetime of the
+            // instance.
+            get;
+        }
+
+        #endregion Properties
+    }
+}

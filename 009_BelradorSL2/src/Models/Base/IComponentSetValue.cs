@@ -1,0 +1,19 @@
+namespace Belrador.SL2.Models.Base
+{
+    /// <summary>
+    /// Interface <see cref="IComponentSetValue{TValue}" /> is a component whose value can be set by clients.
+    /// </summary>
+    public interface IComponentSetValue<TValue> : IComponentValue<TValue>
+    {
+        #region Method Block
+        /// <summary>
+        /// Sets the value of the Value property to the specified value property
+        /// and then fires the OnPropertyChanged event for the Value property.
+        /// </summary>
+        /// <param name="value">
+        /// A TValue object that describes the new value
+        /// </param>
+        bool SetValue(TValue value);
+        #endregion
+    }
+}

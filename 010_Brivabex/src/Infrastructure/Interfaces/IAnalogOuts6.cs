@@ -1,0 +1,17 @@
+using Belrador.SL2.Interfaces.Services;
+using Belrador.SL2.Services;
+
+namespace Brivabex.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// Inherited by IValves6.
+    /// </summary>
+    internal interface IAnalogOuts6
+    {
+        bool M1BakeOut { get; }
+        bool M1DesorbIn { get; }
+        bool M2DesorbIn { get; }
+        bool An4Out { get; }
+        bool An5Out { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using Belrador.SL2.Interfaces.Services;
+using Belrador.SL2.Services;
+using Belrador.SL2.Models.Base;
+
+namespace Brivabex.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// Exposes the system pressure as a calibrated double.
+    /// </summary>
+    internal interface IPressureSensors4
+    {
+        ICalibration<double> System { get; }
+    }
+}

@@ -1,0 +1,16 @@
+using Belrador.SL2.Interfaces.Services;
+using Belrador.SL2.Services;
+
+namespace Brivabex.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// Also exposes CtsLoopFlush through IAnalogOuts5.
+    /// </summary>
+    internal interface IValves5 : IAnalogOuts5
+    {
+        bool EvacControlValve { get; }
+        bool PressureFillGasValve { get; }
+        bool C2McctsFan { get; }
+        bool MasterCryoValve { get; }
+    }
+}

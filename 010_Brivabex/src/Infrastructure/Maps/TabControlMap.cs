@@ -1,0 +1,57 @@
+using Belrador.Common.Modules.Map.Base;
+using Belrador.Common.Modules.Navigation.TabControl.Map;
+using Brivabex.Infrastructure.Enums;
+
+namespace Brivabex.Infrastructure.Maps
+{
+    #region Tab Control Map
+
+    /// <summary>
+    /// Only the views listed here are mapped to tab items. Views such as the diagnostics screens,
+    /// which ViewModelMap registers, have no tab mapping here.
+    /// </summary>
+    internal sealed class TabControlMap : TabItemViewMapBase<Views>
+    {
+        //Static Constructor used for singleton instance, which is neeed since enum is binded in MainWindow.Xaml
+        static TabControlMap()
+        {
+            // The type initializer creates the single instance before first use, so bindings that
+            // read Instance always get a fully mapped object.
+            Instance = new TabControlMap();
+        }
+
+        /// <summary>
+        /// The constructor is private, so Instance is the only way to get a map and the mappings
+        /// are made exactly once.
+        /// </summary>
+        private TabControlMap()
+        {
+            // Every tab mapped here uses the Closable view type. A view that must stay open needs
+            // a different ViewType.
+            MapViewToTabItem( Views.Sequence,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Display,            Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Configuration,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Override,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Temperatures,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.ValveCalibration,   Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Unical7200,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Unical7650,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.UnicalTowers,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.MethodMIL,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.MethodTemperatures, Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.MethodFlowsVolume,  Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.MethodEvents,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.MethodOptions,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.LeakCheck,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.FlowRate,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+        }
+
+        /// <summary>
+        /// This has a getter only and is assigned once in the static constructor, so it never
+        /// changes afterwards.
+        /// </summary>
+        public static TabControlMap Instance { get; }
+    }
+
+    #endregion
+}

@@ -1,0 +1,17 @@
+using Belrador.SL2.Interfaces.Services;
+using Belrador.SL2.Services;
+
+namespace Brivabex.Models.Instruments.E7650
+{
+    /// <summary>
+    /// Valve states as booleans.
+    /// </summary>
+    internal interface IValves16
+    {
+        bool LoopValve { get; }
+        bool Pressurize { get; }
+        bool Sample { get; }
+
+        bool IntStd { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace Brivabex.Modules.Configuration.Views {
+  
+  public partial class newZAxisView : UserControl {
+    /// <summary>
+    /// Layout comes from the XAML; no other setup is done here.
+    /// </summary>
+    public newZAxisView() {
+      InitializeComponent();
+    }
+  }
+}

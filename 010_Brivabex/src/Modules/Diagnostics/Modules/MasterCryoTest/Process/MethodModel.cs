@@ -1,0 +1,9 @@
+namespace Brivabex.Modules.Diagnostics.Modules.MasterCryoTest.Process
+{
+    /// <summary>
+    /// Has no members. It serves only as a type argument.
+    /// </summary>
+    internal class MethodModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using Brivabex.Modules.Diagnostics.ViewModels;
+using Brivabex.Modules.Instrument.Imp;
+
+namespace Brivabex.Modules.Diagnostics.Views
+{
+    /// <summary>
+    /// Interaction logic for HeatersView.xaml
+    /// </summary>
+    public partial class HeatersView : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic here. Content and bindings come from the XAML.
+        /// </summary>
+        public HeatersView()
+        {
+            InitializeComponent();
+        }
+    }
+}

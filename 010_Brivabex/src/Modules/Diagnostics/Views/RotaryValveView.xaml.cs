@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using Brivabex.Modules.Diagnostics.ViewModels;
+using Brivabex.Modules.Instrument.Imp;
+
+namespace Brivabex.Modules.Diagnostics.Views
+{
+    /// <summary>
+    /// Interaction logic for RotaryValveView.xaml
+    /// </summary>
+    public partial class RotaryValveView : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic here. Content and bindings come from the XAML.
+        /// </summary>
+        public RotaryValveView()
+        {
+            InitializeComponent();
+        }
+    }
+}

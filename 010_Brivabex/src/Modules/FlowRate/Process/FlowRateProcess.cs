@@ -1,0 +1,108 @@
+using System;
+
+using Prism.Events;
+
+using Belrador.Common.Functions.Debugging;
+using Belrador.Common.Modules.Process;
+using Belrador.Logging;
+
+using Brivabex.Infrastructure.Directories;
+using Brivabex.Infrastructure.Enums;
+using Brivabex.Modules.FlowRate.Process.Parameters;
+using Brivabex.Modules.FlowRate.Process.Steps;
+using Brivabex.Models.Core;
+
+
+namespace Brivabex.Modules.FlowRate.Process
+{
+    /// <summary>
+    /// Event Aggregator Process
+    /// </summary>
+    internal sealed class FlowRateProcess : ProcessBase
+    {
+        // Instance area
+
+        //--------------
+        // Member Fields
+        //--------------
+        #region member fields
+
+        private readonly Core _Core;
+        
+        #endregion
+
+        // Object Lifetime
+        //----------------
+        #region object lifetime
+
+        internal FlowRateProcess(IEventAggregator eventAggregator, Core core)
+            : base(eventAggregator, nameof(FlowRateProcess), "Default", true)
+        {
+            _Core = core;
+        }
+        #endregion
+
+        // Member Methods
+        //---------------
+        #region member methods
+
+        protected override bool PerformProcess(object obj)
+        {
+            bool hasError = false;
+
+            try
+            {
+                if (!IsValid())
+                {
+                    hasError = true;
+                    return hasError;
+                }
+
+                ProcessParameters parameters = new ProcessParameters(_Core.ConfigurationViewModel.ShallowCloneOfUnderLyingModel(), ProcessStatusPublisher);
+
+                // Direct unbox: the parameter must be a boxed double. An int, a string or null
+                // throws here and is caught below.
+                parameters.FlowRate = (double)obj;
+
+                   // The method returns true for an error, not for success.
+                   if (!hasError && !PerformWork(new S01FlowRate(_Core, parameters)))
+                   {
+                       hasError = true;
+                   }
+
+            }
+            catch (Exception ex)
+            {
+                SetError(ex.Message);
+
+                DebugLog.WriteToLog(Paths.Current.Logs, ex);
+            }
+            finally
+            {
+                CleanUp(hasError);
+                // Runs on success, failure and exception alike, so the instrument always returns
+                // to idle setpoints.
+                _Core.IdleSetpoints();
+            }
+
+            return hasError;
+        }
+
+        private void CleanUp(bool isCancelled)
+        {
+            // Status is cleared only when no error was flagged.
+            if (!isCancelled)
+            {
+                SetStatus(string.Empty);
+            }
+        }
+     
+        private bool IsValid()
+        {
+            return true;
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,31 @@
+#region Using Directives
+
+using System.Windows.Controls;
+
+using Brivabex.Modules.Methods.View_Models;
+using Telerik.Windows.Controls;
+
+#endregion
+
+namespace Brivabex.Modules.Methods.Views.Mpt
+{
+
+    #region Using Statements
+
+    #endregion
+
+    public partial class MptEventsView : UserControl
+    {
+        #region Constructors
+
+        /// <summary>
+        /// The code-behind only loads the XAML layout for this screen.
+        /// </summary>
+        public MptEventsView()
+        {
+            InitializeComponent();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+
+namespace Brivabex.Modules.Override.Views
+{
+  public partial class OverrideView : UserControl
+  {
+    #region Constructors
+
+    /// <summary>
+    /// Only loads the XAML markup; this view has no logic in code-behind.
+    /// </summary>
+    public OverrideView()
+    {
+      InitializeComponent();
+    }
+
+    #endregion Constructors
+  }
+}

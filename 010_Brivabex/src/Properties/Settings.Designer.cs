@@ -1,0 +1,31 @@
+namespace Brivabex.Properties;
+
+[global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.9.0.0")]
+internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+{
+	public static Settings Default
+	{
+		get
+		{
+			return defaultInstance;
+		}
+	}
+
+	[global::System.Configuration.UserScopedSettingAttribute()]
+	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+	[global::System.Configuration.DefaultSettingValueAttribute("False")]
+	public bool IsTestMode
+	{
+		get
+		{
+			return (bool)this["IsTestMode"];
+		}
+		set
+		{
+			this["IsTestMode"] = value;
+		}
+	}
+
+	private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+}
