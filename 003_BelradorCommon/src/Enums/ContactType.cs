@@ -7,6 +7,13 @@ namespace Belrador.Common.Enums
         /// Open is 0, the default value of the enum.
         /// </summary>
         Open,
-        Closed
+        Closed,
+        NormallyOpen = Open,
+        NormallyClosed = Closed,
+        /// <summary>
+        /// A GC 6890 or 7890 ready contact; GCTypeConverter gives these GCs an open contact.
+        /// </summary>
+        Inversed = Open,
+        Normal = Closed
     }
 }

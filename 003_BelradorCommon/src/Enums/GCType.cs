@@ -13,6 +13,14 @@ namespace Belrador.Common.Enums
         ThermoGCUltra,
         Varian,
         Open,
-        Closed
+        Closed,
+        /// <summary>
+        /// No GC type was given; not listed in GCTypeOptions.
+        /// </summary>
+        Error,
+        /// <summary>
+        /// The 7890 is one of the Agilent 6890+ GCs.
+        /// </summary>
+        GC7890 = Agilent
     }
 }

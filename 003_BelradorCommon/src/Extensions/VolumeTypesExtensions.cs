@@ -33,6 +33,18 @@ namespace Belrador.Common.Extensions
                 // apart.
                 case VolumeTypes.Canister1_4LREV2:
                     return "1.4 Liter";
+                case VolumeTypes.Volume1_0:
+                    return "1.0 Liter";
+                case VolumeTypes.Volume3_0:
+                    return "3.0 Liter";
+                case VolumeTypes.Volume6_0:
+                    return "6.0 Liter";
+                case VolumeTypes.FourL:
+                    return "4 Liter";
+                case VolumeTypes.V1600ml:
+                    return "1600 mL";
+                case VolumeTypes._3600:
+                    return "3600 mL";
                 default:
                     // Unmapped values give "Error" here, while the other unit extensions use
                     // "None".
@@ -84,6 +96,18 @@ namespace Belrador.Common.Extensions
                     return 15000;  //15L = 15,000 mL
                 case VolumeTypes.Canister1_4LREV2:
                     return 1400;
+                case VolumeTypes.Volume1_0:
+                    return 1000;
+                case VolumeTypes.Volume3_0:
+                    return 3000;
+                case VolumeTypes.Volume6_0:
+                    return 6000;
+                case VolumeTypes.FourL:
+                    return 4000;
+                case VolumeTypes.V1600ml:
+                    return 1600;
+                case VolumeTypes._3600:
+                    return 3600;
                 default:
                     // Custom and unknown values return 0, so callers must supply the custom volume
                     // and guard against division by zero.
@@ -123,6 +147,18 @@ namespace Belrador.Common.Extensions
                     return 15000;  //15L = 15,000 mL
                 case VolumeTypes.Canister1_4LREV2:
                     return 1400;
+                case VolumeTypes.Volume1_0:
+                    return 1000;
+                case VolumeTypes.Volume3_0:
+                    return 3000;
+                case VolumeTypes.Volume6_0:
+                    return 6000;
+                case VolumeTypes.FourL:
+                    return 4000;
+                case VolumeTypes.V1600ml:
+                    return 1600;
+                case VolumeTypes._3600:
+                    return 3600;
                 default:
                     return 0;
             }

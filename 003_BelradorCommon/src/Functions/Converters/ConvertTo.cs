@@ -8,7 +8,7 @@ namespace Belrador.Common.Functions.Converters
         ///<Summary>
         /// Converts 0 to false, and 255 to true.
         ///</Summary>
-        public static bool ByteToBool(byte b)
+        public static bool ByteToBool(this byte b)
         {
             // Only 255 counts as true; any other byte, including 1, is false.
             if (b == byte.MaxValue)
@@ -20,7 +20,7 @@ namespace Belrador.Common.Functions.Converters
         ///<Summary>
         /// Converts false to 0, and true to 255.
         ///</Summary>
-        public static byte BoolToByte(bool b)
+        public static byte BoolToByte(this bool b)
         {
             if (b)
                 return byte.MaxValue;
@@ -31,7 +31,7 @@ namespace Belrador.Common.Functions.Converters
         ///<Summary>
         /// Converts MaxValue to true, and MinValue to false.
         ///</Summary>
-        public static bool DoubleToBool(double b)
+        public static bool DoubleToBool(this double b)
         {
             // Only exactly double.MaxValue is true; everything else, including double.MinValue, is
             // false.
@@ -44,7 +44,7 @@ namespace Belrador.Common.Functions.Converters
         ///<Summary>
         /// Converts double.MaxValue to true, and double.MinValue to false.
         ///</Summary>
-        public static double BoolToDouble(bool b)
+        public static double BoolToDouble(this bool b)
         {
             // Encodes a bool as the double extremes, which DoubleToBool reads back.
             if (b)

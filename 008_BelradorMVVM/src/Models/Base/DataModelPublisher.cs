@@ -8,6 +8,7 @@ using Belrador.MVVM.Events;
 using Belrador.MVVM.Utils.Reflection;
 
 using Prism.Events;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace Belrador.MVVM.Models.Base
   {

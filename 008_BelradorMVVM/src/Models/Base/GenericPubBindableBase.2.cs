@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Belrador.MVVM.Events;
-using Belrador.MVVM.Extensions;
 using Belrador.MVVM.Utils.Reflection;
 using Prism.Events;
 

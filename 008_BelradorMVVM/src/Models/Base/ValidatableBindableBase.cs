@@ -9,6 +9,7 @@ using Prism.Mvvm;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Xml.Serialization;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.Models.Base
 {
@@ -43,7 +44,7 @@ namespace Belrador.MVVM.Models.Base
             _BindableValidator.ErrorsChanged += BindableValidator_ErrorsChanged;
 
             // check for design mode
-            this.IsDesignTime = System.ComponentModel.DesignerProperties.GetIsInDesignMode(new System.Windows.DependencyObject());
+            this.IsDesignTime = DesignModeHelper.IsInDesignMode();
 
             // Starts as an empty list rather than null, so bindings to Errors never see null.
             this.Errors = new ReadOnlyCollection<String>(new List<String>());

@@ -3,6 +3,7 @@ using Prism.Events;
 using System.Windows;
 
 using Belrador.MVVM.Models.Base;
+using Belrador.MVVM.Utils.DesignMode;
 
 
 
@@ -21,9 +22,7 @@ namespace Belrador.MVVM.ViewModels.Base
         /// </summary>
         public BelradorViewModelBase()
         {
-            // A temporary DependencyObject is used because this type is not one itself, and the
-            // design-mode query needs an element to read the attached property from.
-            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            if (DesignModeHelper.IsInDesignMode())
             {
                 IsDesignTime = true;
             }
@@ -37,7 +36,7 @@ namespace Belrador.MVVM.ViewModels.Base
         public BelradorViewModelBase(IEventAggregator eventAggregator)
             : base(eventAggregator)
         {
-            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            if (DesignModeHelper.IsInDesignMode())
             {
                 IsDesignTime = true;
             }

@@ -26,6 +26,7 @@ namespace Belrador.MVVM.ViewModels.Base
     /// </summary>
     public abstract class IOViewModelBase<TModel> : ValidatableBindableBase, 
                                                     IDefaultFileViewModelBase,
+                                                    IFileViewModelBase,
                                                     IBelradorFileInfo,
                                                     IFileCommands,
                                                     IDisposable
@@ -626,7 +627,7 @@ namespace Belrador.MVVM.ViewModels.Base
 
             try
             {
-                List<PropertyInfo> list = ReflectionHelper.GetPublicProperties(Model.GetType());
+                List<PropertyInfo> list = ReflectionHelper.GetPublicProperties(Model.GetType()).ToList();
 
                 foreach (PropertyInfo property in list)
                 {

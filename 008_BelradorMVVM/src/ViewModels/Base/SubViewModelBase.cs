@@ -3,6 +3,7 @@ using Prism.Events;
 using System;
 using System.ComponentModel;
 using System.Windows;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.ViewModels.Base
 {
@@ -16,7 +17,7 @@ namespace Belrador.MVVM.ViewModels.Base
         {
             // A throwaway DependencyObject is used to detect the XAML designer, where design-time
             // data may replace live services.
-            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            if (DesignModeHelper.IsInDesignMode())
             {
                 IsDesignTime = true;
             }
@@ -39,7 +40,7 @@ namespace Belrador.MVVM.ViewModels.Base
 
         public SubViewModelBase(IEventAggregator eventAggregator, ThreadOption threadOption, bool isAutoSubscribe = true) : base(eventAggregator, threadOption, isAutoSubscribe)
         {
-            if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
+            if (DesignModeHelper.IsInDesignMode())
             {
                 IsDesignTime = true;
             }

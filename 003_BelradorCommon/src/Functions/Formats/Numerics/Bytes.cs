@@ -49,7 +49,7 @@ namespace Belrador.Common.Functions.Formats.Numerics
         /// Swaps one byte value for another; the defaults replace 13 with 12, and any other byte
         /// passes through unchanged.
         /// </summary>
-        public static byte Replace(byte value, byte oldValue = 13, byte newValue = 12)
+        public static byte Replace(this byte value, byte oldValue = 13, byte newValue = 12)
         {
             if (value == oldValue)
                 return newValue;
