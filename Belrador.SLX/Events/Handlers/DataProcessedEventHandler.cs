@@ -1,0 +1,6 @@
+using System;
+
+namespace Belrador.SLX.Events.Handlers
+{
+    public delegate void DataProcessedEventHandler(object sender, DateTime timeStamp);
+}
