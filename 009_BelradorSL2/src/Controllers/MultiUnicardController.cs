@@ -1,19 +1,15 @@
 using Belrador.Common.Communication;
 using Belrador.MVVM.Models.Base;
 using Belrador.SL2.Interfaces;
-using Belrador.SL2.MP;
 using Belrador.SL2.Models;
 using Belrador.SL2.Models.Base;
 using Belrador.SLX.Events.Handlers;
-using Belrador.SLX.Struct;
 using Prism.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Belrador.SLX.Commands.MP.SCC;
-using Belrador.SLX.Packets.MP.SCP;
 
 namespace Belrador.SL2.Controllers
 {
@@ -24,7 +20,7 @@ namespace Belrador.SL2.Controllers
     /// </summary>
     public abstract class MultiUnicardController
         : EventAggregatorBase, 
-        IUnicardController,
+        IUnicardController, INotifyDataProcessed, INotifyDataReceived,
         IDisposable
     {
         #region Fields

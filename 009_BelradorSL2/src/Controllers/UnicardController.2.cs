@@ -15,7 +15,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Threading;
 
 namespace Belrador.SL2.Controllers
@@ -24,7 +23,7 @@ namespace Belrador.SL2.Controllers
     /// Base for one interface board controller. Both constructors log and swallow any exception, so
     /// a failed build leaves a controller whose later fields may still be null.
     /// </summary>
-    public abstract class UnicardController : IUnicardController
+    public abstract class UnicardController : IUnicardController, IUnicardCommunicationEvents, IUnicardDataEvents
     {
         protected event Action<bool, DateTimeOffset> CommunicationChanged;
         event Action<bool, DateTimeOffset> INotifyCommunicationChanged.CommunicationChanged { add => CommunicationChanged += value; remove => CommunicationChanged -= value; }

@@ -9,7 +9,9 @@ namespace Belrador.SL2.Enums
         Heater,
         Cryo,
         Valve,
-        Pid
+        Pid,
+        Ambient,
+        Temperature
         #endregion
     }
 }

@@ -7,7 +7,7 @@ namespace Belrador.SL2.Interfaces
     /// <summary>
     /// Entry point for a board: its serial ports, board number and safety trips.
     /// </summary>
-    public interface IUnicardController : IRefreshable, ICommunicationListener
+    public interface IUnicardController : IRefreshable, ICommunicationListener, IUnicardComponents
     {
         #region Property Block
         IComports Comports { get; }

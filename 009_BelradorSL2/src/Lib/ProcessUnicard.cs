@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Belrador.Common.Extensions.Format;
 using Belrador.Common.Functions.Formats.Numerics;
 using Belrador.SL2.Enums;
 using Belrador.SL2.Models;
@@ -49,7 +50,7 @@ namespace Belrador.SL2.Lib
             return _Output;
         }
 
-        internal void Process(byte[] input, bool processReceivedData)
+        internal void Process(byte[] input, bool isInputFlushed)
         {
 
             // Only the first 32 bytes of input are read. A shorter array throws
@@ -99,8 +100,8 @@ namespace Belrador.SL2.Lib
             _Output[15] = 13;
 
             // The output frame is always rebuilt. Inputs are decoded, and LastProcess is set, only
-            // when processReceivedData is true.
-            if (processReceivedData)
+            // when isInputFlushed is true.
+            if (isInputFlushed)
             {
                 //Set Digital Inputs
                 _Unicard.LastProcess = DateTime.Now;

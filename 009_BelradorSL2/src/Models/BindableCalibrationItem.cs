@@ -1,6 +1,5 @@
 namespace Belrador.SL2.Models
 {
-    using Belrador.SL2.Manager;
     using Belrador.SL2.Models.Base;
     using Belrador.MVVM.Models;
     using Prism.Events;

@@ -1,7 +1,6 @@
 namespace Belrador.SL2.Models
 {
     using Belrador.SL2.Models.Base;
-    using Belrador.SL2.Models.Events;
     using Belrador.SLX;
     using Belrador.MVVM.Events;
     using Belrador.Logging;

@@ -8,7 +8,7 @@ namespace Belrador.SL2.Models {
     /// Gain value with a separate pending setpoint; the setpoint takes effect only through
     /// ApplySetpoint.
     /// </summary>
-    internal class GainSetpoint : ComponentValue<GainSetpointChangedEvent, GainSetpointChangedEventArgs, int>, IComponentSetValue<int> {
+    internal class GainSetpoint : ComponentValue<GainSetpointChangedEvent, GainSetpointChangedEventArgs, int>, IComponentSetValue<int>, ICalibrationItem<int> {
 
         public GainSetpoint(IEventAggregator eventAggregator, byte boardNumber, string key, string name) : base(eventAggregator, boardNumber, key, name) {
             // Starts at 1200; events are enabled only after construction, so this first value

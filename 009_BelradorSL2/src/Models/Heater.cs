@@ -3,7 +3,6 @@ namespace Belrador.SL2.Models
     using Belrador.SL2.Handlers;
     using Belrador.SL2.Interfaces;
     using Belrador.SL2.Models.Base;
-    using Belrador.SL2.Models.Events;
     using Belrador.SLX;
     using Belrador.MVVM.Events;
     using Belrador.Logging;
@@ -11,6 +10,7 @@ namespace Belrador.SL2.Models
     using Prism.Events;
     using Prism.Mvvm;
     using System.ComponentModel;
+    using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
     using Belrador.Common.Functions.Converters;
 
     /// <summary>

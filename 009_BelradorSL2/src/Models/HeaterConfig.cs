@@ -8,10 +8,10 @@ namespace Belrador.SL2.Models
     /// </summary>
     public class HeaterConfig : IHeaterConfig
     {
-        public HeaterConfig(bool isControllerEnabled, double c1=300.0, double c2=50.0, double c3=5.0)
+        public HeaterConfig(bool HeaterEnable, double SetPointTemperature=300.0, double c2=50.0, double c3=5.0)
         {
-            IsControllerEnabled = isControllerEnabled;
-            C1 = c1;
+            IsControllerEnabled = HeaterEnable;
+            C1 = SetPointTemperature;
             C2 = c2;
             C3 = c3;
         }

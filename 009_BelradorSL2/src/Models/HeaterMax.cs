@@ -2,7 +2,6 @@ namespace Belrador.SL2.Models
 {
     using Belrador.SL2.Handlers;
     using Belrador.SL2.Models.Base;
-    using Belrador.SL2.Models.Events;
     using Belrador.SLX;
     using Belrador.MVVM.Events;
     using Belrador.Logging;

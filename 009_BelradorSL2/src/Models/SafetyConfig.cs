@@ -23,26 +23,26 @@ namespace Belrador.SL2.Models
 
             LogDirectory = @"C:\SmartLabs\Data\ErrorLogs\";
         }
-        public SafetyConfig(bool isSafetyEnabled, double minTemperature, double maxTemperature, TimeSpan maxTimeAllowedUnderMinRiseRate, double minRiseRate = 2.0, int maxFaultCount = 5, double maxRiseRateDelta = 3.75,
-            bool verboseDebugOutput = false, bool verboseLogging = true, string logDirectory = @"C:\SmartLabs\Data\ErrorLogs\", byte minMonitoringThreshold=30)
+        public SafetyConfig(bool SetSafetiesEnabled, double newLow, double newHigh, TimeSpan SafetyTimeLimit, double setDifferentialMinimumValue = 2.0, int setDifferentialSampleRate = 5, double setDifferentialMinimumSlope = 3.75,
+            bool IsVerboseDebugOutput = false, bool IsLogTemperatureSafeties = true, string SafetyLoggingLocation = @"C:\SmartLabs\Data\ErrorLogs\", byte SafetyLogThrottleSeconds=30)
         {
-            IsSafetyEnabled = isSafetyEnabled;
-            MinTemperature = minTemperature;
-            MaxTemperature = maxTemperature;
-            MinRiseRate = minRiseRate;
-            MaxFaultCount = maxFaultCount;
-            MaxRiseRateDelta = maxRiseRateDelta;
+            IsSafetyEnabled = SetSafetiesEnabled;
+            MinTemperature = newLow;
+            MaxTemperature = newHigh;
+            MinRiseRate = setDifferentialMinimumValue;
+            MaxFaultCount = setDifferentialSampleRate;
+            MaxRiseRateDelta = setDifferentialMinimumSlope;
 
             // The time span is converted into a number of cycles, and the result is never below
             // 40.
-            MaxRiseRateFaultCount = ConvertTimeSpanIntoFailCount(maxTimeAllowedUnderMinRiseRate, DEFAULT_MAX_RISE_RATE_FAIL_COUNT);
+            MaxRiseRateFaultCount = ConvertTimeSpanIntoFailCount(SafetyTimeLimit, DEFAULT_MAX_RISE_RATE_FAIL_COUNT);
 
-            VerboseDebugOutput = verboseDebugOutput;
-            VerboseLogging = verboseLogging;
+            VerboseDebugOutput = IsVerboseDebugOutput;
+            VerboseLogging = IsLogTemperatureSafeties;
 
-            LogDirectory = logDirectory;
+            LogDirectory = SafetyLoggingLocation;
 
-            MinMonitoringThreshold = minMonitoringThreshold;
+            MinMonitoringThreshold = SafetyLogThrottleSeconds;
         }
         public SafetyConfig(bool isSafetyEnabled, double minTemperature, double maxTemperature, double minRiseRate = 2.0, int maxFaultCount = 5, int maxRiseRateFaultCount = 40, double maxRiseRateDelta = 3.75,
             bool verboseDebugOutput = false, bool verboseLogging = true, string logDirectory = @"C:\SmartLabs\Data\ErrorLogs\", byte minMonitoringThreshold = 0)

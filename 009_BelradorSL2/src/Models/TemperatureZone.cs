@@ -14,8 +14,6 @@ using USB = Belrador.SL2.Events;
 using SLX = Belrador.SLX.Events;
 using System.ComponentModel;
 using Belrador.SL2.Handlers;
-using Belrador.SL2.Command;
-using Belrador.Common.Functions.YAML.YamlService;
 using Belrador.Common.Functions.Formats.Numerics;
 
 namespace Belrador.SL2.Models {
@@ -23,7 +21,7 @@ namespace Belrador.SL2.Models {
     /// Heated zone: the value is the thermocouple reading, the setpoint and power live on the
     /// heater, and the controller runs control and safety.
     /// </summary>
-    internal class TemperatureZone : UnicardComponent<TemperatureZoneEvent, TemperatureZoneEventArgs, double>, ITemperatureZone<double>, ITemperatureZone<bool>, ISafetyTripListener, IBitBdn {
+    internal class TemperatureZone : UnicardComponent<TemperatureZoneEvent, TemperatureZoneEventArgs, double>, ITemperatureZone<double>, ITemperatureZone<bool>, ISafetyTripListener, IBitBdn, ITemperatureZoneConfig, IComponentSetValue<bool> {
 
         public TemperatureZone(IEventAggregator eventAggregator, byte boardNumber, string key, string name, bool virtualComponent = false) : base(eventAggregator, boardNumber, key, name) {
             SetIsVirtualComponent(virtualComponent);

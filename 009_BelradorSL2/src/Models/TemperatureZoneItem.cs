@@ -136,6 +136,11 @@ namespace Belrador.SL2.Models
         /// Example: 128 / 255 gives 0.50, a fraction rather than a 0 to 100 percentage.
         /// </summary>
         public double HeaterPowerPercent => Math.Round(HeaterPower / 255.0, 2);
+
+        /// <summary>
+        /// The item only mirrors a zone's events; the zone is controlled through its board.
+        /// </summary>
+        ITemperatureZoneController<double> ITemperatureZone<double>.Controller => throw new NotSupportedException();
         #endregion
 
         #region SubscribeToEvents

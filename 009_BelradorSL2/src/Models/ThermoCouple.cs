@@ -2,7 +2,6 @@ namespace Belrador.SL2.Models
 {
     using Belrador.SL2.Handlers;
     using Belrador.SL2.Models.Base;
-    using Belrador.SL2.Models.Events;
     using Belrador.SLX;
     using Belrador.MVVM.Events;
     using Belrador.Logging;
@@ -11,8 +10,9 @@ namespace Belrador.SL2.Models
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
     using System.Linq;
-    using System.Windows;
+    using Point = (double X, double Y);
 
 
     /// <summary>

@@ -1,4 +1,5 @@
 using Belrador.Common.Functions.Mathematics;
+using Range = Belrador.Common.Functions.Mathematics.Range;
 using Belrador.Common.Utils;
 using Belrador.MVVM.Models.Base;
 using Belrador.SL2.Interfaces;
@@ -306,7 +307,7 @@ namespace Belrador.SL2.Controllers.TemperatureZones
         {
             // Power and safety control read the same snapshot, and power is adjusted before safety
             // judges the readings.
-            IEnumerable<double> readings = _ThermoCouple.TemperatureReadings();
+            var readings = _ThermoCouple.TemperatureReadings();
             _PowerController.Control(readings);
             _SafetyController.Control(readings);
         }

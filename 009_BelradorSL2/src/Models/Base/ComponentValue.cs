@@ -9,7 +9,7 @@ namespace Belrador.SL2.Models.Base
     /// <summary>
     /// Holds a single value and publishes change events through the aggregator when enabled.
     /// </summary>
-    internal abstract class ComponentValue<TEvent, TEventArgs, TValue> : ComponentBase<TEvent, TEventArgs, TValue>, IEquatable<ComponentValue<TEvent, TEventArgs, TValue>>, IRefreshable, ICanPublishEvents where TEvent : PubSubEvent<TEventArgs>, new() where TEventArgs : GenericChangedEventArgs<TValue>, IPropertyChangedEventArgs, new()
+    internal abstract class ComponentValue<TEvent, TEventArgs, TValue> : ComponentBase<TEvent, TEventArgs, TValue>, IEquatable<ComponentValue<TEvent, TEventArgs, TValue>>, IRefreshable, ICanPublishEvents, IComponentSetValue<TValue> where TEvent : PubSubEvent<TEventArgs>, new() where TEventArgs : GenericChangedEventArgs<TValue>, IPropertyChangedEventArgs, new()
     {
         TValue _Value;
 

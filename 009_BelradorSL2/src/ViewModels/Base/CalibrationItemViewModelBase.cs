@@ -9,7 +9,6 @@ using Prism.Events;
 
 using Belrador.Common.Functions;
 using Belrador.MVVM.Events;
-using Belrador.MVVM.Utils.Extensions;
 using Belrador.MVVM.Utils.Reflection;
 using Belrador.MVVM.ViewModels.Base;
 using Belrador.SL2.Models;

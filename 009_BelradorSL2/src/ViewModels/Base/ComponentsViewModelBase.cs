@@ -1,3 +1,4 @@
+using Belrador.Common.Extensions.Information;
 using Belrador.MVVM.Utils.Reflection;
 using Belrador.MVVM.ViewModels.Base;
 using Belrador.SL2.Models;
@@ -19,9 +20,8 @@ namespace Belrador.SL2.ViewModels.Base {
 
 
 
-#if DEBUG
 
-        /// <summary>Intended for development and design purposes only!  Intantiates a new instance of <see cref="ComponentsViewModelBase{TEvent, TEventArgs, TValue}"/></summary>
+        /// <summary>Intantiates a new instance of <see cref="ComponentsViewModelBase{TEvent, TEventArgs, TValue}"/></summary>
         /// <remarks>The interface type must inherit <see cref="SLX.Events.Base.IComponentEventArgs{T}"/>.</remarks>
         public ComponentsViewModelBase(IEventAggregator eventAggregator, Type interfaceType, bool filterByBoardNumber = false, byte boardNumber = default)
             : this(eventAggregator, new List<Type> { interfaceType }, filterByBoardNumber, boardNumber) {
@@ -29,7 +29,7 @@ namespace Belrador.SL2.ViewModels.Base {
 
 
 
-        /// <summary>Intended for development and design purposes only!  Intantiates a new instance of <see cref="ComponentsViewModelBase{TEvent, TEventArgs, TValue}"/></summary>
+        /// <summary>Intantiates a new instance of <see cref="ComponentsViewModelBase{TEvent, TEventArgs, TValue}"/></summary>
         /// <remarks>The interface type must inherit <see cref="SLX.Events.Base.IComponentEventArgs{T}"/>.</remarks>
         public ComponentsViewModelBase(IEventAggregator eventAggregator, IEnumerable<Type> interfaceTypes, bool filterByBoardNumber = false, byte boardNumber = default)
             : base(eventAggregator) {
@@ -41,7 +41,6 @@ namespace Belrador.SL2.ViewModels.Base {
             _BoardNumber = boardNumber;
             SubscribeToEvents();
         }
-#endif
 
         readonly byte _BoardNumber;
         readonly bool _FilterByBoardNumber;
