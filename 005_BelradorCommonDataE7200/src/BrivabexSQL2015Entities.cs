@@ -3,6 +3,7 @@ namespace Belrador.Common.Data.E7200
     using System;
     using System.Data.Entity;
     using System.Data.Entity.Infrastructure;
+    using System.Data.Entity.ModelConfiguration.Conventions;
     
     public partial class BrivabexSQL2015Entities : DbContext
     {
@@ -25,12 +26,14 @@ namespace Belrador.Common.Data.E7200
         }
     
         /// <summary>
-        /// The model is database-first, so Entity Framework throws here instead of building a
-        /// schema from these classes.
+        /// The model's metadata is not shipped, so the entities are mapped here: each table is
+        /// named for its entity, keys and relations follow the names, and a method parameter's
+        /// name holds 50 characters at most.
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
+            modelBuilder.Conventions.Remove<PluralizingTableNameConvention>();
+            modelBuilder.Entity<MethodParameter>().Property(parameter => parameter.Value).HasMaxLength(50);
         }
     
         /// <summary>

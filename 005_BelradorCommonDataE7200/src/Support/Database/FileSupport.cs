@@ -11,12 +11,13 @@ namespace Belrador.Common.Data.E7200.Support.Database
     {
         /// <summary>
         /// Copies the blank template, which is looked up in the current working directory and not
-        /// the executable folder.
+        /// the executable folder, and is made there from the shipped schema when it is missing.
         /// </summary>
         public static bool CreateNewDatabase(String newDatabaseFullPath)
         {
             string directory = Directory.GetCurrentDirectory();
             string fullPath = Belrador.Common.Data.Support.FileSupport.GetFullPath(directory, "BrivabexSQL2015.db");
+            BlankDatabase.CreateIfMissing(fullPath);
 
             return Belrador.Common.Data.Support.FileSupport.CreateNewDatabaseFromBlankDatabase(fullPath, newDatabaseFullPath);
         }
