@@ -1,0 +1,8 @@
+using Belrador.IMS.Enums;
+
+namespace Belrador.IMS.RotaryValvePositions.EightPort
+{
+    public class EightPortPositionCollection : RotaryValvePositionCollection<EightPortValvePositions>
+    {
+    }
+}
