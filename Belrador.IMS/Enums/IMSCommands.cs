@@ -2,8 +2,9 @@ namespace Belrador.IMS.Enums
 {
     /// <summary>
     /// Commands written to an IMS drive as "NAME value". The long names are the 7650's names for
-    /// the commands that the 7410 sends by their two letters (both home and clear stalls with the
-    /// same sequence), so they share a value.
+    /// the commands that the 7410 sends by their two letters, so they share a value: both clear
+    /// stalls, home, set the run current and switch the gripper lift output (the 7410 with CB 1
+    /// and CB 0) in the same way.
     /// </summary>
     public enum IMSCommands
     {
