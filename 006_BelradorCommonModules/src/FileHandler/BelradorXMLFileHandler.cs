@@ -236,4 +236,11 @@ namespace Belrador.Common.Modules.FileHandler
 
         #endregion
     }
+
+    /// <summary>
+    /// Marks a class that loads and saves its payload through a file.
+    /// </summary>
+    public interface IFileHandler
+    {
+    }
 }

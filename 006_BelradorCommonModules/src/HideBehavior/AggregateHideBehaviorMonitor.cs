@@ -152,14 +152,14 @@ namespace Belrador.Common.Modules.HideBehavior
 
         /// <summary>
         /// Null children are skipped when setting the aggregator but not here, so a null entry
-        /// throws. With no children, IfAnyHide gives false and IfAllTrueHide gives true, because
+        /// throws. With no children, IfAnyTrueHide gives false and IfAllTrueHide gives true, because
         /// All over an empty list is true.
         /// </summary>
         private void UpdateIsHidden()
         {
             switch (_AggregateHideBehavior)
             {
-                case AggregateHideBehavior.IfAnyHide:
+                case AggregateHideBehavior.IfAnyTrueHide:
                     IsHidden = _HideBehaviorMonitors.Any(q => q.IsHidden);
                     break;
 

@@ -38,7 +38,7 @@ namespace Belrador.Common.Modules.Override
              {
                  try
                  {
-                     Process.Start("devmgmt.msc");
+                     System.Diagnostics.Process.Start("devmgmt.msc");
                  }
                  catch (Exception e)
                  {
@@ -75,7 +75,7 @@ namespace Belrador.Common.Modules.Override
              {
                  try
                  {
-                     Process.Start("devmgmt.msc");
+                     System.Diagnostics.Process.Start("devmgmt.msc");
                  }
                  catch (Exception e)
                  {

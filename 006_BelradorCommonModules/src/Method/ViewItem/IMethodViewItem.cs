@@ -20,4 +20,11 @@ namespace Belrador.Common.Modules.Method.ViewItem
         /// </summary>
         void ConnectNavigation(INavButton navButton);
     }
+
+    /// <summary>
+    /// A method view that also names its method type and view type.
+    /// </summary>
+    public interface IMethodViewItem<TMethodType, TViewType> : IMethodViewItem, IMethodViewItemParameters<TMethodType, TViewType>
+    {
+    }
 }

@@ -19,6 +19,8 @@ namespace Belrador.Common.Modules.Navigation.Item.Base
 
         protected INavBarItemParameters _Parameters;
 
+        protected INavBarItemParameters Parameters => _Parameters;
+
         #endregion protected
 
         #region non-readonly

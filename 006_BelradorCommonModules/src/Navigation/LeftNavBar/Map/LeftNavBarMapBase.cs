@@ -11,7 +11,6 @@ using Belrador.Common.Modules.Navigation.LeftNavBar.Factory.Parameters;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
 using Belrador.Common.Modules.Navigation.Maps;
-using Belrador.Common.Modules.Navigation.Resources.Maps;
 using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
 using Belrador.Common.Modules.Navigation.TopNavBar.Map;
 using Belrador.Common.Modules.Navigation.Utils;

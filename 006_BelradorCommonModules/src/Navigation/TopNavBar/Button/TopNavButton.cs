@@ -1,6 +1,4 @@
-using Belrador.Common.MVVM;
 using Belrador.Common.Modules.Navigation.Button.Base;
-using Belrador.Common.Modules.Navigation.Extensions;
 using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
 using Prism.Events;
 using System.Windows;

@@ -24,4 +24,11 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Button.Base
         /// </summary>
         bool HasGroup { get; }
     }
+
+    /// <summary>
+    /// A selectable button of the left bar, which can be a navigation parent and a group member.
+    /// </summary>
+    public interface ILeftNavButton : Belrador.Common.Modules.Navigation.Button.INavButton
+    {
+    }
 }

@@ -1,6 +1,5 @@
 using Belrador.Common.Modules.Navigation.LeftNavBar.Button.Navigation;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Button.ViewToggle;
-using Belrador.Common.Modules.Navigation.LeftNavBar.Factory.Commands;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.MultiLineCommand;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.SingleLineCommand;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Belrador.Common.Modules.Navigation.Button;
 using Belrador.Common.Modules.Navigation.Item.Base;
-using Belrador.Common.Modules.Command;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Enums;
 using System;
 using System.Collections.Generic;

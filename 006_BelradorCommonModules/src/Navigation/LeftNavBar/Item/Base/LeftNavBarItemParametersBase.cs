@@ -12,7 +12,7 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base
   /// Every instance draws a fresh id from GlobalGuidPool, so two entries with the same data still
   /// get distinct UniqueIds.
   /// </summary>
-  public abstract class LeftNavBarItemParametersBase : NavBarItemParametersBase, ILeftNavBarItemParameters
+  public abstract class LeftNavBarItemParametersBase : NavBarItemParametersBase, ILeftNavBarItemParameters, ILeftNavBarItemFactory
   {
     public LeftNavBarItemParametersBase(LeftNavItemType leftNavItemType, IEnumerable<Guid> navigationParentIds, int index, string headerLine1, string headerLine2 = null) :
       base(Navigation.Enums.NavBarType.LeftNav, GlobalGuidPool.Instance.GetNextUniqueGuid(), index, headerLine1, headerLine2)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Belrador.Common.Modules.Commands;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Prism.Events;
 

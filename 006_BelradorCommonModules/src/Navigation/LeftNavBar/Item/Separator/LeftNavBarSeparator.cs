@@ -1,8 +1,6 @@
 using System;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
-using Belrador.Common.Modules.Navigation.LeftNavBar.View.Base;
-using Belrador.Common.Modules.Navigation.Resources.Maps;
 using Prism.Events;
 
 namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Separator

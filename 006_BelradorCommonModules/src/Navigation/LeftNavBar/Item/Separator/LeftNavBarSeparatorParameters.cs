@@ -4,8 +4,6 @@ using Belrador.Common.Modules.HideBehavior;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Enums;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
-using Belrador.Common.Modules.Navigation.LeftNavBar.View.Base;
-using Belrador.Common.Modules.Navigation.Resources.Maps;
 
 namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Separator
 {

@@ -1,7 +1,5 @@
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
-using Belrador.Common.Modules.Navigation.LeftNavBar.View.Base;
-using Belrador.Common.Modules.Navigation.Resources.Maps;
 using Prism.Events;
 
 namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Spacer

@@ -4,8 +4,6 @@ using Belrador.Common.Modules.HideBehavior;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Enums;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
-using Belrador.Common.Modules.Navigation.LeftNavBar.View.Base;
-using Belrador.Common.Modules.Navigation.Resources.Maps;
 
 namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Spacer
 {
@@ -47,5 +45,12 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Spacer
             // Each call creates a new spacer view item bound to these parameters.
             return new LeftNavBarSpacer(eventAggregator, this);
         }
+    }
+
+    /// <summary>
+    /// A blank gap in the left bar.
+    /// </summary>
+    public interface ILeftNavBarSpacerParameters : ILeftNavBarItemParameters
+    {
     }
 }
