@@ -87,7 +87,7 @@ namespace Belrador.Common.Modules.Process
 		/// Takes name and group from the caller instead of the type caches, so several instances of
 		/// one type can report separately.
 		/// </summary>
-		public ProcessBase(IEventAggregator eventAggregator, string name, string processGroup, bool enforceOnlyOneProcessBusyPerGroup = true) :
+		public ProcessBase(IEventAggregator eventAggregator, string name, string processGroup = "Default", bool enforceOnlyOneProcessBusyPerGroup = true) :
 			this(eventAggregator, name, processGroup, new ProcessStatusPublisher(eventAggregator, name, processGroup), enforceOnlyOneProcessBusyPerGroup)
 		{ }
 

@@ -57,6 +57,31 @@ namespace Belrador.Common.Modules.Sequence.Enums
         Skipped = 150,
         Extracting = 155,
 
-        Moving = 160
+        Moving = 160,
+
+        /// <summary>
+        /// Other names the program uses for the statuses above.
+        /// </summary>
+        Queued = Queue,
+        Complete = Completed,
+        Cancelled = Canceled,
+        Aborted = Canceled,
+        Stop = Canceled,
+        InProgress = Running,
+        Errored = Error,
+        Failed = Error,
+        Fail = Error,
+
+        Finishing = 165,
+        Paused = 170,
+        SampleInOven = 175,
+        Warning = 180,
+        Retry = 185,
+        StopPending = 190,
+        Archived = 195,
+        Excluded = 200,
+        Pending = 205,
+        Success = 210,
+        None = 215
     }
 }

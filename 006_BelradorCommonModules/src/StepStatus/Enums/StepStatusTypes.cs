@@ -33,5 +33,10 @@ namespace Belrador.Common.Modules.StepStatus.Enums
         /// The step is disabled.
         /// </summary>
         Disabled,
+        /// <summary>
+        /// The last step is ending.
+        /// </summary>
+        Finishing,
+        Finished = Complete,
     }
 }

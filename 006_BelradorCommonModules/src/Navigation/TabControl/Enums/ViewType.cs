@@ -21,6 +21,10 @@ namespace Belrador.Common.Modules.Navigation.TabControl.Enums
         /// <summary>
         /// Shown as a view that is toggled on and off.
         /// </summary>
-        ToggleView
+        ToggleView,
+        /// <summary>
+        /// Another name for a tab.
+        /// </summary>
+        Closable = TabItem
     }
 }

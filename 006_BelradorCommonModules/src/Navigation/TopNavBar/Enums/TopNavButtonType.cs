@@ -21,6 +21,11 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Enums
         Custom,
         Analysis,
         SamplePrep,
-        HeaderOnly
+        HeaderOnly,
+        // Other names the program's maps use for the same buttons.
+        Methods = Method,
+        InstrumentSequence = Sequence,
+        InstrumentMethod = Method,
+        InstrumentAutoLeakChk = LeakCheck,
     }
 }
