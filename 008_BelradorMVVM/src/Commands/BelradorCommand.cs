@@ -144,7 +144,7 @@ namespace Belrador.MVVM.Commands
 
             // Raised through the application dispatcher because handlers are UI bound and the call
             // may come from the worker thread. With no current application nothing is raised.
-            System.Windows.Application.Current?.Dispatcher?.Invoke(() => this.CanExecuteChanged(null, new EventArgs()));
+            InvokeOnUI(() => this.CanExecuteChanged(null, new EventArgs()));
         }
 
         private void RaiseCompleted()
@@ -152,8 +152,19 @@ namespace Belrador.MVVM.Commands
             if (Completed == null)
                 return;
 
-            System.Windows.Application.Current?.Dispatcher?.Invoke(() => Completed(null, new EventArgs()));
+            InvokeOnUI(() => Completed(null, new EventArgs()));
             
+        }
+
+        /// <summary>
+        /// Runs the action through the application dispatcher; with no current application nothing
+        /// runs. Kept in its own method so that the callers load WPF only when they reach it (the
+        /// test machines have no WPF runtime).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void InvokeOnUI(Action action)
+        {
+            System.Windows.Application.Current?.Dispatcher?.Invoke(action);
         }
 
         public void Disable()
@@ -229,7 +240,7 @@ namespace Belrador.MVVM.Commands
             // action; otherwise the action runs on the worker thread. The returned task is not
             // awaited in either case.
             if (_IsPerformedOnUI)
-                System.Windows.Application.Current?.Dispatcher?.Invoke(_executeMethod, e.Argument);
+                InvokeOnUI(() => _executeMethod(e.Argument));
             else
                 _executeMethod?.Invoke(e.Argument);
 
