@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Belrador.Common.Modules.Navigation.Button;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Button.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
@@ -52,10 +53,12 @@ namespace Brivabex.Tests.Modules
     /// </summary>
     public class NavTestLeftNavBarMap : LeftNavBarMapBase<int, NavTestView>
     {
-        public NavTestLeftNavBarMap(Guid sequenceButton, Guid methodButton) : base(new NavTestProcessMap(), new NavTestViewModelMap(), new NavTestTopNavBarMap())
+        public NavTestLeftNavBarMap(Guid sequenceButton, Guid methodButton, NavTestDiagnosticsViewModel diagnostics = null) : base(new NavTestProcessMap(), new NavTestViewModelMap(), new NavTestTopNavBarMap())
         {
             var sequence = GetNewLeftNavChildSectionFactory(sequenceButton, 0);
             AddMapItem(sequence.CreateSingleLineCommand(new BelradorCommand(o => { }), "RUN"));
+            if (diagnostics != null)
+                AddMapItem(sequence.CreateViewToggleCommand(NavTestView.None, "7200", diagnostics.ViewToggleCommand, GlobalGuidPool.Instance.GetNextUniqueGuid()));
 
             var method = GetNewLeftNavChildSectionFactory(methodButton, 0);
             Guid group = GlobalGuidPool.Instance.GetNextUniqueGuid();
@@ -69,6 +72,8 @@ namespace Brivabex.Tests.Modules
             AddMapItem(file);
         }
     }
+
+    public class NavTestDiagnosticsViewModel : LeftNavViewToggleViewModelBase { }
 
     public class NavTestLeftNavBarViewModel : LeftNavBarViewModelBase<NavTestView>
     {
@@ -110,6 +115,26 @@ namespace Brivabex.Tests.Modules
 
             Assert.False(temperatures.IsSelected);
             Assert.False(save.IsVisible);
+        }
+
+        [Fact]
+        public void ViewToggleShowsItsViewWhileSelected()
+        {
+            var sequence = new NavTestTopButton();
+            var method = new NavTestTopButton { Other = sequence };
+            sequence.Other = method;
+            var diagnostics = new NavTestDiagnosticsViewModel();
+            var left = new NavTestLeftNavBarViewModel(new EventAggregator(), new NavTestLeftNavBarMap(sequence.UniqueId, method.UniqueId, diagnostics), new[] { sequence, method });
+            left.Refresh();
+            var toggle = (LeftNavButtonBase<NavTestView>)left.Collection.Single(q => q.HeaderLine1 == "7200");
+            sequence.IsSelected = true;
+
+            toggle.IsSelected = true;
+            Assert.True(SpinWait.SpinUntil(() => diagnostics.IsVisible && !diagnostics.ViewToggleCommand.IsBusy, TimeSpan.FromSeconds(10)));
+
+            method.IsSelected = true;
+            Assert.False(toggle.IsVisible);
+            Assert.True(SpinWait.SpinUntil(() => !diagnostics.IsVisible, TimeSpan.FromSeconds(10)));
         }
     }
 }
