@@ -1,7 +1,5 @@
 using System;
 using Belrador.Common.Directories;
-using Belrador.Common.Data.Caching;
-using Belrador.Common.Data.Settings;
 
 namespace Brivabex.Infrastructure.Directories
 {

@@ -1,5 +1,3 @@
-using Belrador.SL2.Interfaces.Services;
-using Belrador.SL2.Services;
 using Belrador.SL2.Models.Base;
 
 namespace Brivabex.Infrastructure.Interfaces

@@ -1,5 +1,4 @@
 using Belrador.SL2.Interfaces;
-using Belrador.SL2.Interfaces.Services;
 
 namespace Brivabex.Infrastructure.Interfaces
 {

@@ -1,5 +1,3 @@
-using Belrador.SL2.Interfaces.Services;
-using Belrador.SL2.Services;
 
 namespace Brivabex.Infrastructure.Interfaces
 {

@@ -25,6 +25,8 @@ using System.Windows.Input;
 
 namespace Brivabex.Infrastructure.Maps
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     internal sealed class LeftNavBarMap : LeftNavBarMapBase<ProcessType, Views>
     {
         /// <summary>

@@ -4,6 +4,8 @@ using Brivabex.Infrastructure.Enums;
 
 namespace Brivabex.Infrastructure.Maps
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     #region Tab Control Map
 
     /// <summary>

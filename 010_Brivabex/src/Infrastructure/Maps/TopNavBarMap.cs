@@ -4,6 +4,8 @@ using Brivabex.Infrastructure.Enums;
 
 namespace Brivabex.Infrastructure.Maps
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     #region Top Nav Bar Map Base
 
     internal sealed class TopNavBarMap : TopNavBarMapBase<Views>

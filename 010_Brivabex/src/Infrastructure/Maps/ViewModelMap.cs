@@ -23,6 +23,8 @@ using Prism.Events;
 
 namespace Brivabex.Infrastructure.Maps
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     #region View Model Map
 
     internal sealed class ViewModelMap : ViewModelMapBase<Views>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using Belrador.Common.Directories;
 using Belrador.Common.Modules.SplashScreen;
-using Belrador.Common.ViewModels;
 using Belrador.Instruments.AutoSamplers.E7650.ViewModels;
 using Belrador.Instruments.AutoSamplers.Rotary;
 using Belrador.Instruments.AutoSamplers.Rotary.Configuration;
@@ -14,7 +13,6 @@ using Belrador.SL2.Controllers;
 using Belrador.SL2.Factories;
 using Belrador.SL2.Interfaces;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Infrastructure.Events.SequenceEvents;
 using Brivabex.Infrastructure.Models;
 using Brivabex.Models.Instruments.E7200.Multi;
 using Brivabex.Models.Instruments.E7410;
@@ -25,12 +23,7 @@ using Brivabex.Modules.Override.Models;
 using Brivabex.Modules.Override.ViewModels;
 using Brivabex.Modules.Sequence.Models;
 using Ftdi = Belrador.Ftdi.BelradorFtdi;
-using Brivabex.Models.Instruments.E7200.Single;
-using Brivabex.Modules.Override.Models.Interfaces;
-using Brivabex.Modules.Valves.Models.Single;
-using Brivabex.Modules.Valves.ViewModels;
 using Prism.Events;
-using Brivabex.Infrastructure.Functions;
 
 namespace Brivabex.Models.Instruments
 {

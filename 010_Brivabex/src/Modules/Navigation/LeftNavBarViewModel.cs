@@ -8,6 +8,8 @@ using Prism.Events;
 
 namespace Brivabex.Modules.Navigation
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     /// <summary>
     /// Left navigation bar typed to the app's Views enum; all behavior is in the base class.
     /// </summary>

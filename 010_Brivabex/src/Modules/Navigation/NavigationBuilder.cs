@@ -10,6 +10,8 @@ using Prism.Events;
 
 namespace Brivabex.Modules.Navigation
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     /// <summary>
     /// Builds the navigation maps and view models. The base class calls the Build steps, and their
     /// order matters because later steps read fields earlier ones set.

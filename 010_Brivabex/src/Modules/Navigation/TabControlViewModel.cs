@@ -5,6 +5,8 @@ using Prism.Events;
 
 namespace Brivabex.Modules.Navigation
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     /// <summary>
     /// Tab control for the Views enum, built from the shared static TabControlMap and this app's
     /// view models.

@@ -1,6 +1,4 @@
 using Belrador.SL2.Interfaces;
-using Belrador.SL2.Interfaces.Services;
-using Belrador.SL2.Services;
 
 namespace Brivabex.Models.Instruments.E7650
 {

@@ -4,7 +4,6 @@ namespace Brivabex.Modules.ApplicationStatus.ViewModels
 
 	using System;
 	using Belrador.MVVM.Events;
-	using Belrador.IMS.Service;
 	using Belrador.MVVM;
 	using Belrador.Common.Modules;
 	using Prism.Commands;
@@ -12,7 +11,6 @@ namespace Brivabex.Modules.ApplicationStatus.ViewModels
 	using Belrador.SLX.Events;
 	using System.Windows;
 	using Belrador.Common.Modules.ApplicationStatus.Events;
-	using Belrador.Common.Events;
 	using Belrador.Common.Modules.ApplicationStatus.ViewModels;
 	using Brivabex.Infrastructure.ViewModels;
 	

@@ -4,7 +4,6 @@ namespace Brivabex.Modules.BakeOut.Process
     using System.Diagnostics;
     using Belrador.Common.Modules.Process;
     using Brivabex.Infrastructure;
-    using Brivabex.Infrastructure.Data.BakeOut_LogEntries;
     using Brivabex.Infrastructure.Directories;
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Infrastructure.Models;

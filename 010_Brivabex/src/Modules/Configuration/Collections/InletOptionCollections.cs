@@ -1,11 +1,9 @@
 using Belrador.MVVM.Models.Base;
-using Belrador.MVVM.Views.Interfaces;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Events;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Models;
 using Prism.Events;
-using Prism.Regions;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;

@@ -5,7 +5,6 @@ using Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7016D;
 using Belrador.Instruments.AutoSamplers.Rotary.ViewModels;
 using Belrador.MVVM.Commands;
 using Brivabex.Infrastructure.Extensions;
-using Brivabex.Infrastructure.StartUp;
 using Brivabex.Models.Instruments;
 using Brivabex.Modules.Configuration.ViewModels;
 using Prism.Events;

@@ -1,5 +1,4 @@
 using Belrador.MVVM.ViewModels.Base;
-using Brivabex.Models.Extensions;
 using Brivabex.Models.Instruments;
 using Brivabex.Modules.Configuration.Models;
 using Brivabex.Modules.Diagnostics.Modules.MasterCryoTest.Process;

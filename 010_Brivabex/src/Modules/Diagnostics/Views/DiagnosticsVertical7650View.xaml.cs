@@ -1,4 +1,3 @@
-using Belrador.Common.Modules.ApplicationStatus.Enums;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using Brivabex.Modules.Diagnostics.ViewModels;
-using Brivabex.Modules.Diagnostics.ViewModels.Automated;
-using Brivabex.Modules.Instrument.Imp;
 using Telerik.Windows.Data;
 
 namespace Brivabex.Modules.Diagnostics.Views

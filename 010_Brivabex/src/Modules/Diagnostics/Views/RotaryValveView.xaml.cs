@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Brivabex.Modules.Diagnostics.ViewModels;
-using Brivabex.Modules.Instrument.Imp;
 
 namespace Brivabex.Modules.Diagnostics.Views
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Brivabex.Modules.Diagnostics.ViewModels;
-using Brivabex.Modules.Instrument.Imp;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 
 namespace Brivabex.Modules.Diagnostics.Views

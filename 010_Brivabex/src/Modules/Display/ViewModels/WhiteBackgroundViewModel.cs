@@ -6,6 +6,8 @@ using Prism.Events;
 
 namespace Brivabex.Modules.Display.ViewModels
 {
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
     public sealed class WhiteBackgroundViewModel : BelradorViewModelBase
     {
         #region Constructors

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Belrador.Common.Modules.Users.Models;
 using Belrador.SL2;
 
 namespace Brivabex.Modules.Display.Views

@@ -2,7 +2,6 @@ using System;
 
 using Prism.Events;
 
-using Belrador.Common.Functions.Debugging;
 using Belrador.Common.Modules.Process;
 using Belrador.Logging;
 

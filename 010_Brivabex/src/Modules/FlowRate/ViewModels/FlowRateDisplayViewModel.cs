@@ -3,9 +3,7 @@ using System.ComponentModel;
 
 using Telerik.Windows.Controls;
 
-using Belrador.Common.Functions.Debugging;
 using Belrador.Common.Functions.Formats.Numerics;
-using Belrador.Common.Functions.Threading;
 using Belrador.Common.Modules.FlowControl.Events;
 using Belrador.Common.Modules.FlowControl.Interfaces;
 using Belrador.MVVM.ViewModels.Base;

@@ -2,7 +2,6 @@ using System;
 using Belrador.MVVM.Interfaces;
 using Belrador.MVVM.Models;
 using Belrador.MVVM.Models.Base;
-using Belrador.MVVM.Models.FileIO.Attributes;
 
 namespace Brivabex.Modules.LeakCheck.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Belrador.Common.Modules.Signals.Models.Abstract;
 
 namespace Brivabex.Modules.LeakCheck.Models
 {

@@ -2,7 +2,6 @@
 
 using System.Windows.Controls;
 
-using Brivabex.Modules.Methods.View_Models;
 using Telerik.Windows.Controls;
 
 #endregion

@@ -10,17 +10,14 @@ namespace Brivabex.Modules.Mpt.Process
     using Belrador.Common.Data.E7200.Enums;
     using Belrador.Common.Data.Support;
     using Belrador.Common.Extensions.Format;
-    using Belrador.Common.Logging;
     using Belrador.Common.Modules.Process;
     using Belrador.Common.Modules.Sequence.Enums;
     using Belrador.Instruments.AutoSamplers.E7650;
     using Belrador.IMS.Enums;
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Infrastructure.Extensions;
-    using Brivabex.Infrastructure.Logging;
     using Brivabex.Modules.Configuration.ViewModels;
     using Brivabex.Modules.Method.Models.Mpt;
-    using Brivabex.Modules.Methods.Exceptions;
     using Brivabex.Modules.Methods.Models;
     using Brivabex.Modules.Methods.ViewModels.Mpt;
     using Brivabex.Modules.Mpt.Process.Parameters;

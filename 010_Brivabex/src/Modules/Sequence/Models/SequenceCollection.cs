@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Belrador.MVVM.Models.Base;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Modules.Sequence.Properties;
 using Belrador.IMS;
 using Belrador.Common.Modules.Sequence.Enums;
 

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using Belrador.Common.Modules.Sequence.Enums;
 using Belrador.Common.Modules.Sequence.Models;
 using Belrador.IMS;
-using Brivabex.Common.Models;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Sequence.Validation;

@@ -4,14 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Belrador;
 using Belrador.Common.Collections.OptionModels;
-using Belrador.Common.Modules.Methods.Models;
 using Belrador.IMS;
 using Belrador.MVVM.Models;
 using Belrador.MVVM.Models.Base;
-using Belrador.MVVM.Services;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Modules.Sequence.Properties;
 using Belrador.MVVM.Interfaces;
 
 namespace Brivabex.Modules.Sequence.Models

@@ -17,7 +17,6 @@ namespace Brivabex.Modules.Sequence.ViewModels
     using Belrador.Common.Modules.Sequence.ViewModels;
     using Belrador.MVVM.Collections;
     using Belrador.MVVM.Commands;
-    using Belrador.MVVM.Helpers;
 
     using global::Brivabex.Infrastructure.Directories;
     using global::Brivabex.Infrastructure.Enums;
@@ -27,7 +26,6 @@ namespace Brivabex.Modules.Sequence.ViewModels
     using global::Brivabex.Modules.Sequence.Models;
     using global::Brivabex.Modules.Sequence.Validation;
 
-    using Microsoft.Practices.ObjectBuilder2;
 
     using Prism.Events;
 

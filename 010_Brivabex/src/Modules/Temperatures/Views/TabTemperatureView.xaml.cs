@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Windows.Controls;
-using Prism.Regions;
 
 using Brivabex.Modules.Temperatures.Models;
 

@@ -21,13 +21,13 @@ namespace Brivabex.Modules.ValveCalibration.Process
     {
         #region [ Fields ]
 
-        private Models.Core.Core _Core;
+        private Brivabex.Models.Core.Core _Core;
 
         #endregion [ Fields ]
 
         #region [ Constructors ]
 
-        internal ValveCalibrationProcess(IEventAggregator eventAggregator, Models.Core.Core core)
+        internal ValveCalibrationProcess(IEventAggregator eventAggregator, Brivabex.Models.Core.Core core)
             : base(eventAggregator, "ValveCalibrationProcess", "Default", true)
         {
             _Core = core;

@@ -1,5 +1,4 @@
 using Belrador.Common.Data.E7200.Enums;
-using Belrador.Common.Data.E7200.Models.Base;
 using Belrador.Common.Data.E7200.Models.Parameters;
 using Belrador.Common.Enums;
 using Belrador.Common.Extensions;
@@ -13,7 +12,6 @@ using Belrador.Logging;
 using Belrador.SL2;
 using Belrador.SL2.Interfaces;
 using Brivabex.Models.Instruments.E7200.Multi;
-using Brivabex.Infrastructure.Base;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;

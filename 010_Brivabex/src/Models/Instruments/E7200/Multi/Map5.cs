@@ -1,8 +1,5 @@
 using System;
-using Brivabex.ViewModels.Interfaces;
 using Belrador.SL2;
-using Belrador.Common.Data.Caching;
-using Belrador.Serialize;
 using Brivabex.Infrastructure.Interfaces;
 using Brivabex.Infrastructure.ViewModels;
 using Brivabex.Infrastructure.Directories;

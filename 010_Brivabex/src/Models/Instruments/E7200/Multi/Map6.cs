@@ -1,7 +1,4 @@
-using Brivabex.ViewModels.Interfaces;
 using Belrador.SL2;
-using Belrador.Common.Data.Caching;
-using Belrador.Serialize;
 using Belrador.Instruments.Configurations.Base;
 using Brivabex.Infrastructure.Interfaces;
 using Brivabex.Infrastructure.ViewModels;

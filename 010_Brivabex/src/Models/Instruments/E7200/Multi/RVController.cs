@@ -1,4 +1,3 @@
-using Belrador.Common.Events;
 using Belrador.Instruments.AutoSamplers.Rotary.Events;
 using Belrador.IMS.Controllers;
 using Belrador.IMS.Enums;

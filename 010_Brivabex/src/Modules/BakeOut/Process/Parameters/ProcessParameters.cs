@@ -1,10 +1,7 @@
 namespace Brivabex.Modules.BakeOut.Process.Parameters
 {
-    using Belrador.Common.Models.SQL;
     using Belrador.Common.Modules.Process;
     using Brivabex.Infrastructure;
-    using Brivabex.Infrastructure.Data;
-    using Brivabex.Infrastructure.Data.BakeOut_LogEntries;
     using Brivabex.Infrastructure.Models;
     using Belrador.Instruments.AutoSamplers.E7650.Enums;
     using Brivabex.Modules.Configuration.Models;

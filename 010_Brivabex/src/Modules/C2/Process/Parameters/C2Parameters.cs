@@ -1,10 +1,7 @@
 namespace Brivabex.Modules.C2.Process.Parameters
 {
-    using Belrador.Common.Models.SQL;
     using Belrador.Common.Modules.Process;
     using Brivabex.Infrastructure;
-    using Brivabex.Infrastructure.Data;
-    using Brivabex.Infrastructure.Data.CTS_C2;
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Infrastructure.Models;
     using Belrador.Instruments.AutoSamplers.E7650.Enums;

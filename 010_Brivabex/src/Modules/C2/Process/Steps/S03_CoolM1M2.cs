@@ -3,7 +3,6 @@ using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.C2.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using System;
-using static Brivabex.Models.Core.Enums.GlobalEnums;
 
 namespace Brivabex.Modules.C2.Process.Steps
 {

@@ -5,7 +5,6 @@ using Brivabex.Infrastructure.Utils;
 using Brivabex.Modules.C2.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using System;
-using static Brivabex.Models.Core.Enums.GlobalEnums;
 
 namespace Brivabex.Modules.C2.Process.Steps
 {

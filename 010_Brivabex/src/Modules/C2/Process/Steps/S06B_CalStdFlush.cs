@@ -2,7 +2,6 @@ using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.C2.Process.Parameters;
 using Brivabex.Models.Core.Base;
-using static Brivabex.Models.Core.Enums.GlobalEnums;
 
 namespace Brivabex.Modules.C2.Process.Steps
 {

@@ -7,7 +7,6 @@ using Brivabex.Models.Core.Base;
 using System;
 using System.Threading;
 using System.Diagnostics;
-using static Brivabex.Models.Core.Enums.GlobalEnums;
 
 namespace Brivabex.Modules.C2.Process.Steps
 {

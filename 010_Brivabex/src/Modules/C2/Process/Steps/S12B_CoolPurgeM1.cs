@@ -2,7 +2,6 @@ namespace Brivabex.Modules.C2.Process.Steps
 {
     using Brivabex.Modules.C2.Process.Parameters;
     using global::Brivabex.Models.Core.Base;
-    using global::Brivabex.Models.Status;
     using System;
 
     /// <summary>

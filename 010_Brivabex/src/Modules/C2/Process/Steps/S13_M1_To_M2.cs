@@ -6,8 +6,6 @@ namespace Brivabex.Modules.C2.Process.Steps
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Modules.C2.Process.Parameters;
     using global::Brivabex.Models.Core.Base;
-    using global::Brivabex.Models.Status;
-    using global::Brivabex.Modules.Common.Analysis;
     using System;
 
     /// <summary>

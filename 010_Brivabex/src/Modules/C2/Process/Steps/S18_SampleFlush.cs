@@ -1,6 +1,5 @@
 namespace Brivabex.Modules.C2.Process.Steps
 {
-    using Belrador.IMS.Entities;
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Infrastructure.Models;
     using Belrador.Instruments.AutoSamplers.E7650.Enums;

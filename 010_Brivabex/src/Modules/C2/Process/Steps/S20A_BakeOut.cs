@@ -1,5 +1,6 @@
 namespace Brivabex.Modules.C2.Process.Steps
 {
+    using System;
     using Brivabex.Infrastructure;
     using Brivabex.Infrastructure.Enums;
     using Brivabex.Models.Core.Base;

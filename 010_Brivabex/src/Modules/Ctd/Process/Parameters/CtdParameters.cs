@@ -3,7 +3,6 @@
 using Belrador.Common.Modules.Process;
 using Brivabex.Infrastructure.Models;
 using Brivabex.Modules.Configuration.Models;
-using Brivabex.Modules.Instrument.TemperatureZones.Models.Temperature;
 using Brivabex.Modules.Method.Models.Ctd;
 
 #endregion // Namespace Imports

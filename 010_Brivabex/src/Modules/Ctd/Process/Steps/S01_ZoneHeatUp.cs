@@ -1,4 +1,3 @@
-using Belrador.SL2.Extensions;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;

@@ -1,4 +1,3 @@
-using Belrador.SL2.Extensions;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Models.Core.Base;

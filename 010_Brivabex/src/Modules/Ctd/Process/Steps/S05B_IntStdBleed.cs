@@ -1,6 +1,5 @@
 using System;
 using Belrador.Common.Extensions.Format;
-using Belrador.SL2.Extensions;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Core.Base;

@@ -1,7 +1,6 @@
 using System;
 using Belrador.Common.Data.E7200.Enums;
 using Belrador.IMS.Enums;
-using Belrador.SL2.Extensions;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Utils;

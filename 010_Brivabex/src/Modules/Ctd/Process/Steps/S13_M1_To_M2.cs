@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Belrador.Common.Data.E7200.Enums;
 using Belrador.Common.Modules.Process;
 using Belrador.SL2.Interfaces;
-using Brivabex.Configuration.Models.PropertySets.DataSettings;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Events;
 using Brivabex.Infrastructure.Extensions;
@@ -13,7 +12,6 @@ using Brivabex.Modules.Ctd.Process;
 using Brivabex.Modules.Ctd.Process.Parameters;
 using Belrador.MVVM.Commands;
 using Belrador.SL2.Models.Base;
-using Brivabex.Infrastructure.CoreExtension;
 
 namespace Brivabex.Modules.Ctd.Process.Steps
 {

@@ -5,7 +5,6 @@ using Brivabex.Infrastructure.Interfaces;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Ctd.Process;
 using Brivabex.Modules.Ctd.Process.Parameters;
-using Brivabex.Infrastructure.CoreExtension;
 
 
 namespace Brivabex.Modules.Ctd.Process.Steps

@@ -6,7 +6,6 @@ using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Ctd.Process;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Modules.Ctd.Process.Parameters;
-using Brivabex.Infrastructure.CoreExtension;
 
 
 namespace Brivabex.Modules.Ctd.Process.Steps

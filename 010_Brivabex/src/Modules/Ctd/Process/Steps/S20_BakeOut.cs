@@ -3,14 +3,9 @@
 using System.Diagnostics;
 using Belrador.Instruments.AutoSamplers.E7650.Enums;
 using Belrador.Instruments.Base.Enums;
-using Belrador.Logging.Infrastructure.Logger;
-using Belrador.Logging.Infrastructure.Logger.Interfaces;
 using Belrador.SL2.Models.Base;
-using Belrador.SL2.Models.Temperature;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Modules.Ctd.Models.Base;
 using Brivabex.Modules.Ctd.Process.Parameters;
-using Brivabex.Modules.Instrument.TemperatureZones.Models.Temperature;
 using Belrador.IMS.Enums;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Concurrent;

@@ -5,17 +5,8 @@ using System.Diagnostics;
 using Belrador.Instruments.AutoSamplers.Rotary.Models;
 using Belrador.Instruments.Base.Enums;
 using Belrador.SL2.Models.Base;
-using Belrador.SL2.Models.Temperature;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Infrastructure.Services;
-using Brivabex.Infrastructure.Utilities;
-using Brivabex.Modules.Communications.Models.Unicard.Models;
-using Brivabex.Modules.Core.ViewModels.RotaryValve;
-using Brivabex.Modules.Ctd.Models.Base;
-using Brivabex.Modules.Ctd.Models.Cryo.TransferLine;
-using Brivabex.Modules.Ctd.Models.Transfer;
 using Brivabex.Modules.Ctd.Process.Parameters;
-using Brivabex.Modules.Instrument.TemperatureZones.Models.Temperature;
 
 #endregion // Namespace Imports
 

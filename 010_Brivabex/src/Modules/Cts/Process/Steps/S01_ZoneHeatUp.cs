@@ -1,6 +1,5 @@
 using Belrador.IMS.Enums;
 using Belrador.SL2.Models.Base;
-using Belrador.SL2.TemperatureMonitor.Controllers.Delta;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Models.Steps.Base;
 using Brivabex.Models.Core.Base;

@@ -1,6 +1,5 @@
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Infrastructure.Models.Core.Base;
 using Brivabex.Infrastructure.Models.Steps.Base;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Cts.Process.Parameters;

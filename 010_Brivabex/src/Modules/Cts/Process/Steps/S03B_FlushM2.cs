@@ -1,6 +1,4 @@
-using Belrador.Common.Data.Cts;
 using Belrador.IMS.Enums;
-using Belrador.SL2.Common.Models.Sl2;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using System;

@@ -3,7 +3,6 @@ using Belrador.Common.Data.E7200.Enums;
 using Belrador.Common.Functions.Formats.Numerics;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Utils;
-using Brivabex.Modules.Cts.Interfaces;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using Belrador.IMS.Enums;

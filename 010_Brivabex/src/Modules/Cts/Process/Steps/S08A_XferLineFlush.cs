@@ -1,10 +1,7 @@
 using Belrador.IMS.Enums;
-using Belrador.SL2.Common.Models.Sl2;
-using Brivabex.Infrastructure.Configurations;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Modules.Cts.Process.Parameters;
-using Brivabex.Modules.Cts.Process.Valves;
 using Brivabex.Models.Core.Base;
 
 namespace Brivabex.Modules.Cts.Process.Steps

@@ -1,6 +1,5 @@
 using System;
 using Belrador.Common.Functions.Formats.Numerics;
-using Brivabex.Modules.Cts.Interfaces;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using Brivabex.Infrastructure.Enums;

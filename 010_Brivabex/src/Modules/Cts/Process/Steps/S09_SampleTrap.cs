@@ -4,7 +4,6 @@ using Belrador.Common.Functions.Formats.Numerics;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Utils;
-using Brivabex.Modules.Cts.Interfaces;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;
 

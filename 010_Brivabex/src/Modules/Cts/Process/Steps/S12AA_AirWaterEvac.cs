@@ -1,5 +1,4 @@
 using Belrador.IMS.Enums;
-using Belrador.SL2.Common.Models.Sl2;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;

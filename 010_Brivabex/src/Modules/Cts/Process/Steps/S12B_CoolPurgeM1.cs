@@ -1,8 +1,6 @@
 using Belrador.Common.Data.E7200.Enums;
-using Belrador.SL2.Common.Models.Sl2;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Cts.Process.Parameters;
-using Brivabex.Modules.Cts.Process.Valves;
 using Brivabex.Models.Core.Base;
 using System;
 

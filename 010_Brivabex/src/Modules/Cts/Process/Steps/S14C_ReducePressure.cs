@@ -1,8 +1,6 @@
 using Belrador.IMS.Enums;
-using Belrador.SL2.Common.Models.Sl2;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Cts.Process.Parameters;
-using Brivabex.Modules.Cts.Process.Valves;
 using Brivabex.Models.Core.Base;
 
 namespace Brivabex.Modules.Cts.Process.Steps

@@ -3,7 +3,6 @@ using Belrador.Instruments.AutoSamplers.E7650.Commands;
 using Belrador.Instruments.AutoSamplers.E7650.Enums;
 using Belrador.SL2.Controllers;
 using Brivabex.Infrastructure.Enums;
-using Brivabex.Infrastructure.Utility;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Cts.Process.Parameters;
 using System;

@@ -1,4 +1,3 @@
-using Belrador.SL2.Models.Compositions;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Models;
 using Brivabex.Infrastructure.Models.Steps.Base;

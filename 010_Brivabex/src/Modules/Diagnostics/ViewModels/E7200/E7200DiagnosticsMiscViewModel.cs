@@ -8,26 +8,13 @@ using Brivabex.Modules.Configuration.Models;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.Diagnostics.Collections.DropDownOptions;
 using Brivabex.Modules.Diagnostics.Modules.MasterCryoTest.Process;
-using Brivabex.Modules.Diagnostics.ViewModels.GasComponent;
-using Brivabex.Modules.Reports.ViewModels;
-using Brivabex.Modules.Runlog.ViewModels;
-using Brivabex.Modules.Specifications.ViewModels;
-using Brivabex.Modules.Tubing.ViewModels;
-using Brivabex.Modules.VocLibrary.ViewModels;
 using Brivabex.Models.Instruments;
 using Belrador.Logging;
 using Brivabex.Infrastructure;
-using Brivabex.Utility.WindowIdentifier;
 using Prism.Events;
-using Prism.Regions;
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using Belrador.Common.Modules.Reload.Publishers;
-using Brivabex.Infrastructure.Enums.Headings;
-using Belrador.SL2.Components;
-using Brivabex.Utility.ConcentrationCalculation.FTP.Common;
-using Brivabex.Utility.ConcentrationCalculation.FTP.Canister;
 
 namespace Brivabex.Modules.Diagnostics.ViewModels.E7200
 {

@@ -1,5 +1,4 @@
 using Brivabex.Modules.Diagnostics.Collections.DropDownOptions;
-using Brivabex.Modules.Diagnostics.Messages;
 using Belrador.MVVM.Commands;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Brivabex.Infrastructure.Events;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Modules.IdleSetpoints.Process.Parameters;
 using Brivabex.Models.Core.Base;
-using Brivabex.Models.System;
 
 namespace Brivabex.Modules.IdleSetpoints.Process.Steps
 {

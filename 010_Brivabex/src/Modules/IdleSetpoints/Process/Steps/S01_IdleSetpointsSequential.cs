@@ -4,7 +4,6 @@ using Belrador.Common.Data.E7200.Models;
 using Belrador.Common.Enums;
 using Belrador.Common.Extensions;
 using Belrador.Common.Modules.FlowControl;
-using Belrador.Common.Modules.RangeControl;
 using Belrador.Common.Modules.StepStatus.Events;
 using Belrador.Instruments.AutoSamplers.Rotary.Enums;
 

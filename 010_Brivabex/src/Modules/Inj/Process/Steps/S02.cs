@@ -4,9 +4,7 @@ using Brivabex.Infrastructure.Models;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Inj.Process;
 using Brivabex.Modules.Inj.Process.Parameters;
-using Brivabex.Modules.Inj.Process.Setpoints;
 using Brivabex.Modules.Inj.Process.Steps.Base;
-using Belrador.Common.Feature.ZoneTempControl.Models;
 using Belrador.Common.Modules.Process;
 
 using System;

@@ -2,11 +2,8 @@ using Belrador.Common.Controls;
 using Belrador.Common.Data;
 using Belrador.Common.Data.E7200.Models;
 using Belrador.Common.Modules.Sequence;
-using Belrador.Common.Modules.Sequence.Structures;
 using Belrador.Common.Modules.Timers;
 using Belrador.IMS.Enums;
-using Belrador.SL2.Sensors.PressureSensors;
-using Belrador.SL2.Sensors.VoltageSensors;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Models.Core.Base;
@@ -19,8 +16,6 @@ using System;
 
 using Brivabex.Infrastructure.Converters;
 using Brivabex.Infrastructure.Models.Steps.Base;
-using Brivabex.Infrastructure.Models.Steps.MoveValve.Base;
-using Belrador.IMS.Status;
 
 namespace Brivabex.Modules.LeakCheck.Process.Steps
 {

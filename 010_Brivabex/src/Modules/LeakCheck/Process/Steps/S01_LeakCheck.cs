@@ -3,7 +3,6 @@ using Belrador.Common.Modules.Sequence.Enums;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Models.Steps.MoveValve;
 using Brivabex.Modules.LeakCheck.Process.Parameters;
-using Brivabex.Infrastructure.Models.Steps.MoveValve.Base;
 using Brivabex.Models.Core.Base;
 using System;
 using System.Linq;

@@ -1,9 +1,6 @@
-using Belrador.Common.Modules.Signals.Models.Abstract;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
-using Brivabex.Infrastructure.Process.Steps;
-using Brivabex.Infrastructure.ViewModels.Methods.Properties;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.LeakCheck.Process.Parameters;
 

@@ -1,6 +1,5 @@
 using Brivabex.Infrastructure.Models.Steps.MoveValve;
 using Brivabex.Modules.LeakCheck.Process.Parameters;
-using Brivabex.Infrastructure.Models.Steps.MoveValve.Base;
 using Brivabex.Models.Core.Base;
 using System;
 using Belrador.Common.Modules.Timers;

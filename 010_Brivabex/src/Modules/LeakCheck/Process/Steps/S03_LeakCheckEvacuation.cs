@@ -3,14 +3,12 @@ using Belrador.Common.Modules.Sequence.Enums;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Models.Steps.MoveValve;
 using Brivabex.Modules.LeakCheck.Process.Parameters;
-using Brivabex.Infrastructure.Models.Steps.MoveValve.Base;
 using Brivabex.Models.Core.Base;
 using System;
 using Belrador.Common.Data.E7200.Models;
 using Belrador.Common.Modules.Timers;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Enums;
-using Belrador.Common.Instruments.Enums;
 
 namespace Brivabex.Modules.LeakCheck.Process.Steps
 {

@@ -6,7 +6,6 @@ using Brivabex.Infrastructure.Directories;
 using Brivabex.Modules.Method.Models.Ctd;
 using Belrador.MVVM.ViewModels;
 using Belrador.MVVM.ViewModels.Base;
-using Brivabex.Modules.Method.Converters;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.Configuration.Models;

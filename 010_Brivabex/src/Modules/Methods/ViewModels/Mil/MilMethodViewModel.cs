@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Belrador.Common.Data.E7200.Data;
 using Belrador.MVVM.Commands;
 using Belrador.MVVM.ViewModels;
 using Belrador.MVVM.ViewModels.Base;

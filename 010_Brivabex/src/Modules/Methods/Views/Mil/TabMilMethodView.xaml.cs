@@ -3,8 +3,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Brivabex.Modules.Methods.View_Models.Mil;
-using Brivabex.Modules.Methods.View_Models;
 using Telerik.Windows.Controls;
 
 

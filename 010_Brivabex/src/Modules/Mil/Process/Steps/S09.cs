@@ -3,7 +3,6 @@
 
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Core.Base;
-using Brivabex.Models.Hardware.Hardware7200;
 using Brivabex.Modules.Mil.Process.Parameters;
 using Belrador.SL2;
 

@@ -6,15 +6,10 @@ using Belrador.IMS;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
-using Brivabex.Modules.Maintenance.Process.Data;
 using Brivabex.Modules.Mpt.Process.Parameters;
-using Brivabex.Modules.Sequence.Process.Data;
 using Belrador.Common.Data.E7200.Enums;
-using Belrador.Common.Structs;
 using Brivabex.Infrastructure.Utils;
 using Brivabex.Models.Core.Base;
-using Brivabex.Models.Core.Implementations;
-using Belrador.FTDI;
 using Belrador.SL2.Models.Base;
 
 namespace Brivabex.Modules.Mpt.Process.Steps

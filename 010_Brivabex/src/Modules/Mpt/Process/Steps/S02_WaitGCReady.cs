@@ -1,4 +1,3 @@
-using Belrador.FTDI;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Utils;
 using Brivabex.Models.Core.Base;

@@ -1,14 +1,11 @@
 using System;
 using Belrador.Common.Data.E7200.Enums;
-using Belrador.Common.Models;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Utils;
 using Brivabex.Models.Core.Base;
-using Brivabex.Models.Maintenance.Process;
 using Brivabex.Modules.Mpt.Process.Parameters;
 using Belrador.IMS;
 using Belrador.IMS.Enums;
-using Belrador.FTDI;
 using SL2 = Belrador.SL2;
 
 namespace Brivabex.Modules.Mpt.Process.Steps

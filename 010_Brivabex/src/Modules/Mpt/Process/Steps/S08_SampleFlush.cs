@@ -1,10 +1,7 @@
 using Belrador.Common.Data.E7200.Enums;
-using Belrador.Common.Functions.Threading;
 using Belrador.IMS.Enums;
-using Brivabex.Infrastructure.Conversions;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
-using Brivabex.Infrastructure.Sized.Data.Global_Method;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Mpt.Process.Parameters;
 using System.Diagnostics;

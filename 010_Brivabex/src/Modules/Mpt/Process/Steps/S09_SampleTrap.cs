@@ -1,10 +1,8 @@
 using Belrador.Common.Data.E7200.Enums;
 using Belrador.Common.Functions.Formats.Numerics;
-using Belrador.Common.Functions.Hardware.Paths;
 using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
-using Brivabex.Infrastructure.Sized.Data.Global_Method;
 using Brivabex.Infrastructure.Utils;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Mpt.Process.Parameters;

@@ -4,7 +4,6 @@ using Belrador.IMS.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.Mpt.Process.Parameters;
-using Brivabex.Utilities.FlowControl;
 using System;
 
 namespace Brivabex.Modules.Mpt.Process.Steps

@@ -1,4 +1,3 @@
-using Brivabex.Infrastructure.Descriptors;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Mpt.Process.Parameters;
 using System;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using Belrador.Common.Controls.Indicators;
 using Belrador.MVVM.ViewModels.Base;
 using Brivabex.Modules.Diagnostics.Infrastructure.Enums;
-using Brivabex.Modules.Diagnostics.Infrastructure.Interfaces;
 using Brivabex.Modules.Diagnostics.Modules.Automated.Infrastructure.Enums;
 using Brivabex.Modules.Diagnostics.Modules.Automated.Infrastructure.Interfaces;
 

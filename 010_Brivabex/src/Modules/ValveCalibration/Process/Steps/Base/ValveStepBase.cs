@@ -28,7 +28,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.Base
 
         #region [ Constructors ]
 
-        internal ValveStepBase(Models.Core.Base.CoreBase core, ProcessParameters parameters, string currentEvent)
+        internal ValveStepBase(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters, string currentEvent)
             : base(core, parameters, currentEvent)
         {
             // Holds only the last ten readings; the stall steps look at the newest two.

@@ -14,7 +14,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.LoopValve
     {
         #region [ Constructors ]
 
-        internal S01InlineStall(Models.Core.Base.CoreBase core, ProcessParameters parameters)
+        internal S01InlineStall(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters)
             : base(core, parameters, "ValveCalibration")
         {
         }

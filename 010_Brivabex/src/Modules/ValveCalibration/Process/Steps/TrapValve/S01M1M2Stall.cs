@@ -15,7 +15,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.TrapValve
     {
         #region [ Constructors ]
 
-        internal S01M1M2Stall(Models.Core.Base.CoreBase core, ProcessParameters parameters)
+        internal S01M1M2Stall(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters)
             : base(core, parameters, "ValveCalibration")
         {
             base.TimeOutMinutes = 60;

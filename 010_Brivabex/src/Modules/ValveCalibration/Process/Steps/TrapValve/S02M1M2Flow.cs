@@ -14,7 +14,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.TrapValve
     {
         #region [ Constructors ]
 
-        internal S02M1M2Flow(Models.Core.Base.CoreBase core, ProcessParameters parameters)
+        internal S02M1M2Flow(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters)
             : base(core, parameters, "ValveCalibration")
         {
             base.TimeOutMinutes = 60;

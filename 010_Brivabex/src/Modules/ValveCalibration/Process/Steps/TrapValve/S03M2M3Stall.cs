@@ -15,7 +15,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.TrapValve
     {
         #region [ Constructors ]
 
-        internal S03M2M3Stall(Models.Core.Base.CoreBase core, ProcessParameters parameters)
+        internal S03M2M3Stall(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters)
             : base(core, parameters, "ValveCalibration")
         {
             base.TimeOutMinutes = 60;

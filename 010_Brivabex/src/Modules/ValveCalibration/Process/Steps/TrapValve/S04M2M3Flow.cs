@@ -14,7 +14,7 @@ namespace Brivabex.Modules.ValveCalibration.Process.Steps.TrapValve
     {
         #region [ Constructors ]
 
-        internal S04M2M3Flow(Models.Core.Base.CoreBase core, ProcessParameters parameters)
+        internal S04M2M3Flow(Brivabex.Models.Core.Base.CoreBase core, ProcessParameters parameters)
             : base(core, parameters, "ValveCalibration")
         {
             base.TimeOutMinutes = 60;
