@@ -14,7 +14,6 @@ using Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032D;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Belrador.Instruments.AutoSamplers.Rotary.Models;
 using Belrador.MVVM.Models.Base;
-using Belrador.SL2.Controllers.Base;
 using Belrador.SL2.Factories;
 using Belrador.SL2.Interfaces;
 using Prism.Events;

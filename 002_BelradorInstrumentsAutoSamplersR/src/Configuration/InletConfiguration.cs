@@ -43,6 +43,13 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Configuration
     public class ConfigurationItem
     {
         /// <summary>
+        /// An inlet of the given type with no override and no ports (the default instruments).
+        /// </summary>
+        public ConfigurationItem(RotaryInletTypes inletType) : this(inletType, false, 0, 0)
+        {
+        }
+
+        /// <summary>
         /// The two-way valve comport defaults to 0 when not supplied.
         /// </summary>
         public ConfigurationItem(RotaryInletTypes inletType, bool isOverrideEnabled, byte unicardComport, byte valveComport, byte twoWayValveComport = 0)

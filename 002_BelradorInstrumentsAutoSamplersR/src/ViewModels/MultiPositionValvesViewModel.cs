@@ -3,7 +3,6 @@ using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Belrador.SL2.ViewModels.Base;
 using Belrador.SLX.Events;
 using Prism.Events;
-using Boards = Belrador.Common.Globals.Boards;
 
 namespace Belrador.Instruments.AutoSamplers.Rotary.ViewModels
 {

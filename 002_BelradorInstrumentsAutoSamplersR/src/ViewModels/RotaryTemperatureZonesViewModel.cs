@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using Belrador.Common.Globals;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Belrador.SL2.Interfaces;
 using Belrador.SL2.ViewModels.Base;

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Prism.Events;
-using Boards = Belrador.Common.Globals.Boards;
 using Belrador.SL2.ViewModels.Base;
 using Belrador.SLX.Events;
 

@@ -7,5 +7,10 @@ namespace Belrador.Instruments.AutoSamplers.E7650.Enums {
         Disabled,
         Standard,
         Mixing,
+
+        /// <summary>
+        /// No oven fitted: the same as Disabled (the fixed positions drop the oven tray for it).
+        /// </summary>
+        None = Disabled,
     }
 }

@@ -1,5 +1,4 @@
 using Belrador.Common.Enums;
-using Belrador.Instruments.AutoSamplers.Rotary.Behaviors;
 using Belrador.Instruments.AutoSamplers.Rotary.Enums;
 using Belrador.Instruments.AutoSamplers.Rotary.Events;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;

@@ -2,11 +2,9 @@ using Belrador.Instruments.AutoSamplers.Rotary.Instruments.Base;
 using Belrador.Instruments.AutoSamplers.Rotary.Enums;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces.E7032D;
-using Belrador.SL2.Channels;
 using Belrador.SL2.Controllers;
 using Belrador.SL2.Interfaces;
 using Belrador.SL2.Models.Base;
-using Belrador.SL2.ValidationRules;
 
 namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032D
 {

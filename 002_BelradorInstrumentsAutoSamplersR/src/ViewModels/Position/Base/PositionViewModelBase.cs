@@ -1,6 +1,5 @@
 using Belrador.MVVM.Models.Base;
 using Prism.Events;
-using Boards = Belrador.Common.Globals.Boards;
 
 namespace Belrador.Instruments.AutoSamplers.Rotary.ViewModels.Position.Base
 {
