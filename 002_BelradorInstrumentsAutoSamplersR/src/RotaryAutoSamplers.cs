@@ -41,9 +41,9 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
         /// Only fields and the two default 7032 instruments are set here. The inlets themselves
         /// exist only after Start, so members that touch Inlet1 to Inlet3 must not run before it.
         /// </summary>
-        public RotaryAutoSamplers(IEventAggregator eventAggregator, InletConfiguration inletConfiguration, IPaths paths, bool isTestMode = false) : base(eventAggregator)
+        public RotaryAutoSamplers(IEventAggregator eventAggregator, InletConfiguration configurationItem, IPaths paths, bool isTestMode = false) : base(eventAggregator)
         {
-            _InletConfiguration = inletConfiguration;
+            _InletConfiguration = configurationItem;
             _CalibrationPath = paths.Calibration;
             _SettingsPath = paths.Configuration;
             _LogDirectory = paths.Logs;

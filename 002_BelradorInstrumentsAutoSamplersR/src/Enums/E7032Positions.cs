@@ -39,5 +39,10 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
         TwoFourteen,
         TwoFifteen,
         TwoSixteen,
+
+        /// <summary>
+        /// No position selected.
+        /// </summary>
+        NULL = Unknown,
     }
 }

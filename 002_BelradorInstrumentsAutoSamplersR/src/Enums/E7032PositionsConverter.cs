@@ -97,7 +97,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
         /// </summary>
         /// <param name="position">the 32-port position to convert</param>
         /// <returns>the equivelent 16-port position</returns>
-        public static E7016Positions GetE7016PositionFromE7032Position(E7032Positions position)
+        public static E7016Positions GetE7016PositionFromE7032Position(this E7032Positions position)
         {
             if (position == E7032Positions.Unknown)
                 return E7016Positions.Unknown;

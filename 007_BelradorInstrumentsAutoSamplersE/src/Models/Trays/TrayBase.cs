@@ -13,7 +13,7 @@ namespace Belrador.Instruments.AutoSamplers.E7650.Models.Trays
         /// <summary>
         /// Offset is applied only when this tray is loaded as tray B.
         /// </summary>
-        public TrayBase(TrayOptions tray, Point offset, bool isGlassTray)
+        public TrayBase(TrayOptions tray, Point offset, bool isGlassTray = false)
         {
             Tray = tray;
             Offset = offset;
