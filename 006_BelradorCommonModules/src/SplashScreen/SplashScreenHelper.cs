@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
@@ -166,6 +168,19 @@ namespace Belrador.Common.Modules.SplashScreen
         /// </summary>
         /// <param name="startUpStatus">The startup status to display on the splash screen.</param>
         public static void ShowStartUpStatus(string startUpStatus)
+        {
+            // Where the WPF runtime is not installed (the test machines) there is no splash screen.
+            try
+            {
+                SetStartUpStatus(startUpStatus);
+            }
+            catch (FileNotFoundException)
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void SetStartUpStatus(string startUpStatus)
         {
             if (SplashScreen == null)
             {
