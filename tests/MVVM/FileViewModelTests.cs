@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Belrador.MVVM.Models;
 using Belrador.MVVM.ViewModels.Base;
 using Prism.Mvvm;
@@ -51,7 +52,8 @@ namespace Brivabex.Tests.MVVM
                 var saved = new SampleViewModel(dir.Path + "/");
                 saved.Data.Setpoint = 275;
                 saved.Data.Name = "Bake";
-                Assert.True(saved.SaveToDefaultFile());
+                saved.SaveDefaultCommand.Execute(null);
+                Assert.True(SpinWait.SpinUntil(() => !saved.SaveDefaultCommand.IsBusy && File.Exists(saved.DefaultPath), 5000));
 
                 var loaded = new SampleViewModel(dir.Path + "/");
                 Assert.True(loaded.LoadDefaultFile());

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Belrador.Instruments.AutoSamplers.E7650.Models.Trays;
 
-using System.Windows;
 
 namespace Belrador.Instruments.AutoSamplers.E7650.Converters
 {

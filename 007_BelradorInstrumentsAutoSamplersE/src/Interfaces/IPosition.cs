@@ -1,5 +1,4 @@
 using Belrador.Instruments.AutoSamplers.E7650.Models.Trays;
-using System.Windows;
 
 namespace Belrador.Instruments.AutoSamplers.E7650.Interfaces
 {

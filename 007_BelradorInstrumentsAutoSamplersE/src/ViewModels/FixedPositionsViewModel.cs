@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows;
 using System.Windows.Data;
 using Belrador.IMS.Events;
 using Belrador.Instruments.AutoSamplers.E7650.Controllers;
@@ -12,6 +11,7 @@ using Belrador.Instruments.AutoSamplers.E7650.Interfaces;
 using Belrador.Instruments.AutoSamplers.E7650.Models;
 using Belrador.Instruments.AutoSamplers.E7650.Models.Trays;
 using Belrador.MVVM.Commands;
+using Belrador.MVVM.Utils.DesignMode;
 using Belrador.MVVM.ViewModels.Base;
 using Prism.Events;
 using Belrador.Common.Modules.ApplicationStatus.Publishers;
@@ -349,12 +349,12 @@ namespace Belrador.Instruments.AutoSamplers.E7650.ViewModels
       Model = new FixedPositionsModel();
 
       _CustomPositions = new ObservableCollection<Position>();
-      _CustomPositionsView = CollectionViewSource.GetDefaultView(_CustomPositions);
+      DesignModeHelper.RunWpf(() => _CustomPositionsView = CollectionViewSource.GetDefaultView(_CustomPositions));
 
       _CurrentPositions = new ObservableCollection<Position>();
       // Seeds the base fixed positions; the optional trays are added later from configuration.
       AddToCurrentPositions(new FixedPositions());
-      _CurrentPositionsView = CollectionViewSource.GetDefaultView(_CurrentPositions);
+      DesignModeHelper.RunWpf(() => _CurrentPositionsView = CollectionViewSource.GetDefaultView(_CurrentPositions));
 
       _EventAggregator = eventAggregator;
       // File extension and folder used when loading and saving custom positions.

@@ -6,6 +6,7 @@ using System.Linq;
 using BackgroundWorker = System.ComponentModel.BackgroundWorker;
 using System.ComponentModel;
 using Prism.Mvvm;
+using Belrador.MVVM.Utils.DesignMode;
 
 #pragma warning disable 1591
 
@@ -157,14 +158,22 @@ namespace Belrador.MVVM.Commands
         }
 
         /// <summary>
-        /// Runs the action through the application dispatcher; with no current application nothing
-        /// runs. Kept in its own method so that the callers load WPF only when they reach it (the
-        /// test machines have no WPF runtime).
+        /// Runs the action through the application dispatcher and tells whether it did; with no
+        /// current application, or no WPF runtime (the test machines), nothing runs.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void InvokeOnUI(Action action)
+        private static bool InvokeOnUI(Action action)
         {
-            System.Windows.Application.Current?.Dispatcher?.Invoke(action);
+            bool isInvoked = false;
+            DesignModeHelper.RunWpf(() =>
+            {
+                var dispatcher = System.Windows.Application.Current?.Dispatcher;
+                if (dispatcher == null)
+                    return;
+
+                dispatcher.Invoke(action);
+                isInvoked = true;
+            });
+            return isInvoked;
         }
 
         public void Disable()
@@ -237,11 +246,9 @@ namespace Belrador.MVVM.Commands
             RaisePropertyChanged(nameof(IsBusy));
 
             // When performed on UI, the worker thread blocks until the dispatcher has finished the
-            // action; otherwise the action runs on the worker thread. The returned task is not
-            // awaited in either case.
-            if (_IsPerformedOnUI)
-                InvokeOnUI(() => _executeMethod(e.Argument));
-            else
+            // action; otherwise, or with no application to dispatch to, the action runs on the
+            // worker thread. The returned task is not awaited in either case.
+            if (!_IsPerformedOnUI || !InvokeOnUI(() => _executeMethod(e.Argument)))
                 _executeMethod?.Invoke(e.Argument);
 
             e.Result = true;

@@ -263,11 +263,15 @@ namespace Belrador.MVVM.Models.Base
               }
           }
 
+        /// <summary>
+        /// The attributes are read from each property's own declaration, which leaves the
+        /// property's type unloaded: a view model's WPF-typed properties need no WPF runtime here.
+        /// </summary>
         private void LoadPropertiesToValidate(INotifyPropertyChanged entityToValidate)
           {
             List<PropertyInfo> validatableProperties = entityToValidate.GetType()
                                                                        .GetRuntimeProperties()
-                                                                       .Where(c => c.GetCustomAttributes(typeof(ValidationAttribute)).Any())
+                                                                       .Where(c => c.GetCustomAttributes(typeof(ValidationAttribute), true).Any())
                                                                        .ToList();
 
             // ToList never returns null, so in practice only an empty list reaches this return.
@@ -288,7 +292,7 @@ namespace Belrador.MVVM.Models.Base
           {
             List<PropertyInfo> validatableProperties = entityToValidate.GetType()
                                                                        .GetRuntimeProperties()
-                                                                       .Where(c => c.GetCustomAttributes(typeof(RangeAttribute)).Any())
+                                                                       .Where(c => c.GetCustomAttributes(typeof(RangeAttribute), true).Any())
                                                                        .ToList();
 
             if(validatableProperties == null || !validatableProperties.Any())

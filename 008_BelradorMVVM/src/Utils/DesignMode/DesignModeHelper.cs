@@ -1,36 +1,38 @@
+using System;
 using System.ComponentModel;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace Belrador.MVVM.Utils.DesignMode
 {
     /// <summary>
-    /// Tells whether the code runs inside a visual designer. Where the WPF runtime is not installed
-    /// (the test machines) there is no designer either, so the answer is false.
+    /// Tells whether the code runs inside a visual designer, and runs the calls into WPF that view
+    /// models make. Where the WPF runtime is not installed (the test machines) there is no designer
+    /// and no view, so such calls are skipped.
     /// </summary>
     public static class DesignModeHelper
     {
         public static bool IsInDesignMode()
         {
-            try
-            {
-                return GetIsInDesignMode();
-            }
-            catch (FileNotFoundException)
-            {
-                return false;
-            }
+            bool isInDesignMode = false;
+            // A temporary DependencyObject is used because the callers are not one themselves, and
+            // the design-mode query needs an element to read the attached property from.
+            RunWpf(() => isInDesignMode = DesignerProperties.GetIsInDesignMode(new DependencyObject()));
+            return isInDesignMode;
         }
 
         /// <summary>
-        /// A temporary DependencyObject is used because the callers are not one themselves, and the
-        /// design-mode query needs an element to read the attached property from.
+        /// The call is compiled on its own, so the caller does not load WPF before it is reached.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool GetIsInDesignMode()
+        public static void RunWpf(Action call)
         {
-            return DesignerProperties.GetIsInDesignMode(new DependencyObject());
+            try
+            {
+                call();
+            }
+            catch (FileNotFoundException)
+            {
+            }
         }
     }
 }
