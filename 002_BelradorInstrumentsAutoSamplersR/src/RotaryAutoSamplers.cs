@@ -14,7 +14,6 @@ using Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032D;
 using Belrador.Instruments.AutoSamplers.Rotary.Interfaces;
 using Belrador.Instruments.AutoSamplers.Rotary.Models;
 using Belrador.MVVM.Models.Base;
-using Belrador.SL2.Controllers.Base;
 using Belrador.SL2.Factories;
 using Belrador.SL2.Interfaces;
 using Prism.Events;
@@ -42,9 +41,9 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
         /// Only fields and the two default 7032 instruments are set here. The inlets themselves
         /// exist only after Start, so members that touch Inlet1 to Inlet3 must not run before it.
         /// </summary>
-        public RotaryAutoSamplers(IEventAggregator eventAggregator, InletConfiguration inletConfiguration, IPaths paths, bool isTestMode = false) : base(eventAggregator)
+        public RotaryAutoSamplers(IEventAggregator eventAggregator, InletConfiguration configurationItem, IPaths paths, bool isTestMode = false) : base(eventAggregator)
         {
-            _InletConfiguration = inletConfiguration;
+            _InletConfiguration = configurationItem;
             _CalibrationPath = paths.Calibration;
             _SettingsPath = paths.Configuration;
             _LogDirectory = paths.Logs;
