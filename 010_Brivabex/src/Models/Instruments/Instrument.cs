@@ -81,10 +81,10 @@ namespace Brivabex.Models.Instruments
 
         #region Properties
 
-        internal GCReady GCReady => this.Instrument7200.GCReady;
+        internal Infrastructure.Models.GCReady GCReady => this.Instrument7200.GCReady;
         internal LEDs LEDs => this.Instrument7200.LEDs;
         internal PressureSensors PressureSensors => this.Instrument7200.PressureSensors;
-        internal Valves Valves => this.Instrument7200.Valves;
+        internal Infrastructure.Models.Valves Valves => this.Instrument7200.Valves;
         internal VoltageSensors VoltageSensors => this.Instrument7200.VoltageSensors;
 
         #endregion Properties

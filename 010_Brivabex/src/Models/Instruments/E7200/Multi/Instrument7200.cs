@@ -4,12 +4,9 @@ using Belrador.Logging;
 using Belrador.IMS;
 using Belrador.IMS.Enums;
 using Belrador.SL2;
-using Belrador.Instruments.Base;
-using Belrador.Instruments.AutoSamplers.Base;
 using Prism.Events;
 using Belrador.Instruments.AutoSamplers.Rotary;
 using Belrador.Instruments.AutoSamplers.Rotary.Enums;
-using Belrador.Instruments.Base.Events;
 
 namespace Brivabex.Models.Instruments.E7200.Multi
 {

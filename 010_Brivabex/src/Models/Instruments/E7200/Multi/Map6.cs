@@ -1,5 +1,4 @@
 using Belrador.SL2;
-using Belrador.Instruments.Configurations.Base;
 using Brivabex.Infrastructure.Interfaces;
 using Brivabex.Infrastructure.ViewModels;
 using Brivabex.Infrastructure.Directories;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Belrador.Common.Extensions;
-using Belrador.Instruments.Configurations.Base;
 using Belrador.SL2.Controllers;
 using Belrador.SL2.Enums;
 using Belrador.SL2.Interfaces;

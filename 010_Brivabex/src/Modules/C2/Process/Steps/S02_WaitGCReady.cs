@@ -1,6 +1,4 @@
 using Belrador.IMS.Enums;
-using Belrador.Instruments.Controllers.Communications.Base;
-using Belrador.Instruments.Controllers.Diode;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Core.Base;
 using Brivabex.Modules.C2.Process.Parameters;

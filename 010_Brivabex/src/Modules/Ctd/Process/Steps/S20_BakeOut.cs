@@ -2,7 +2,6 @@
 
 using System.Diagnostics;
 using Belrador.Instruments.AutoSamplers.E7650.Enums;
-using Belrador.Instruments.Base.Enums;
 using Belrador.SL2.Models.Base;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Ctd.Process.Parameters;

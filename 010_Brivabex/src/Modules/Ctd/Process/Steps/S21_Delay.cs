@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics;
 using Belrador.Instruments.AutoSamplers.Rotary.Models;
-using Belrador.Instruments.Base.Enums;
 using Belrador.SL2.Models.Base;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Ctd.Process.Parameters;

@@ -1,5 +1,4 @@
 using Belrador.IMS.Enums;
-using Belrador.Instruments.AutoSamplers.E7650.Commands;
 using Belrador.Instruments.AutoSamplers.E7650.Enums;
 using Belrador.SL2.Controllers;
 using Brivabex.Infrastructure.Enums;

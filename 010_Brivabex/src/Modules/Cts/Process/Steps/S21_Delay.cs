@@ -1,7 +1,6 @@
 using Belrador.IMS;
 using Belrador.IMS.Controllers;
 using Belrador.IMS.Enums;
-using Belrador.Instruments.AutoSamplers.E7650.Commands;
 using Belrador.Instruments.AutoSamplers.E7650.Enums;
 using Belrador.SL2.Controllers;
 using Belrador.SL2.Models.Base;

@@ -1,4 +1,3 @@
-using Belrador.Instruments.Controllers;
 using Brivabex.Models.Instruments;
 using Belrador.MVVM.Commands;
 using Prism.Events;

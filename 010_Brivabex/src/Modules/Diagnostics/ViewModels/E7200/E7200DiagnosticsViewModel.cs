@@ -2,8 +2,6 @@ using System;
 using Brivabex.Models.Instruments;
 using Brivabex.Modules.Configuration.Models;
 using Brivabex.Modules.Diagnostics.Modules.MasterCryoTest.Process;
-using Belrador.Common.Modules.Navigation.ApplicationNavBar.ViewModels;
-using Belrador.Common.Modules.Navigation.ApplicationNavBar.ViewModels.Behaviors;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Enums;
 using Belrador.Common.Modules.Navigation.LeftNavBar.ViewModels;
 using Prism.Events;
