@@ -67,7 +67,7 @@ namespace Belrador.Common.Data.E7200.Enums
         /// <summary>
         /// "NONE" comes back for unmapped types; FromString maps it back to NONE as well.
         /// </summary>
-        public static String GetExtensionsString(MethodTypes methodType)
+        public static String GetExtensionsString(this MethodTypes methodType)
         {
             switch(methodType)
             {
