@@ -130,7 +130,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         /// Band control for Trap1 as in the Cts line, but positive setpoints use a small cryo value
         /// of 25 and negative ones add ExtraCryo to each tier.
         /// </summary>
-        protected void ControlHeater1(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlHeater1(double setpoint, byte heatermax = 25, int min_offset = 2, int max_offset = 2)
         {           
             Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetSetpoint(setpoint);
             bool positiveSetpoint = false;
@@ -228,7 +228,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         /// Band control for Trap2 with tiers 180, 90, 90 plus ExtraCryo for negative setpoints, and
         /// 25, 25, 10 for positive ones.
         /// </summary>
-        protected void ControlHeater2(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlHeater2(double setpoint, byte heatermax = 25, int min_offset = 2, int max_offset = 2)
         {
             Instrument.Instrument7200.TemperatureZones.Trap2.Controller.SetSetpoint(setpoint);
             bool positiveSetpoint = false;

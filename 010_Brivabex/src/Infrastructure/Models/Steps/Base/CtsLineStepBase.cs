@@ -77,7 +77,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         /// it Trap1 heating stops and cryo scales with the overage, below it cryo stops and Trap1
         /// heats up to heatermax.
         /// </summary>
-        protected void ControlHeater1(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlHeater1(double setpoint, byte heatermax = 25, int min_offset = 3, int max_offset = -1)
         {
             Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetSetpoint(setpoint);
             bool positiveSetpoint = false;
@@ -178,7 +178,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         /// Same band control as ControlHeater1 for Trap2, with its own cryo steps: 255 above 10,
         /// then 180, 90, 90 for negative setpoints.
         /// </summary>
-        protected void ControlHeater2(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlHeater2(double setpoint, byte heatermax = 25, int min_offset = 3, int max_offset = -1)
         {
             Instrument.Instrument7200.TemperatureZones.Trap2.Controller.SetSetpoint(setpoint);
             bool positiveSetpoint = false;

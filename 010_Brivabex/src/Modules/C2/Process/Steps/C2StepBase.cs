@@ -23,7 +23,7 @@ namespace Brivabex.Modules.C2.Process.Steps
         /// fan on above it, heater limit restored below it. The setpoint is written on every call
         /// before the band is checked.
         /// </summary>
-        protected void ControlC2Trap(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlC2Trap(double setpoint, byte heatermax = 25, int min_offset = 3, int max_offset = -1)
         {
             Instrument.Instrument7200.TemperatureZones.C2Trap.Controller.SetSetpoint(setpoint);
 
@@ -70,7 +70,7 @@ namespace Brivabex.Modules.C2.Process.Steps
         /// <summary>
         /// Same band control as ControlC2Trap, applied to the CryoTrap3 zone with the C2McctsFan.
         /// </summary>
-        protected void ControlC2Column(double setpoint, byte heatermax, int min_offset, int max_offset)
+        protected void ControlC2Column(double setpoint, byte heatermax = 25, int min_offset = 3, int max_offset = -1)
         {
             Instrument.Instrument7200.TemperatureZones.CryoTrap3.Controller.SetSetpoint(setpoint);
 

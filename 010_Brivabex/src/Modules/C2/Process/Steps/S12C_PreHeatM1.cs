@@ -81,7 +81,7 @@ namespace Brivabex.Modules.C2.Process.Steps
             // does not hold it up.
             this.IsEvacuatingReservoir(true);
             this.ControlTrap1();
-            this.ControlC2Column(this.Method.C2ColumnTrappingTemperature, onDegreesC: 10);
+            this.ControlC2Column(this.Method.C2ColumnTrappingTemperature, max_offset: 10);
 
             // bulk head
             this.Instrument.Instrument7200.TemperatureZones.M1BulkHead.Controller.SetSetpoint(this.Method.BulkHead1PreheatTemperature);

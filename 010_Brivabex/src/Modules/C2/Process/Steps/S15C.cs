@@ -46,7 +46,7 @@ namespace Brivabex.Modules.C2.Process.Steps
             // The master cryo valve is turned off for the timed separation and turned back on when
             // it ends.
             this.Valves.MasterCryoValve = false;
-            this.ControlC2Column(this.Method.C2ColumnSeperationTemperature, onDegreesC: 60);
+            this.ControlC2Column(this.Method.C2ColumnSeperationTemperature, max_offset: 60);
             this.Instrument.Instrument7200.TemperatureZones.C2Trap.Controller.SetHeaterMax(255);
             this.Instrument.Instrument7200.TemperatureZones.C2Trap.Controller.SetSetpoint(this.Method.C2PreheatTemperature);
 

@@ -47,14 +47,14 @@ namespace Brivabex.Modules.Cts.Process.Steps
 
         private void ControlTrap1()
         {
-            ControlHeater1(25, userGain: 25, dGain: 2, minimumHeaterLevel: 2);
+            ControlHeater1(25, 25, 2, 2);
         }
 
         private void ControlTrap2()
         {
             if (_M2Cooling) {
                 SetStatusByTemperature("S13B) Cooling M2", Instrument.Instrument7200.TemperatureZones.Trap2.Value, M2_COOLDOWN_TARGET);
-                ControlHeater2(M2_COOLDOWN_TARGET, userGain: 25, dGain: 2, minimumHeaterLevel: 2);
+                ControlHeater2(M2_COOLDOWN_TARGET, 25, 2, 2);
             }
             else {
                 SetStatusByTemperature("S13B) Heating M2", Instrument.Instrument7200.TemperatureZones.Trap2.Value, M2_BALLISTIC_TARGET);

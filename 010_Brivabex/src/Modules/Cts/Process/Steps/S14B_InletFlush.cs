@@ -30,7 +30,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                 if (!SetValvesAndGetSuccess(EightPortValvePositions.StandbyPositionNine, TrapValvePositions.M2M3, LoopValvePositions.Inline)) return;
                 Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetHeaterMax(0);
                 Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetSetpoint(25);
-                ControlHeater2(Method.Trap2M1M2Temperature - 10, userGain: 10, dGain: -3, minimumHeaterLevel: 1);
+                ControlHeater2(Method.Trap2M1M2Temperature - 10, 10, -3, 1);
                 if (Elapsed.TotalMinutes < _Duration) {
                     SetStatusByMinutes("Flushing Inlet Manifold", Elapsed.TotalMinutes, _Duration);
                     return;

@@ -34,7 +34,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                 // Heater max 0 disables the trap 1 heater, leaving its 25 setpoint without effect.
                 Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetHeaterMax(0);
                 Instrument.Instrument7200.TemperatureZones.Trap1.Controller.SetSetpoint(25);
-                ControlHeater2(Method.Trap2M1M2Temperature - 10, userGain: 10, dGain: -3, minimumHeaterLevel: 1);
+                ControlHeater2(Method.Trap2M1M2Temperature - 10, 10, -3, 1);
                 // Strictly above the target keeps bleeding; equal to the target ends the step.
                 if (PressureSensors.System.Value > _TargetPsia) {
                     Valves.CtsResIsoValve = true;
