@@ -337,7 +337,7 @@ namespace Brivabex.Modules.C2.Process
             Boolean isPositionValid = IsPositionValid(parameters);
             Boolean isVolumeValid = parameters.SequenceItem.SampleVolume > 0;
             Boolean isSampleHeated = parameters.Method.IsSampleHeated;
-            Boolean isHeatedModuleOn = parameters.Configuration.OvenType != OvenType.None;
+            Boolean isHeatedModuleOn = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
 
             if (isPositionValid && isSampleHeated && isHeatedModuleOn && isVolumeValid) return true;
 

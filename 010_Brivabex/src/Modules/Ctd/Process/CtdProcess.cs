@@ -524,7 +524,7 @@ namespace Brivabex.Modules.Ctd.Process
 
             bool IsSampHeated = parameters.Method.IsSampleHeated;
 
-            bool IsOvenTypeValid = parameters.Configuration.OvenType != OvenTypes.None;
+            bool IsOvenTypeValid = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
 
             if (IsPosValid && IsSampHeated && IsOvenTypeValid && IsVolValid)
                 return true;
@@ -631,9 +631,9 @@ namespace Brivabex.Modules.Ctd.Process
 
                 header.Inlet = ((int)item.Inlet).ToString();
 
-                // Autosampler fields are filled only when the tray is known; otherwise they stay
+                // Autosampler fields are filled only for trays other than T; otherwise they stay
                 // empty.
-                if (item.Tray != TrayTypes.Unknown)
+                if (item.Tray != TrayTypes.T)
                 {
                     header.AutoSampler = _Core.ConfigurationViewModel.GetInletType(item.Inlet).GetDisplayName();
                     header.AutoSamplerPosition = item.PositionName;

@@ -11,6 +11,7 @@ using Belrador.Common.Modules.Sequence.Enums;
 using Belrador.Common.Modules.StepStatus.Events;
 using Belrador.Common.Modules.Timers;
 using Belrador.MVVM.ViewModels.Base;
+using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Models.Steps.Base;
 using Brivabex.Infrastructure.Utils;
@@ -452,12 +453,12 @@ namespace Brivabex.Modules.Cts.Process
             var isValidPosition = IsPositionValid(parameters);
             var hasSampleVolume = parameters.SequenceItem.SampleVolume > 0;
             var isSampleHeatedEnabled = parameters.Method.IsSampleHeated;
-            var isOven7100Installed = parameters.Configuration.OvenType != OvenTypes.None;
+            var isOven7100Installed = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
 
             if (isValidPosition && isSampleHeatedEnabled && isOven7100Installed && hasSampleVolume)
                 return true;
 
-            throw new Exception(ErrorDictionary.GetErrorMessage((int) ErrorMessages.HeatedSampleInvalid));
+            throw new Exception(ErrorDictionary.GetErrorMessage(114));
         }
 
         private bool IsMethodValid(SequenceItem item)
@@ -465,7 +466,7 @@ namespace Brivabex.Modules.Cts.Process
             if (string.IsNullOrEmpty(item.MethodName) == false)
                 return true;
 
-            throw new Exception(ErrorDictionary.GetErrorMessage((int) ErrorMessages.MethodNotSelected));
+            throw new Exception(ErrorDictionary.GetErrorMessage(109));
         }
 
         /// <summary>
@@ -486,7 +487,7 @@ namespace Brivabex.Modules.Cts.Process
             if (parameters.SequenceItem.CalStdVolume > 0)
                 return true;
 
-            throw new Exception(ErrorDictionary.GetErrorMessage((int) ErrorMessages.TrayPositionInvalid));
+            throw new Exception(ErrorDictionary.GetErrorMessage(113));
         }
 
         #region event handlers
@@ -580,8 +581,8 @@ namespace Brivabex.Modules.Cts.Process
                 header.SerialNumber = string.Empty;
                 header.Inlet = ((int) item.Inlet).ToString();
 
-                // Manual tray runs record no autosampler or autosampler position.
-                if (item.Tray != TrayTypes.M)
+                // Tower tray (T) runs record no autosampler or autosampler position.
+                if (item.Tray != TrayTypes.T)
                 {
                     header.AutoSampler = _Core.ConfigurationViewModel.GetInletType(item.Inlet).GetDisplayName();
                     header.AutoSamplerPosition = item.PositionName;

@@ -199,7 +199,7 @@ namespace Brivabex.Modules.C2.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.IntStdSample);
+            RecordFlowRateData(FlowTypes.InternalStandard);
             FlowController.Clear();
 
             Valves.ProportionalValveDAC = 0;

@@ -312,7 +312,7 @@ namespace Brivabex.Modules.C2.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.CalStdSample);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             FlowController.Clear();
 
             Valves.ProportionalValveDAC = 0;

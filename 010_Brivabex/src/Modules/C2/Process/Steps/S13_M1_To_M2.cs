@@ -250,7 +250,7 @@ namespace Brivabex.Modules.C2.Process.Steps
 
             // Flow data is recorded after the controller stops and before Clear, while its volume
             // and rate are still available.
-            this.RecordFlowRateData(FlowTypes.FIVE);
+            this.RecordFlowRateData(FlowTypes.M1M2);
 
             this.FlowController.Clear();
 

@@ -1,6 +1,7 @@
 namespace Brivabex.Modules.C2.Process.Steps
 {
     using Brivabex.Infrastructure;
+    using Brivabex.Infrastructure.Enums;
     using Brivabex.Infrastructure.Models;
     using Brivabex.Models.Core.Base;
     using Brivabex.Modules.C2.Process.Parameters;
@@ -115,11 +116,11 @@ namespace Brivabex.Modules.C2.Process.Steps
                 {
 
                     Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetSetpoint(Method.OvenTemperature);
-                    // The E75N and E75Cooler ovens get heater max 127, and every other oven type
+                    // The standard and mixing ovens get heater max 127, and every other oven type
                     // gets 0.
-                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.E75N)
+                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Standard)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
-                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.E75Cooler)
+                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Mixing)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
                     else
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(0);

@@ -163,7 +163,7 @@ namespace Brivabex.Modules.Ctd.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.IntStd);
+            RecordFlowRateData(FlowTypes.InternalStandard);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();

@@ -304,7 +304,7 @@ namespace Brivabex.Modules.Ctd.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.CalStandard);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();
@@ -312,7 +312,7 @@ namespace Brivabex.Modules.Ctd.Process.Steps
 
         private void Record1ccFlowRateData()
         {
-            RecordFlowRateData(FlowTypes.CalStandard);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             QAQCModel.Flow.FlowRate = 0;
             QAQCModel.Flow.FlowRateSetpoint = 0;
             // The loop path records the sequence item's SampleVolume, not CalStdVolume, and zeros

@@ -2,6 +2,7 @@
 
 using System;
 using System.Diagnostics;
+using Belrador.IMS.Enums;
 using Belrador.Instruments.AutoSamplers.Rotary.Models;
 using Belrador.SL2.Models.Base;
 using Brivabex.Infrastructure.Enums;
@@ -314,11 +315,11 @@ namespace Brivabex.Modules.Ctd.Process.Steps
                 {
                     this.Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetSetpoint(this.Method.OvenTemperature);
 
-                    // Micro and Jr4 ovens are capped at heater max 127; every other oven type gets
+                    // Standard and mixing ovens are capped at heater max 127; every other oven type gets
                     // 0.
-                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Micro)
+                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Standard)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
-                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Jr4)
+                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Mixing)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
                     else
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(0);

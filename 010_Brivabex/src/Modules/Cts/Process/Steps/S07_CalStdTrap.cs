@@ -340,7 +340,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.CalibStd3);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();
@@ -348,7 +348,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
 
         private void Record1ccFlowRateData()
         {
-            RecordFlowRateData(FlowTypes.CalibStd3);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             QAQCModel.Flow.FlowRate = Math.Round(0.0, 2);
             QAQCModel.Flow.FlowRateSetpoint = Math.Round(0.0, 2);
             // SampleVolume is used here, not CalStdVolume, for both the volume and its setpoint.

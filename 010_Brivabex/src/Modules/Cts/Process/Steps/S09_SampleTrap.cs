@@ -456,7 +456,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
 
         private void Record1ccFlowRateData()
         {
-            RecordFlowRateData(FlowTypes.Sample2);
+            RecordFlowRateData(FlowTypes.Sample);
             QAQCModel.Flow.FlowRate = Math.Round(0.0, 2);
             QAQCModel.Flow.FlowRateSetpoint = Math.Round(0.0, 2);
             QAQCModel.Flow.Volume = Math.Round(Parameters.SequenceItem.SampleVolume, 2);
@@ -466,7 +466,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.Sample2);
+            RecordFlowRateData(FlowTypes.Sample);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();

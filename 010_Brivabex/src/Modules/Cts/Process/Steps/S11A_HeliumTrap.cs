@@ -185,7 +185,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.HeliumTrapFlow);
+            RecordFlowRateData(FlowTypes.Flush);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();

@@ -88,7 +88,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                     if (FlowController.Volume < _TargetVolume) {
                         // The controller recomputes the valve DAC on every tick until the
                         // delivered volume reaches the target.
-                        Valves.ProportionalValveDAC = (int)FlowController.GetProportionalValveDAC();
+                        Valves.ProportionalValveDAC = FlowController.GetProportionalValveDAC();
                         SetStatus($"S13C) M2 H2O Purge {FlowController.VolumeStatus}");
                         return;
                     }
@@ -108,7 +108,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
             }
             // Uses the flow rate constant 10 as an offset: M2 is set to 10 below the transfer
             // temperature.
-            ControlHeater2(Method.Trap2M1M2Temperature - H2O_PURGE_FLOWRATE, userGain: 10, dGain: -3, minimumHeaterLevel: 1);
+            ControlHeater2(Method.Trap2M1M2Temperature - H2O_PURGE_FLOWRATE, 10, -3, 1);
             Instrument.Instrument7200.TemperatureZones.M1BulkHead.Controller.SetSetpoint(Method.BulkHead1M2PreheatTemperature);
             StopTimer();
         }
@@ -116,7 +116,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.FlowRateControllerEnding);
+            RecordFlowRateData(FlowTypes.CoolPurge);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();
@@ -124,12 +124,12 @@ namespace Brivabex.Modules.Cts.Process.Steps
 
         private void ControlTrap1()
         {
-            ControlHeater1(25, userGain: 25, dGain: 2, minimumHeaterLevel: 2);
+            ControlHeater1(25, 25, 2, 2);
         }
 
         private void ControlTrap2()
         {
-            ControlHeater2(35, userGain: 25, dGain: 2, minimumHeaterLevel: 2);
+            ControlHeater2(35, 25, 2, 2);
         }
 
         private bool IsEvacuatingReservoirNecessary()

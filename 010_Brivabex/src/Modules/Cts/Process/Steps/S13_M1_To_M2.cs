@@ -179,7 +179,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.M1M2Flow);
+            RecordFlowRateData(FlowTypes.M1M2);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();

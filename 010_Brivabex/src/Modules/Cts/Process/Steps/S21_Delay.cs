@@ -139,11 +139,11 @@ namespace Brivabex.Modules.Cts.Process.Steps
                 {
                     Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetSetpoint(Method.OvenTemperature);
 
-                    // The 800 and 550 degree ovens are both limited to 127; any other oven type
+                    // The standard and mixing ovens are both limited to 127; any other oven type
                     // gets 0, so its heater stays off.
-                    if (Parameters.Configuration.OvenType == OvenTypes.With800Degree)
+                    if (Parameters.Configuration.OvenType == OvenTypes.Standard)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax((byte)127);
-                    else if (Parameters.Configuration.OvenType == OvenTypes.With550Degree)
+                    else if (Parameters.Configuration.OvenType == OvenTypes.Mixing)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax((byte)127);
                     else
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax((byte)0);

@@ -52,7 +52,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
         void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.ReservoirFlow);
+            RecordFlowRateData(FlowTypes.InternalStandard);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();

@@ -310,7 +310,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.Cal);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
             FlowController.Clear();
             Valves.ProportionalValveDAC = 0;
             StopFlow();
@@ -322,7 +322,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
         /// </summary>
         private void Record1ccFlowRateData()
         {
-            RecordFlowRateData(FlowTypes.Cal);
+            RecordFlowRateData(FlowTypes.CalibrationStandard);
 
             QAQCModel.Flow.FlowRate = 0;
             QAQCModel.Flow.FlowRateSetpoint = 0;

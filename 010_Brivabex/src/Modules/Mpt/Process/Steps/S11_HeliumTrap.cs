@@ -181,7 +181,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
         private void FlowEnding()
         {
             FlowController.StopFlowing();
-            RecordFlowRateData(FlowTypes.SweepPurgeFlow);
+            RecordFlowRateData(FlowTypes.Flush);
             FlowController.Clear();
 
             Valves.ProportionalValveDAC = 0;

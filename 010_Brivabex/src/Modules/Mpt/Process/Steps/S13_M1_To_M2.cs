@@ -131,7 +131,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                     SetStatus($"M1 M2 Finished Flowing");
 
                     FlowController.StopFlowing();
-                    RecordFlowRateData(FlowTypes.M1M2Flow);
+                    RecordFlowRateData(FlowTypes.M1M2);
                     FlowController.Clear();
 
                     Valves.ProportionalValveDAC = 0;

@@ -176,9 +176,9 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                 {
                     Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetSetpoint(Method.OvenTemperature);
                     // Both of the named oven types cap the heater at 127. Any other type gets 0.
-                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.ThereforePro)
+                    if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Standard)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
-                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.ThereforeUltra)
+                    else if (Parameters.Configuration.OvenType == Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Mixing)
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(127);
                     else
                         Instrument.Instrument7650.TemperatureZones.Oven.Controller.SetHeaterMax(0);
