@@ -164,7 +164,7 @@ namespace Brivabex.Models.Core
                     // Joins the tripped entries with their ToString output, for example "A, B".
                     string tripped = String.Join(", ", selectingSafetyTrippedInfos);
                     string msg = string.Format("Heater safety has been tripped: {0}", tripped);
-                    this.SetError(message: msg);
+                    this.SetError(msg);
                 }
             }
         }
@@ -250,14 +250,14 @@ namespace Brivabex.Models.Core
             // SetError has already been called inside the checks.
             if (!this.InitializeSQL2015())
             {
-                this.EventAggregator?.GetEvent<IsBusyChangedEvent>().Publish(new IsBusyChangedEventArgs(isBusy: true, callingID: "Core", uniqueID: "Default", value: null));
+                this.EventAggregator?.GetEvent<IsBusyChangedEvent>().Publish(new IsBusyChangedEventArgs(true, "Core", "Default"));
             }
             else if (!this.ConfigurationViewModel.IsFileLoaded)
             {
                 // The configuration file is missing. Instrument.Initialize writes defaults in that
                 // case, so a restart picks them up.
                 this.SetError("Please configure your 7200 and restart.");
-                this.EventAggregator?.GetEvent<IsBusyChangedEvent>().Publish(new IsBusyChangedEventArgs(isBusy: true, callingID: "Core", uniqueID: "Default", value: null));
+                this.EventAggregator?.GetEvent<IsBusyChangedEvent>().Publish(new IsBusyChangedEventArgs(true, "Core", "Default"));
             }
             else
             {

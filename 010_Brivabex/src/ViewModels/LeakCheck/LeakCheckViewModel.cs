@@ -1,5 +1,6 @@
 using Belrador.Common.Modules.Sequence.ViewModels;
 using Belrador.MVVM.Commands;
+using Belrador.MVVM.Utils.DesignMode;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Modules.Configuration.Models;
 using Brivabex.Modules.Configuration.ViewModels;
@@ -451,6 +452,22 @@ namespace Brivabex.ViewModels.LeakCheck
 		{
 			if (e.PropertyName.Contains("Inlet"))
 				IsInletTowerItemsEnabled(e.PropertyName, (Infrastructure.Enums.InletTypes)e.Value);
+		}
+
+		/// <summary>
+		/// The 7650 rows are usable only while an inlet is a 7650: tray F then, and trays C and D
+		/// only while their fixed positions are enabled in the configuration. As with the tower
+		/// rows, disabled rows are deselected.
+		/// </summary>
+		private void Update7650Positions(bool isAnyInletA7650)
+		{
+			foreach (var row in Model.Collection.Where(w => w.Inlet == 7650))
+			{
+				bool isTrayEnabled = row.ID.StartsWith("C") ? _ConfigSub.IsFixedCEnabled : !row.ID.StartsWith("D") || _ConfigSub.IsFixedDEnabled;
+				row.IsEnabled = isAnyInletA7650 && isTrayEnabled;
+				if (!row.IsEnabled) row.IsSelected = false;
+			}
+			DesignModeHelper.RunWpf(() => FilteredCollection.Refresh());
 		}
 
 		/// <summary>

@@ -101,16 +101,16 @@ namespace Brivabex.Infrastructure.Models.Inlet {
         private void OnConfigChangedCallBack(ConfigViewModelChangedEventArgs e) {
             InletPositionTypes ipt = InletPositionTypes.Empty;
             switch (e.PropertyName) {
-                case nameof(ConfigViewModelChangedEventArgs.InletOneValue):
+                case nameof(Modules.Configuration.Models.IConfigurationModel.InletOneValue):
                     ipt = InletPositionTypes.One;
                     break;
-                case nameof(ConfigViewModelChangedEventArgs.InletTwoValue):
+                case nameof(Modules.Configuration.Models.IConfigurationModel.InletTwoValue):
                     ipt = InletPositionTypes.Two;
                     break;
-                case nameof(ConfigViewModelChangedEventArgs.InletThreeValue):
+                case nameof(Modules.Configuration.Models.IConfigurationModel.InletThreeValue):
                     ipt = InletPositionTypes.Three;
                     break;
-                case nameof(ConfigViewModelChangedEventArgs.InletFourValue):
+                case nameof(Modules.Configuration.Models.IConfigurationModel.InletFourValue):
                     ipt = InletPositionTypes.Four;
                     break;
             }

@@ -108,7 +108,7 @@ namespace Brivabex.Modules.Mil.Process
         private bool IsMethodValid(SequenceItem item)
         {
             if (!string.IsNullOrEmpty(item.MethodName)) return true;
-            throw new Exception(ErrorDictionary.GetErrorMessage(Belrador.Common.Globalization.Dictionaries.ErrorNumber.E109));
+            throw new Exception(ErrorDictionary.GetErrorMessage(109));
         }
 
         private bool IsPositionValid(MilParameters parameters)
@@ -117,7 +117,7 @@ namespace Brivabex.Modules.Mil.Process
             if (parameters.SequenceItem.IntStdVolume > 0) return true;
             if (parameters.SequenceItem.CalStdVolume > 0) return true;
 
-            throw new Exception(ErrorDictionary.GetErrorMessage(Belrador.Common.Globalization.Dictionaries.ErrorNumber.E113));
+            throw new Exception(ErrorDictionary.GetErrorMessage(113));
         }
         #endregion
     }

@@ -295,7 +295,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
 
             // A single-can inlet has no autosampler to move, so it succeeds before the
             // communication check.
-            if (Configuration.GetInletValue(SequenceItem.Inlet).IsSingleCan())
+            if (Configuration.GetInletType(SequenceItem.Inlet).IsSingleCan())
             {
                 return true;
             }
@@ -310,7 +310,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
             {
                 case InletPositionTypes.One:
                     {
-                        if (Configuration.GetInletValue(SequenceItem.Inlet).IsATowerOrAny7032())
+                        if (Configuration.GetInletType(SequenceItem.Inlet).IsATowerOrAny7032())
                         {
                             return SetTowerPosition();
                         }
@@ -384,7 +384,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
                 case InletPositionTypes.Three:
                 case InletPositionTypes.Two:
                     {
-                        if (Configuration.GetInletValue(SequenceItem.Inlet).IsATowerOrAny7032())
+                        if (Configuration.GetInletType(SequenceItem.Inlet).IsATowerOrAny7032())
                         {
                             return SetTowerPosition();
                         }
@@ -403,7 +403,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         {
             SetStatus("Selecting Sample Inlet");
 
-            if (Configuration.GetInletValue(SequenceItem.Inlet).IsSingleCan())
+            if (Configuration.GetInletType(SequenceItem.Inlet).IsSingleCan())
             {
                 return true;
             }
@@ -417,7 +417,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
             {
                 case InletPositionTypes.One:
                     {
-                        if (Configuration.GetInletValue(SequenceItem.Inlet).IsATowerOrAny7032())
+                        if (Configuration.GetInletType(SequenceItem.Inlet).IsATowerOrAny7032())
                         {
                             return SetTowerPosition();
                         }
@@ -507,7 +507,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
                 case InletPositionTypes.Three:
                 case InletPositionTypes.Two:
                     {
-                        if (Configuration.GetInletValue(SequenceItem.Inlet).IsATowerOrAny7032())
+                        if (Configuration.GetInletType(SequenceItem.Inlet).IsATowerOrAny7032())
                         {
                             return SetTowerPosition();
                         }
@@ -526,7 +526,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
 
             // Unlike the sample moves, the flush move also skips the Empty inlet up front, before
             // the communication check.
-            if (SequenceItem.Inlet == InletPositionTypes.Empty || Configuration.GetInletValue(SequenceItem.Inlet).IsSingleCan())
+            if (SequenceItem.Inlet == InletPositionTypes.Empty || Configuration.GetInletType(SequenceItem.Inlet).IsSingleCan())
             {
                 return true;
             }
@@ -609,7 +609,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         {
             SetStatus("Selecting Bake Position");
 
-            if (SequenceItem.Inlet == InletPositionTypes.Empty || Configuration.GetInletValue(SequenceItem.Inlet).IsSingleCan())
+            if (SequenceItem.Inlet == InletPositionTypes.Empty || Configuration.GetInletType(SequenceItem.Inlet).IsSingleCan())
             {
                 return true;
             }
@@ -697,7 +697,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
                 return false;
             }
 
-            var inlet = Configuration.GetInletValue(SequenceItem.Inlet);
+            var inlet = Configuration.GetInletType(SequenceItem.Inlet);
 
             if (inlet.IsSingleCan())
             {
@@ -871,7 +871,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         {
             // Returns the position the inlet reports, which IsPositionValid compares with the
             // sequence item. An inlet configured as Error throws.
-            switch (Configuration.GetInletValue(SequenceItem.Inlet))
+            switch (Configuration.GetInletType(SequenceItem.Inlet))
             {
                 case InletTypes.Error:
                     throw new NotImplementedException();

@@ -141,7 +141,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
         protected void SetStatusBySeconds(String message, TimeSpan actual, TimeSpan setpoint) => SetStatus(Seconds.Format(message, actual, setpoint));
         protected void SetStatusBySeconds(String message, Double actual, Double setpoint) => SetStatus(Seconds.Format(message, actual, setpoint));
 
-        protected void SetStatusByTemperature(String message, Double actual, Double setpoint) => SetStatus(Formats.Status.Temperatures.Format(message, actual, setpoint));
+        protected void SetStatusByTemperature(String message, Double actual, Double setpoint) => SetStatus(Belrador.Common.Functions.Formats.Status.Temperatures.Format(message, actual, setpoint));
 
         #endregion Set Status
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Diagnostics;
 
-using Belrador.Common.Functions.Formats.Numerics;
+using Belrador.Common.Extensions.Format;
 using Belrador.Common.Data.E7200.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Infrastructure.Extensions;

@@ -174,7 +174,7 @@ namespace Brivabex.Modules.C2.Process.Steps
                         0,
                         reservoirPressure: this.PressureSensors.Reservoir.Value,
                         systemPressure: this.PressureSensors.System.Value,
-                        maxSampleFlowRate: 10);
+                        minflowrate: 10);
 
                     // The controller is started only once; all later ticks go to Flowing, which
                     // only reads the volume and the DAC.

@@ -1,4 +1,5 @@
 using Belrador.IMS.Enums;
+using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Cts.Process.Parameters;
 using Brivabex.Models.Core.Base;
 using System;

@@ -1,3 +1,4 @@
+using Belrador.IMS.Enums;
 using Belrador.Common.Data.E7200.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Cts.Process.Parameters;
@@ -91,7 +92,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                     return;
                 case CurrentOperation.Flowing:
                     if (FlowController.Volume < _TargetVolume) {
-                        Valves.ProportionalValveDAC = (int)FlowController.GetProportionalValveDAC();
+                        Valves.ProportionalValveDAC = FlowController.GetProportionalValveDAC();
                         SetStatus($"Cool Purge M1 {FlowController.VolumeStatus}");
                         return;
                     }

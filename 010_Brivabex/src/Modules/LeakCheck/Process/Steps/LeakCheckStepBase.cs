@@ -119,16 +119,16 @@ namespace Brivabex.Modules.LeakCheck.Process.Steps
 
             if (inlet == 1 && Configuration.InletOneValue.IsATowerOrAny7032())
             {
-                position = inlet.ConvertInletToPosition();
+                position = EightPortValveConvertors.ConvertInletToPosition(inlet);
             }
             else if (inlet == 2 && Configuration.InletTwoValue.IsATowerOrAny7032())
             {
-                position = inlet.ConvertInletToPosition();
+                position = EightPortValveConvertors.ConvertInletToPosition(inlet);
             }
 
             if (inlet == 3 && Configuration.InletThreeValue.IsTower())
             {
-                position = inlet.ConvertInletToPosition();
+                position = EightPortValveConvertors.ConvertInletToPosition(inlet);
             }
 
             return position;
