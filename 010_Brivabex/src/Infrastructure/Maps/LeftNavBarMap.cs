@@ -53,7 +53,7 @@ namespace Brivabex.Infrastructure.Maps
             Modules.LeakCheck.Process.LeakCheckProcess leakCheckProcess = base.GetProcess<Modules.LeakCheck.Process.LeakCheckProcess>(ProcessType.LeakCheck);
 
             //createFileLoadSaveContainer
-            LeftNavItemContainerParameters parameters = parentFactory.CreateItemContainer("FILE", null, null);
+            LeftNavItemContainerParameters parameters = parentFactory.CreateItemContainer("FILE");
 
             List<ILeftNavBarItemParameters> subParameters = new List<ILeftNavBarItemParameters>()
             {
@@ -103,14 +103,14 @@ namespace Brivabex.Infrastructure.Maps
             // Both monitors watch CurrentSelectedMethod against Millionaire, one with MatchEqual
             // and one with MatchNotEqual, so the navigation set swaps whenever the selected method
             // type changes.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.CurrentSelectedMethod));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Infrastructure.BindingValues.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
 
             // MILLIONAIRE and TEMPERATURES are both marked as the default control for their views.
             // Their monitors are exact opposites, so only one default is visible for any selected
             // method.
-            this.AddMapItem(parentFactory.CreateNavigation(Views.MethodMIL, idWithinGroup, "MILLIONAIRE", millionaireMonitor, false, isDefaultNavControlForView: true));
-            this.AddMapItem(parentFactory.CreateNavigation(Views.MethodTemperatures, idWithinGroup, "TEMPERATURES", topAndMillionaireMonitor, false, isDefaultNavControlForView: true));
+            this.AddMapItem(parentFactory.CreateNavigation(Views.MethodMIL, idWithinGroup, "MILLIONAIRE", millionaireMonitor, false, isSelectedByDefault: true));
+            this.AddMapItem(parentFactory.CreateNavigation(Views.MethodTemperatures, idWithinGroup, "TEMPERATURES", topAndMillionaireMonitor, false, isSelectedByDefault: true));
             this.AddMapItem(parentFactory.CreateNavigation(Views.MethodFlowsVolume, idWithinGroup, "FLOWS/VOLUME", topAndMillionaireMonitor, false));
             this.AddMapItem(parentFactory.CreateNavigation(Views.MethodEvents, idWithinGroup, "EVENTS", topAndMillionaireMonitor, false));
             this.AddMapItem(parentFactory.CreateNavigation(Views.MethodOptions, idWithinGroup, "OPTIONS", topAndMillionaireMonitor, false));
@@ -164,7 +164,7 @@ namespace Brivabex.Infrastructure.Maps
 
             //real time sequence
             Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor hideBehaviorMonitor = 
-                Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.E7200Value));
+                Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             LeftNavItemContainerParameters realTimeSequenceItemParameters = parentFactory.CreateItemContainer("SCHEDULE RT", hideBehaviorMonitor);
             List<ILeftNavBarItemParameters> realTimeSubItems = new List<ILeftNavBarItemParameters>()
@@ -238,18 +238,18 @@ namespace Brivabex.Infrastructure.Maps
             // Both monitors are built from the same two CTS types with opposite match behaviours,
             // so exactly one of them shows for any E7200Value. Entries gated by isOldCtsMonitor
             // and entries gated by isCtsMonitor never appear together.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isOldCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Infrastructure.BindingValues.E7200Value));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isOldCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             //supress if 7200 CTS
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200Cts, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.E7200Value));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS2 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200Cts, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS2 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             //show if 6L Tray and 7650
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is6LTray = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions._6LVertical, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.TrayA));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is6LTray = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.HS_LT900_006, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.TrayA));
             // Inlet one decides whether a 7650 is installed. Inlets two and three are not
             // consulted here.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
             Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitor showIf6LTrayAnd7650 = Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitorFactory.Create("showIf6LTrayAnd7650");
             showIf6LTrayAnd7650.AddHideBehaviorMonitor(is6LTray);
             showIf6LTrayAnd7650.AddHideBehaviorMonitor(is7650);
@@ -293,34 +293,34 @@ namespace Brivabex.Infrastructure.Maps
             this.AddMapItem(parameters);
 
             //single lines and two lines
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<SixLTrayProcess>(ProcessType.SixLTray).StopCommand, "STOP", "VERIFY 6L TRAY", disableButtonOnClick: true));
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<BakeOutProcess>(ProcessType.BakeOut).StopCommand, "STOP", "BAKE OUT", disableButtonOnClick: true));
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<InjProcess>(ProcessType.Inj).StopCommand, "STOP", "INJECTION", disableButtonOnClick: true));
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<MorningSystemProcess>(ProcessType.MorningSystem).StopCommand, "STOP MORNING", "SYSTEM CONDITION", disableButtonOnClick: true));
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<Modules.Cts.SafetyProcess.SafetyProcess>(ProcessType.Safety).StopCommand, "STOP CTS", "SAFETY MODE", disableButtonOnClick: true));
-            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<CtsLeakCheckProcess>(ProcessType.CtsLeakCheck).StopCommand, "STOP CTS", "LEAK CHECK", disableButtonOnClick: true));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<SixLTrayProcess>(ProcessType.SixLTray).StopCommand, "STOP", "VERIFY 6L TRAY"));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<BakeOutProcess>(ProcessType.BakeOut).StopCommand, "STOP", "BAKE OUT"));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<InjProcess>(ProcessType.Inj).StopCommand, "STOP", "INJECTION"));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<MorningSystemProcess>(ProcessType.MorningSystem).StopCommand, "STOP MORNING", "SYSTEM CONDITION"));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<Modules.Cts.SafetyProcess.SafetyProcess>(ProcessType.Safety).StopCommand, "STOP CTS", "SAFETY MODE"));
+            this.AddMapItem(topNavFactory.CreateMultiLineCommand(GetProcess<CtsLeakCheckProcess>(ProcessType.CtsLeakCheck).StopCommand, "STOP CTS", "LEAK CHECK"));
             this.AddMapItem(topNavFactory.CreateSingleLineCommand(GetProcess<Modules.Sequence.Process.SequenceProcess>(ProcessType.Sequence).StopCommand, "STOP"));
 
             this.AddMapItem(topNavFactory.CreateSingleLineCommand(GetProcess<Modules.Sequence.Process.SequenceProcess>(ProcessType.Sequence).SkipCommand, "SKIP"));
 
             //diagnostics views
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7410 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7410, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.InletOneValue));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7032D = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7032D, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7410 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7410, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7032D = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7032D, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
             // The aggregate's name string differs from its variable name. Use the string when
             // matching it in the hide-behaviour framework.
             Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitor showIfRotarityOr7032 = Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitorFactory.Create("showIfAnyTowerOr7032");
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032 }.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletOneValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue)));
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032}.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletTwoValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletTwoValue)));
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032 }.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletThreeValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletThreeValue)));
             // The three per-inlet monitors are combined with "any shows": the rotary diagnostics
             // toggle appears when inlet one, two or three reports a 7016CA2, 7016D or 7032, so one
             // matching inlet is enough even if the others hold a different type.
@@ -338,7 +338,7 @@ namespace Brivabex.Infrastructure.Maps
             this.AddMapItem(topNavFactory.CreateViewToggleCommand(Views.Diagnostics7032D, "7032D", diagnosticsViewModel.E7032DDiagnostics.ViewToggleCommand, is7032D, uniqueId));
             this.AddMapItem(topNavFactory.CreateViewToggleCommand(Views.Diagnostics7410, "7410", diagnosticsViewModel.E7410Diagnostics.ViewToggleCommand, is7410, uniqueId));
             this.AddMapItem(topNavFactory.CreateViewToggleCommand(Views.Diagnostics7650, "7650", diagnosticsViewModel.E7650Diagnostics.ViewToggleCommand, is7650, uniqueId));
-            this.AddMapItem(topNavFactory.CreateViewToggleCommand(Views.Diagnostics7016, "ROTARY AS.", diagnosticsViewModel.E7016Diagnostics.ViewToggleCommand, showIfRotarityOr7032, uniqueId));
+            this.AddMapItem(topNavFactory.CreateViewToggleCommand(Views.DiagnosticsTowers, "ROTARY AS.", diagnosticsViewModel.E7016Diagnostics.ViewToggleCommand, showIfRotarityOr7032, uniqueId));
         }
 
         #region SubLevel Nav Builders
@@ -445,7 +445,7 @@ namespace Brivabex.Infrastructure.Maps
             saveCommand.RegisterCommand(this.GetViewModel<Tab7650CalibrationViewModel>(Views.Unical7650).ConfigurationViewModel.SaveDefaultCommand);
 
             //supress for non 7650
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Infrastructure.BindingValues.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
 
             LeftNavNavigationParameters<Views> params7650 = parentFactory.CreateNavigation(Views.Unical7650, groupId, "7650", is7650);
             this.AddMapItem(params7650);
@@ -468,15 +468,15 @@ namespace Brivabex.Infrastructure.Maps
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032, InletTypes.E7032D }.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletOneValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue)));
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032, InletTypes.E7032D }.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletTwoValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletTwoValue)));
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D }.AsReadOnly(),
                                                         Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
-                                                        nameof(Brivabex.Infrastructure.BindingValues.InletThreeValue)));
+                                                        nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletThreeValue)));
             // Combined with "any shows", so the rotary calibration page appears when any one inlet
             // matches. Inlets one and two accept 7032D as well as 7016CA2, 7016D and 7032, while
             // inlet three accepts only 7016CA2 and 7016D. A 7032 fitted only on inlet three

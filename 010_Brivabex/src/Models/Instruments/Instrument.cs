@@ -13,6 +13,7 @@ using Belrador.SL2.Controllers;
 using Belrador.SL2.Factories;
 using Belrador.SL2.Interfaces;
 using Brivabex.Infrastructure.Enums;
+using Brivabex.Infrastructure.Extensions;
 using Brivabex.Infrastructure.Models;
 using Brivabex.Models.Instruments.E7200.Multi;
 using Brivabex.Models.Instruments.E7410;
@@ -206,10 +207,10 @@ namespace Brivabex.Models.Instruments
             if (configuration.E7200Value == E7200Types.IsNot7200)
             {
                 this.Instrument7200 = new E7200.Multi.Instrument7200(eventAggregator: EventAggregator,
-                               unicard4Port: 0,
-                               unicard5Port: 0,
-                               unicard6Port: 0,
-                               imsPort: 0,
+                               com4: 0,
+                               com5: 0,
+                               com6: 0,
+                               xAxisComport: 0,
                                configuration: configuration,
                                isTestMode: isTestMode);
             }
@@ -218,10 +219,10 @@ namespace Brivabex.Models.Instruments
                 if (overrideModel.IsMasterOverride == true && overrideModel.IsOverride7200 == true)
                 {
                     this.Instrument7200 = new E7200.Multi.Instrument7200(eventAggregator: EventAggregator,
-                       unicard4Port: overrideModel.Unicard4Comport,
-                       unicard5Port: overrideModel.Unicard5Comport,
-                       unicard6Port: overrideModel.Unicard6Comport,
-                       imsPort: overrideModel.IMSComport7200,
+                       com4: overrideModel.Unicard4Comport,
+                       com5: overrideModel.Unicard5Comport,
+                       com6: overrideModel.Unicard6Comport,
+                       xAxisComport: overrideModel.IMSComport7200,
                        configuration: configuration,
                        isTestMode: isTestMode);
                 }
@@ -229,10 +230,10 @@ namespace Brivabex.Models.Instruments
                 {
                     var description = Infrastructure.Utils.InstrumentIdentifier.GetDescriptionFromHub();
                     this.Instrument7200 = new E7200.Multi.Instrument7200(eventAggregator: EventAggregator,
-                       unicard4Port: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.A),
-                       unicard5Port: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.B),
-                       unicard6Port: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.C),
-                       imsPort: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.D),
+                       com4: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.A),
+                       com5: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.B),
+                       com6: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.C),
+                       xAxisComport: Ftdi.GetPortFor(description, Belrador.Ftdi.FtdiChannel.D),
                        configuration: configuration,
                        isTestMode: isTestMode);
                 }
@@ -260,7 +261,7 @@ namespace Brivabex.Models.Instruments
             }
             else
             {
-                Instrument7410 = new Instrument7410(isDontCreateSerialPort: true);
+                Instrument7410 = new Instrument7410(isDisabled: true);
             }
 
             this.Instrument7410.PropertyChanged += this.Instrument7410Model_PropertyChanged;
@@ -303,11 +304,11 @@ namespace Brivabex.Models.Instruments
                 // Without a 7650, an instance is still built with zero ports and a null
                 // aggregator, so Core and SafetyTrips can always dereference it.
                 this.Instrument7650 = new InstrumentE7650(eventAggregator: null, 
-                    port7002X: 0,
-                    port7002Y: 0,
-                    unicard16Port: 0,
-                    unicard17Port: 0,
-                    multi7650Configuration: configuration,
+                    comX: 0,
+                    comY: 0,
+                    com16: 0,
+                    com17: 0,
+                    configuration: configuration,
                     fixedPositionsViewModel: fixedPositionsViewModel
                     );
             }
@@ -324,34 +325,29 @@ namespace Brivabex.Models.Instruments
         {
             var configurationItem = new InletConfiguration();
             if (configuration.InletOneValue == InletTypes.E7032)
-                configurationItem.InletOne = new ConfigurationItem(configType: configuration.InletOneValue,
-                                                               shouldOverrideComport: overrideModel.IsOverride7032,
-                                                               comport: overrideModel.E7032Comport,
-                                                               imsComport: 0,
-                                                               i2cAddress: 0);
+                configurationItem.InletOne = new ConfigurationItem(inletType: configuration.InletOneValue.ConvertToRotaryInletTypes(),
+                                                               isOverrideEnabled: overrideModel.IsOverride7032,
+                                                               unicardComport: overrideModel.E7032Comport,
+                                                               valveComport: 0);
             else if (configuration.InletOneValue == InletTypes.E7032D)
-                configurationItem.InletOne = new ConfigurationItem(configType: configuration.InletOneValue,
-                                                               shouldOverrideComport: overrideModel.IsOverride7032D,
-                                                               comport: overrideModel.E7032DComport,
-                                                               imsComport: overrideModel.IMSComport7032D,
-                                                               i2cAddress:0);
-            else configurationItem.InletOne = new ConfigurationItem(configType: configuration.InletOneValue,
-                                                               shouldOverrideComport: overrideModel.IsOverrideTowers,
-                                                               comport: overrideModel.Unicard7Comport,
-                                                               imsComport: overrideModel.IMSComportTower1,
-                                                               i2cAddress: 0);
+                configurationItem.InletOne = new ConfigurationItem(inletType: configuration.InletOneValue.ConvertToRotaryInletTypes(),
+                                                               isOverrideEnabled: overrideModel.IsOverride7032D,
+                                                               unicardComport: overrideModel.E7032DComport,
+                                                               valveComport: overrideModel.IMSComport7032D);
+            else configurationItem.InletOne = new ConfigurationItem(inletType: configuration.InletOneValue.ConvertToRotaryInletTypes(),
+                                                               isOverrideEnabled: overrideModel.IsOverrideTowers,
+                                                               unicardComport: overrideModel.Unicard7Comport,
+                                                               valveComport: overrideModel.IMSComportTower1);
 
-            configurationItem.InletTwo = new ConfigurationItem(configType: configuration.InletTwoValue,
-                                                               shouldOverrideComport: overrideModel.IsOverrideTowers,
-                                                               comport: overrideModel.Unicard8Comport,
-                                                               imsComport: overrideModel.IMSComportTower2,
-                                                               i2cAddress: 0);
+            configurationItem.InletTwo = new ConfigurationItem(inletType: configuration.InletTwoValue.ConvertToRotaryInletTypes(),
+                                                               isOverrideEnabled: overrideModel.IsOverrideTowers,
+                                                               unicardComport: overrideModel.Unicard8Comport,
+                                                               valveComport: overrideModel.IMSComportTower2);
 
-            configurationItem.InletThree = new ConfigurationItem(configType: configuration.InletThreeValue,
-                                                                shouldOverrideComport: overrideModel.IsOverrideTowers,
-                                                                comport: overrideModel.Unicard9Comport,
-                                                                imsComport: overrideModel.IMSComportTower3,
-                                                                i2cAddress: 0);
+            configurationItem.InletThree = new ConfigurationItem(inletType: configuration.InletThreeValue.ConvertToRotaryInletTypes(),
+                                                                isOverrideEnabled: overrideModel.IsOverrideTowers,
+                                                                unicardComport: overrideModel.Unicard9Comport,
+                                                                valveComport: overrideModel.IMSComportTower3);
 
             this.RotaryAutoSamplers = new RotaryAutoSamplers(eventAggregator: this.EventAggregator
                                                                             , configurationItem: configurationItem

@@ -260,7 +260,7 @@ namespace Brivabex.Models.Instruments.E7410
         {
             // Already within 50 steps of the target counts as arrived and sends no move; e.g.
             // target 22952 accepts 22902 through 23002.
-            var range = new Range(position - 50, position + 50);
+            var range = new Belrador.Common.Functions.Mathematics.Range(position - 50, position + 50);
 
             // The second argument is passed as true.
             if (range.ContainsValue(Convert.ToDouble(XPosition), true))
