@@ -1,3 +1,4 @@
+using Belrador.Common.Data.E7200.Enums;
 using Brivabex.Infrastructure.Enums;
 
 namespace Brivabex.Infrastructure.Extensions
@@ -131,6 +132,26 @@ namespace Brivabex.Infrastructure.Extensions
         public static bool Is7200WithLoop(this E7200Types type)
         {
             return type== E7200Types.Is7200WithLoop;
+        }
+
+        /// <summary>
+        /// The default method of the variant; a variant with none of its own gives otherwise.
+        /// </summary>
+        public static MethodTypes GetDefaultMethod(this E7200Types e7200Type, MethodTypes otherwise)
+        {
+            switch (e7200Type)
+            {
+                case E7200Types.Is7200WithLoop:
+                    return MethodTypes.Default;
+                case E7200Types.Is7200Cts:
+                    return MethodTypes.CtsDefault;
+                case E7200Types.Is7200CtsC2:
+                    return MethodTypes.CtsC2Default;
+                case E7200Types.Is7200CtsLN2:
+                    return MethodTypes.CtsLN2Default;
+                default:
+                    return otherwise;
+            }
         }
 
         private static bool CheckIsValid7200Type(E7200Types e7200Type)

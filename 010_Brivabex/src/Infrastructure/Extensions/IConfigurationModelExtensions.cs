@@ -224,10 +224,10 @@ namespace Brivabex.Infrastructure.Extensions
             TrayBase tray;
             switch (configuration.TrayA)
             {
-                case TrayOptions.none:
+                case TrayOptions.None:
                     // No tray fitted: the count comes from a bare TrayBase at origin, whatever
                     // TrayBase reports for that option.
-                    tray = new TrayBase(configuration.TrayA, new System.Windows.Point(0, 0));
+                    tray = new TrayBase(configuration.TrayA, new Point(0, 0));
                     break;
                 case TrayOptions.HS_LT115_086:
                     tray = new HS_LT115_086();
@@ -294,6 +294,9 @@ namespace Brivabex.Infrastructure.Extensions
                     break;
                 case TrayOptions.HS_ST407_006:
                     tray = new HS_ST407_006();
+                    break;
+                case TrayOptions.HS_ELT384_012:
+                    tray = new HS_ELT384_012();
                     break;
                 case TrayOptions.HS_ELT403_012:
                     tray = new HS_ELT403_012();
@@ -329,8 +332,8 @@ namespace Brivabex.Infrastructure.Extensions
             TrayBase tray;
             switch (configuration.TrayB)
             {
-                case TrayOptions.none:
-                    tray = new TrayBase(configuration.TrayB, new System.Windows.Point(0, 0));
+                case TrayOptions.None:
+                    tray = new TrayBase(configuration.TrayB, new Point(0, 0));
                     break;
                 case TrayOptions.HS_LT115_086:
                     tray = new HS_LT115_086();
@@ -397,6 +400,9 @@ namespace Brivabex.Infrastructure.Extensions
                     break;
                 case TrayOptions.HS_ST407_006:
                     tray = new HS_ST407_006();
+                    break;
+                case TrayOptions.HS_ELT384_012:
+                    tray = new HS_ELT384_012();
                     break;
                 case TrayOptions.HS_ELT403_012:
                     tray = new HS_ELT403_012();

@@ -57,6 +57,13 @@ namespace Brivabex.Modules.Configuration.Models
             set { SetProperty(ref _E7200Value, value); }
         }
 
+        private E7650Types _E7650Value;
+        public E7650Types E7650Value
+        {
+            get { return _E7650Value; }
+            set { SetProperty(ref _E7650Value, value); }
+        }
+
         private byte _ExtraCryo;
         public byte ExtraCryo
         {
@@ -274,12 +281,51 @@ namespace Brivabex.Modules.Configuration.Models
         }
 
         /// <summary>
-        /// The defaults of a 7200 of the given type.
+        /// The defaults of a 7200 of the given type: its default method, as ConfigurationViewModel
+        /// selects it when the type changes (a 7200 without loop runs the CTD steps, as the 7200
+        /// with loop does), and for every type the same values, worked out from their uses where
+        /// they can be, else the neutral ones (nothing extra, no delay, no option on).
         /// </summary>
         public void SetDefaultValues(E7200Types e7200Type)
         {
             base.SetDefaultValues();
             E7200Value = e7200Type;
+            E7650Value = E7650Types.E7650;
+            DefaultMethod = e7200Type.GetDefaultMethod(MethodTypes.Default);
+
+            InletOneValue = InletTypes.SingleCan;
+            InletTwoValue = InletTypes.SingleCan;
+            InletThreeValue = InletTypes.SingleCan;
+            InletFourValue = InletTypes.SingleCan;
+            InstrumentID = string.Empty;
+            InstrumentVolume = 0;
+
+            // The sample steps go on by themselves once half the sample volume has passed; the
+            // continue-on-error check accepts no less.
+            AcceptableMinSampleVolumePercentage = 50;
+            // The time-out every step has unless it sets its own (minutes).
+            GCWaitTimeOut = 60;
+            // The sample steps need no evacuation of a reservoir at or below 3 psia.
+            ReservoirCutoff = 3;
+            // Only a CTS-C2 reads its reservoir volume; every other 7200 flows against 6 L.
+            ReservoirVolumeType = VolumeTypes.Volume6_0;
+
+            // The flow rate tests start the proportional valve from 0.
+            HighFlowPVStartingDAC = 0;
+            LowFlowPVStartingDAC = 0;
+            M1M2FlowPVStartingDAC = 0;
+            ExtraCryo = 0;
+            InjectionStabilizationDelayDuration = 0;
+            InjFocuserDuration = 0;
+
+            Is7650F1BakeFlushEnabled = false;
+            IsContinueOnErrorEnabled = false;
+            IsCtsAutoLeakCheckEnabled = false;
+            IsIdleHeatingSequential = false;
+            IsRealTimeEnabled = false;
+            IsStep18Enabled = false;
+            IsVolumeMaskEnabled = false;
+            MonitorSampleXferLineSafetyTrips = false;
         }
 
         /// <summary>

@@ -43,6 +43,8 @@ namespace Brivabex.Modules.Configuration.ViewModels
 
         public E7200Types E7200Value => DataModel.E7200Value;
 
+        public E7650Types E7650Value => DataModel.E7650Value;
+
         public byte ExtraCryo => DataModel.ExtraCryo;
 
         public GCType GCType => DataModel.GCType;

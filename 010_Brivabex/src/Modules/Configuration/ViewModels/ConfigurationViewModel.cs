@@ -583,7 +583,7 @@ namespace Brivabex.Modules.Configuration.ViewModels {
     /// <returns></returns>
     public bool DoesDefaultFileExist() {
       // Calls the base class implementation explicitly, which this public method hides.
-      return ((IOViewModelBase<ConfigurationModel>)this).DoesDefaultFileExist();
+      return base.DoesDefaultFileExist();
     }
 
     /// <summary>
@@ -644,9 +644,10 @@ namespace Brivabex.Modules.Configuration.ViewModels {
       if (string.IsNullOrWhiteSpace(fileName)) return;
 
       // Files with no 7200 variant or no reservoir volume type are given the Is7200 variant and
-      // microliters before validation, so those fields are never left unset.
+      // the default reservoir volume (6 L) before validation, so those fields are never left
+      // unset.
       if (E7200Value == E7200Types.IsNot7200) E7200Value = E7200Types.Is7200;
-      if (ReservoirVolumeType == VolumeTypes.NotSet) ReservoirVolumeType = VolumeTypes.ToMicroliters;
+      if (ReservoirVolumeType == VolumeTypes.NotSet) ReservoirVolumeType = VolumeTypes.Volume6_0;
  
       ValidateProperties();
 
@@ -657,9 +658,6 @@ namespace Brivabex.Modules.Configuration.ViewModels {
     private void ConfigurationViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {
       switch (e.PropertyName) {
         case "TrayA":
-          // TrayB is cleared before the tray hide state is published, so dependent fields see the
-          // cleared value.
-          ResetTrayB();
           PublishTrayOptionHideItems();
           break;
 
@@ -771,32 +769,10 @@ namespace Brivabex.Modules.Configuration.ViewModels {
       TrayAPairs = new Dictionary<TrayOptions, string>();
       TrayBPairs = new Dictionary<TrayOptions, string>();
 
-      // Tray A lists every tray except the SixL variants.
+      // Both trays list every tray kind. The 7400 trays that the lists left out (and that cleared
+      // tray B when chosen for tray A) are no tray kinds of the 7650.
       foreach (TrayOptions type in Enum.GetValues(typeof(TrayOptions))) {
-        switch (type) {
-          case TrayOptions.Tray_7400_Modified_SixL:
-          case TrayOptions.Tray_7400_Standard_SixL:
-          case TrayOptions.Tray_7400_2020_SixL:
-          case TrayOptions.Tray_7400_2040_SixL:
-            //We do NOT want these unless the Tray_7400 is selected.
-            continue;
-        }
-
         TrayAPairs.Add(type, type.ToString());
-      }
-
-      //Tray B does not allow: Tray_7400_SIXL_020, Tray_7400_SIXL_040.
-      foreach (TrayOptions type in Enum.GetValues(typeof(TrayOptions))) {
-        switch (type) {
-          case TrayOptions.Tray_7400_Modified:
-          case TrayOptions.Tray_7400_Modified_SixL:
-          case TrayOptions.Tray_7400_Standard_SixL:
-          case TrayOptions.Tray_7400_2020_SixL:
-          case TrayOptions.Tray_7400_2040_SixL:
-            //We do NOT want these unless the Tray_7400 is selected.
-            continue;
-        }
-
         TrayBPairs.Add(type, type.ToString());
       }
     }
@@ -876,32 +852,14 @@ namespace Brivabex.Modules.Configuration.ViewModels {
       }
     }
     
-    private void ResetTrayB() {
-      // With these two tray A types, tray B is set to None; other tray A types leave tray B as it
-      // is.
-      if (TrayA == TrayOptions.Tray_7400_Modified || TrayA == TrayOptions.Tray_7400_Standard) TrayB = TrayOptions.None;
-    }
 
     /// <summary>
     /// Called when the 7200 configuration type changes, sets the default method to the one
     /// that matches the selected configuration type.
     /// </summary>
     private void SelectDefaultExtensionForCurrent7200Configuration() {
-      // Variants not listed here keep the current default method.
-      switch (E7200Value) {
-        case E7200Types.Is7200WithLoop:
-          DefaultMethod = MethodTypes.Default;
-          break;
-        case E7200Types.Is7200Cts:
-          DefaultMethod = MethodTypes.CtsDefault;
-          break;
-        case E7200Types.Is7200CtsC2:
-          DefaultMethod = MethodTypes.CtsC2Default;
-          break;
-        case E7200Types.Is7200CtsLN2:
-          DefaultMethod = MethodTypes.CtsLN2Default;
-          break;
-      }
+      // Variants without a default method of their own keep the current one.
+      DefaultMethod = E7200Value.GetDefaultMethod(DefaultMethod);
     }
 
     private void SetDesignTimeValues() {
