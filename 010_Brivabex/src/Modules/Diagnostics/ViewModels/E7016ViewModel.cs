@@ -632,10 +632,10 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 
 			switch (position)
 			{
-				case E7032ValvePositions.Load:
+				case E7032ValvePositions.One: // load
 					_Instrument.RotaryAutoSamplers.Instrument7032.SetLoadPosition();
 					break;
-				case E7032ValvePositions.Inject:
+				case E7032ValvePositions.Two: // inject
 					_Instrument.RotaryAutoSamplers.Instrument7032.SetInjectPosition();
 					break;
 			}

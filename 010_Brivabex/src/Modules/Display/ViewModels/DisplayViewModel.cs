@@ -200,19 +200,19 @@ namespace Brivabex.Modules.Display.ViewModels
     {
       // The match is by name only. A change raised with a null or empty name, which means all
       // properties, is not forwarded.
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterMax))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterMax))
         RaisePropertyChanged(nameof(IsTrap1Cooling));
     }
 
     private void CryoTrap2_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterMax))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterMax))
         RaisePropertyChanged(nameof(IsTrap2Cooling));
     }
 
     private void CryoTrap3_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterMax))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterMax))
         RaisePropertyChanged(nameof(IsTrap3Cooling));
     }
 
@@ -224,19 +224,19 @@ namespace Brivabex.Modules.Display.ViewModels
 
     private void C2Trap_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterPower))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterPower))
         RaisePropertyChanged(nameof(IsC2TrapHeating));
     }
 
     private void Trap1_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterPower))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterPower))
         RaisePropertyChanged(nameof(IsTrap1Heating));
     }
 
     private void Trap2_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(TemperatureZoneExtendedViewModel.HeaterPower))
+      if (e.PropertyName == nameof(Belrador.SL2.Interfaces.ITemperatureZoneReadOnly<double>.HeaterPower))
         RaisePropertyChanged(nameof(IsTrap2Heating));
     }
 

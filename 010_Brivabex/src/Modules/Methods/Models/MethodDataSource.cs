@@ -10,6 +10,8 @@ using Belrador.Common.Extensions.Text;
 
 namespace Brivabex.Modules.Methods.Models
 {
+    using Method = Belrador.Common.Data.E7200.Method;
+
     /// <summary>
     /// Writes a method's settings for one header as rows of Method, each pointing at a
     /// MethodParameter row that holds the setting's name.

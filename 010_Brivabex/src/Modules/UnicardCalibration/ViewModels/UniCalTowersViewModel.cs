@@ -45,17 +45,18 @@ namespace Brivabex.Modules.UnicardCalibration.ViewModels
 		#region Methods
 
 		/// <summary>
-		/// Parameterless constructor builds and starts its own sampler set with three N2 inlets, so
-		/// the inlet bindings have data. Commands stay null on this path.
+		/// Parameterless constructor builds and starts its own sampler set with three inlets that
+		/// have no sampler (each a disabled inlet that opens no port), so the inlet bindings have
+		/// data. Commands stay null on this path.
 		/// </summary>
 		public UniCalTowersViewModel()
 			: base(null)
 		{
 			InletConfiguration inletConfiguration = new InletConfiguration
 			{
-				InletOne = new ConfigurationItem(RotaryInletTypes.N2, true, 0, 0, 0),
-				InletTwo = new ConfigurationItem(RotaryInletTypes.N2, true, 0, 0, 0),
-				InletThree = new ConfigurationItem(RotaryInletTypes.N2, true, 0, 0, 0)
+				InletOne = new ConfigurationItem(RotaryInletTypes.Error, true, 0, 0, 0),
+				InletTwo = new ConfigurationItem(RotaryInletTypes.Error, true, 0, 0, 0),
+				InletThree = new ConfigurationItem(RotaryInletTypes.Error, true, 0, 0, 0)
 			};
 
 			_RotaryAutoSamplers = new RotaryAutoSamplers(null, inletConfiguration, Paths.Current, false);

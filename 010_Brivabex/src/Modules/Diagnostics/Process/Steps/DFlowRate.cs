@@ -14,6 +14,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
     using Enums = Brivabex.Infrastructure.Enums;
     using Infrastructure = Brivabex.Modules.Diagnostics.Infrastructure.Enums;
     using IMS = Belrador.IMS;
+    using Range = Belrador.Common.Functions.Mathematics.Range;
 
     /// <summary>
     /// Evacuates the reservoir, waits for it to settle, then meters flow through the proportional

@@ -1,4 +1,5 @@
 using Belrador.Common.Functions.Mathematics;
+using Range = Belrador.Common.Functions.Mathematics.Range;
 using Belrador.SL2.Models.Base;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Core.Base;

@@ -160,7 +160,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 
                 // Oven positions are shown only when an oven tray type other than None is
                 // configured.
-                if (_ConfigSub.OvenType != Belrador.SL2.Enums.ETrayType.None)
+                if (_ConfigSub.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Disabled)
                     PositionsCollection.SetOvenPositions(true);
                 else
                     PositionsCollection.SetOvenPositions(false);

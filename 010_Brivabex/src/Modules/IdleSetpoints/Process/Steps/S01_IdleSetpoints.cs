@@ -100,10 +100,11 @@ namespace Brivabex.Modules.IdleSetpoints.Process.Steps
             //Rotary Autosamplers
             RotaryAutoSamplers.SetRotaryAutoSamplerIdleSetpoints(Temperatures);
 
-            // The stream is moved to Exhaust only when a 7032D is present and answering.
+            // The stream is moved to its exhaust, channel 15, only when a 7032D is present and
+            // answering.
             if (RotaryAutoSamplers.Has7032D && RotaryAutoSamplers.Instrument7032D.IsCommunicating)
             {
-                Instrument.RotaryAutoSamplers.Instrument7032D.SetStreamPositionAndGetSuccess(E7032Positions.Exhaust,true);
+                Instrument.RotaryAutoSamplers.Instrument7032D.SetStreamPositionAndGetSuccess(Belrador.Instruments.AutoSamplers.Rotary.Enums.E7032Positions.OneFifteen,true);
             }
 
             // The timer stops after one pass, so these commands are sent once per start, not on

@@ -339,7 +339,7 @@ internal sealed class S01_IdleSetpointsSequential : IdleSetpointsStepBase
                 // Turn OFF the Sample Tower ring
                 tz.Sample.Controller.TurnOffHeater();
                 // Set 2 position valve to monitor channel
-                this.Instrument.RotaryAutoSamplers.Instrument7032D.SetStreamPositionAndGetSuccess(E7032Positions.Channel15);
+                this.Instrument.RotaryAutoSamplers.Instrument7032D.SetStreamPositionAndGetSuccess(E7032Positions.OneFifteen);
             }
             
             // This point is reached only in a tick where no branch returned, meaning every

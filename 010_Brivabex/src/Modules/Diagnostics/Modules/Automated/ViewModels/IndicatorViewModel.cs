@@ -34,7 +34,7 @@ namespace Brivabex.Modules.Diagnostics.Modules.Automated.ViewModels
 
             Description = description;
             // Runtime indicators start as Checking until a first result arrives.
-            StatusIcon = StatusIcons.Checking;
+            StatusIcon = StatusIcons.Active;
         }
 
         public StatusIcons StatusIcon
@@ -73,13 +73,13 @@ namespace Brivabex.Modules.Diagnostics.Modules.Automated.ViewModels
             switch (status)
             {
                 case StatusTypes.Failed:
-                    return StatusIcons.Failed;
+                    return StatusIcons.Error;
                 case StatusTypes.Passed:
-                    return StatusIcons.Passed;
+                    return StatusIcons.Complete;
                 case StatusTypes.Warning:
                     return StatusIcons.Warning;
                 default:
-                    return StatusIcons.Checking;
+                    return StatusIcons.Active;
             }
         }
         
