@@ -266,7 +266,9 @@ namespace Brivabex.Modules.Sequence.Process
                             }
                             else if (item.RunType == "CTSLN2")
                             {
-                                isError = StartCTSLN2(item);
+                                // A CTSLN2 method is a CTD method (its default file, method screen
+                                // and step list are the CTD ones), so it runs the CTD process.
+                                isError = StartCTD(item);
                             }
                             else
                             {

@@ -126,6 +126,11 @@ namespace Brivabex.Modules.Sequence.ViewModels
 
         #region Public Methods and Operators
 
+        /// <summary>
+        /// The items still to run: those queued or to repeat.
+        /// </summary>
+        public int ItemsToComplete => Model.Collection.Count(q => q.Status == SequenceStatus.Queue || q.Status == SequenceStatus.Repeat);
+
         public bool DoesSequenceContains7410Run()
         {
             // Only queued rows count, and only when inlet one is configured as this hardware.
@@ -370,41 +375,41 @@ namespace Brivabex.Modules.Sequence.ViewModels
                     // configured.
                     if (_ConfigSub.Has7650)
                     {
-                        _filter += $"|{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                        _filter += $"|{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     }
                     break;
                 case MethodTypes.MPT:
-                    _filter += $"{MethodExtensions.MPT3} (*.{MethodExtensions.MPT3})|*.{MethodExtensions.MPT3}";
+                    _filter += $"{ExtensionTypes.MPT3} (*.{ExtensionTypes.MPT3})|*.{ExtensionTypes.MPT3}";
                     if (_ConfigSub.Has7650)
                     {
-                        _filter += $"|{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                        _filter += $"|{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     }
                     break;
                 case MethodTypes.MIL:
                    
-                    _filter = $"{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                    _filter = $"{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     break;
 
                 case MethodTypes.CTS:
-                    _filter = $"{MethodExtensions.CTS} (*.{MethodExtensions.CTS})|*.{MethodExtensions.CTS}";
+                    _filter = $"{ExtensionTypes.CTS} (*.{ExtensionTypes.CTS})|*.{ExtensionTypes.CTS}";
                     if (_ConfigSub.Has7650)
                     {
-                        _filter += $"|{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                        _filter += $"|{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     }
                     break;
                 case MethodTypes.CTSC2:
-                    _filter = $"{MethodExtensions.CTSC2} (*.{MethodExtensions.CTSC2})|*.{MethodExtensions.CTSC2}";
+                    _filter = $"{ExtensionTypes.CTSC2} (*.{ExtensionTypes.CTSC2})|*.{ExtensionTypes.CTSC2}";
 
                     if (_ConfigSub.Has7650)
                     {
-                        _filter += $"|{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                        _filter += $"|{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     }
                     break;
                 case MethodTypes.CTSLN2:
-                    _filter = $"{MethodExtensions.CTSLN2} (*.{MethodExtensions.CTSLN2})|*.{MethodExtensions.CTSLN2}";
+                    _filter = $"{ExtensionTypes.CTSLN2} (*.{ExtensionTypes.CTSLN2})|*.{ExtensionTypes.CTSLN2}";
                     if (_ConfigSub.Has7650)
                     {
-                        _filter += $"|{MethodExtensions.MIL3} (*.{MethodExtensions.MIL3})|*.{MethodExtensions.MIL3}";
+                        _filter += $"|{ExtensionTypes.MIL3} (*.{ExtensionTypes.MIL3})|*.{ExtensionTypes.MIL3}";
                     }
                     break;
             }

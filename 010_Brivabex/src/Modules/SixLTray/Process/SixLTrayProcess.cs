@@ -64,7 +64,7 @@ namespace Brivabex.Modules.SixLTray.Process
             try
             {
                 //Check if Tray Options are set correctly
-                if (!(ConfigurationViewModel.TrayA == Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.Is6LTray))
+                if (!(ConfigurationViewModel.TrayA == Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.HS_LT900_006))
                 {
                     // Only a 6 L tray in slot A is accepted for this process.
                     base.SetStatus("Invalid Trays");
@@ -106,7 +106,7 @@ namespace Brivabex.Modules.SixLTray.Process
 
                 // Positions run in fixed order A1 to A6, whatever their order in the sequence
                 // collection. A position listed more than once still runs at most once.
-                if (ConfigurationViewModel.TrayA == Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.Is6LTray)
+                if (ConfigurationViewModel.TrayA == Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.HS_LT900_006)
                 {
                     //Run only if sequence contains position A1.
                     if ((from t in SequenceViewModel.Collection where t.PositionName == "A1" select t).Count() > 0)
