@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Data;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.Collections
 {
@@ -60,7 +61,7 @@ namespace Belrador.MVVM.Collections
             _CollectionSynchronizationEnabled = true;
             // The Invoke blocks the calling thread until the UI thread runs it; calling this from
             // a thread the UI thread is waiting on would deadlock.
-            Application.Current.Dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(this, _Lock));
+            DesignModeHelper.RunWpf(() => Application.Current.Dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(this, _Lock)));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.Collections
 {
@@ -161,7 +162,7 @@ namespace Belrador.MVVM.Collections
 
             // Throws when Application.Current is null, such as in unit tests or outside WPF, and
             // blocks until the UI thread runs the call.
-            System.Windows.Application.Current.Dispatcher.Invoke(() => System.Windows.Data.BindingOperations.EnableCollectionSynchronization(this, _Lock));
+            DesignModeHelper.RunWpf(() => System.Windows.Application.Current.Dispatcher.Invoke(() => System.Windows.Data.BindingOperations.EnableCollectionSynchronization(this, _Lock)));
         }
 
         private readonly object _Lock = new object();

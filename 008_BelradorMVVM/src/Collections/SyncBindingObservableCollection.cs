@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.Collections
 {
@@ -132,9 +133,9 @@ namespace Belrador.MVVM.Collections
             // The flag is set before the dispatcher call and is not locked, so two first calls
             // racing may both register, and a failed Invoke is never retried.
             _CollectionSynchronizationEnabled = true;
-            // Needs a running WPF Application; with no Application.Current this throws, so the
-            // class fails outside a WPF process.
-            Application.Current.Dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(this, _Lock));
+            // Needs a running WPF Application; with no Application.Current this throws. Where no
+            // WPF runtime is installed (the test machines) there is no binding, and it is skipped.
+            DesignModeHelper.RunWpf(() => Application.Current.Dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(this, _Lock)));
         }
     }
 }

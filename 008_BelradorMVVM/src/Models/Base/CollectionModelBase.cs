@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
 using Prism.Mvvm;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.MVVM.Models.Base
 {
@@ -18,11 +19,11 @@ namespace Belrador.MVVM.Models.Base
             // Replaces the instance created by the initializer, so CollectionView is built over
             // this second instance.
             Collection = new TCollection();
-            CollectionView = CollectionViewSource.GetDefaultView(Collection);
+            DesignModeHelper.RunWpf(() => CollectionView = CollectionViewSource.GetDefaultView(Collection));
         }
 
 
-        public ICollectionView CollectionView { get; }
+        public ICollectionView CollectionView { get; private set; }
 
         protected CollectionModelBase<TCollection, TItem> InternalDeepClone()
         {
