@@ -142,13 +142,13 @@ namespace Brivabex.Infrastructure.Extensions
             switch (e7200Type)
             {
                 case E7200Types.Is7200WithLoop:
-                    return MethodTypes.Default;
+                    return MethodTypes.CTD;
                 case E7200Types.Is7200Cts:
-                    return MethodTypes.CtsDefault;
+                    return MethodTypes.CTS;
                 case E7200Types.Is7200CtsC2:
-                    return MethodTypes.CtsC2Default;
+                    return MethodTypes.CTSC2;
                 case E7200Types.Is7200CtsLN2:
-                    return MethodTypes.CtsLN2Default;
+                    return MethodTypes.CTSLN2;
                 default:
                     return otherwise;
             }

@@ -103,8 +103,8 @@ namespace Brivabex.Infrastructure.Maps
             // Both monitors watch CurrentSelectedMethod against Millionaire, one with MatchEqual
             // and one with MatchNotEqual, so the navigation set swaps whenever the selected method
             // type changes.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.Millionaire, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
 
             // MILLIONAIRE and TEMPERATURES are both marked as the default control for their views.
             // Their monitors are exact opposites, so only one default is visible for any selected

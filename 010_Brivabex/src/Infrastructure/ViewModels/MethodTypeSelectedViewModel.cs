@@ -93,7 +93,7 @@ namespace Brivabex.Infrastructure.ViewModels
         {
             // Mil and Lp1 hide the method navigation buttons; every other value, including unknown
             // ones, shows them.
-            if (currentMethodType == MethodTypes.Mil || currentMethodType == MethodTypes.Lp1)
+            if (currentMethodType == MethodTypes.MIL || currentMethodType == MethodTypes.LP1)
                 AreMethodNavigationButtonsVisible = false;
             else
                 AreMethodNavigationButtonsVisible = true;
@@ -109,7 +109,7 @@ namespace Brivabex.Infrastructure.ViewModels
             // a new case must do the same or two flags can end up true together.
             switch (e.Value)
             {
-                case MethodTypes.Ctd:
+                case MethodTypes.CTD:
                     IsCtd = true;
                     IsCts = false;
                     IsMil = false;
@@ -119,7 +119,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.Mpt:
+                case MethodTypes.MPT:
                     IsCtd = false;
                     IsCts = false;
                     IsMil = false;
@@ -129,7 +129,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.Mil:
+                case MethodTypes.MIL:
                     IsCtd = false;
                     IsCts = false;
                     IsMil = true;
@@ -139,7 +139,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.Lp1:
+                case MethodTypes.LP1:
                     IsCtd = false;
                     IsCts = false;
                     IsMil = false;
@@ -149,7 +149,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.Cts:
+                case MethodTypes.CTS:
                     IsCtd = false;
                     IsCts = true;
                     IsMil = false;
@@ -159,7 +159,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.CtsC2:
+                case MethodTypes.CTSC2:
                     IsCtd = false;
                     IsCts = false;
                     IsMil = false;
@@ -169,7 +169,7 @@ namespace Brivabex.Infrastructure.ViewModels
                     IsCtsLN2 = false;
                     break;
 
-                case MethodTypes.CtsLN2:
+                case MethodTypes.CTSLN2:
                     IsCtd = false;
                     IsCts = false;
                     IsMil = false;

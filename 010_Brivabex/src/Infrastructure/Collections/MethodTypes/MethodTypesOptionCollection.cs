@@ -27,7 +27,7 @@ namespace Brivabex.Infrastructure.Collections.MethodTypes
 
         // 20210219 - Adding new Instruments in 3.1.8
         private static MethodTypesOption GetCTDExtensionOption()
-            => new MethodTypesOption($".{nameof(MethodTypes.CTD3)}", MethodTypes.CTD3);
+            => new MethodTypesOption($".{MethodTypes.CTD.GetExtensionsString()}", MethodTypes.CTD);
 
          // 20210219 - Adding new Instruments in 3.1.8
         private static MethodTypesOption GetCTSC2ExtensionOption()
@@ -45,13 +45,13 @@ namespace Brivabex.Infrastructure.Collections.MethodTypes
             => new MethodTypesOption($".{nameof(MethodTypes.CTSLN2)}", MethodTypes.CTSLN2);
 
         private static MethodTypesOption GetErrorExtensionOption()
-            => new MethodTypesOption($"--Select--", MethodTypes.Error);
+            => new MethodTypesOption($"--Select--", MethodTypes.NONE);
 
         private static MethodTypesOption GetMILExtensionOption()
-            => new MethodTypesOption($".{nameof(MethodTypes.MIL3)}", MethodTypes.MIL3);
+            => new MethodTypesOption($".{MethodTypes.MIL.GetExtensionsString()}", MethodTypes.MIL);
 
         private static MethodTypesOption GetMPTExtensionOption()
-            => new MethodTypesOption($".{nameof(MethodTypes.MPT3)}", MethodTypes.MPT3);
+            => new MethodTypesOption($".{MethodTypes.MPT.GetExtensionsString()}", MethodTypes.MPT);
 
         /// <summary>
         /// Should be a singleton type of instance with 

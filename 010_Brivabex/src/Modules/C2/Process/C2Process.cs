@@ -160,7 +160,7 @@ namespace Brivabex.Modules.C2.Process
                     if (!isCancelled && !parameters.IsSampleErrored && !PerformWork(new S13_M1_To_M2(_Core, parameters), OnCallBack)) isCancelled = true;
                     // The ending DAC is saved only when the M1 to M2 transfer and every earlier
                     // step succeeded. A cancelled run keeps the previously saved value.
-                    if (!isCancelled) M1M2DACHelper.SaveDAC(MethodTypes.C2, parameters.M1M2PVEndingDAC);
+                    if (!isCancelled) M1M2DACHelper.SaveDAC(MethodTypes.CTSC2, parameters.M1M2PVEndingDAC);
                 }
 
                 // wait for system to be ready
@@ -393,7 +393,7 @@ namespace Brivabex.Modules.C2.Process
                 SequenceItem seqItem = parameters.SequenceItem;
 
                 Header header = new Header();
-                header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.C2);
+                header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.CTSC2);
                 header.SequenceID = seqItem.SequenceID;
                 // An empty SequenceID falls back to the sequence file name, when there is one.
                 if (string.IsNullOrEmpty(seqItem.SequenceID) && !string.IsNullOrEmpty(_Core.SequenceViewModel.FileName))

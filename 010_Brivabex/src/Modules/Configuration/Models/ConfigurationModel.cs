@@ -291,7 +291,7 @@ namespace Brivabex.Modules.Configuration.Models
             base.SetDefaultValues();
             E7200Value = e7200Type;
             E7650Value = E7650Types.E7650;
-            DefaultMethod = e7200Type.GetDefaultMethod(MethodTypes.Default);
+            DefaultMethod = e7200Type.GetDefaultMethod(MethodTypes.CTD);
 
             InletOneValue = InletTypes.SingleCan;
             InletTwoValue = InletTypes.SingleCan;

@@ -262,7 +262,7 @@ namespace Brivabex.Modules.Ctd.Process
                     if(!IsCancelled)
                     {
                         //M1M2DACHelper stores the value saved or the suggested value
-                        M1M2DACHelper.SaveDAC(MethodTypes.Ctd, 
+                        M1M2DACHelper.SaveDAC(MethodTypes.CTD, 
                                               parameters.M1M2PVEndingDAC);
                     }
                 }
@@ -590,7 +590,7 @@ namespace Brivabex.Modules.Ctd.Process
 
                 Header header = new Header();
 
-                header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.Ctd);
+                header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.CTD);
 
                 // Header in calculation and report
                 header.SequenceID = item.SequenceID;

@@ -224,7 +224,7 @@ namespace Brivabex.Modules.Cts.Process
                     // The ending DAC is stored after the transfer even if the sample errored, as
                     // long as the run was not cancelled.
                     if (isCancelled == false)
-                        M1M2DACHelper.SaveDAC(MethodTypes.Cts, parameters.M1M2PVEndingDAC);
+                        M1M2DACHelper.SaveDAC(MethodTypes.CTS, parameters.M1M2PVEndingDAC);
 
                     //Pre-Desorb H2O
                     if (parameters.Method.IsM2PreDesorbH2OEliminationEnabled == true)
@@ -531,23 +531,23 @@ namespace Brivabex.Modules.Cts.Process
                 // Set Run Type and ID
                 if (parameters.SequenceItem.RunType == "CTD3")
                 {
-                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.Cts3);
+                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.CTD);
                 }
                 else if (parameters.SequenceItem.RunType == "MPT3")
                 {
-                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.Tekmar3);
+                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.MPT);
                 }
                 else if (parameters.SequenceItem.RunType == "MIL3")
                 {
-                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.Millersville3);
+                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.MIL);
                 }
                 else if (parameters.SequenceItem.RunType == "LP13")
                 {
-                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.UHP);                    
+                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.LP1);                    
                 }
                 else if (parameters.SequenceItem.RunType == "CTS")
                 {
-                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.Cts);
+                    header.RunTypeId = MethodTypesConverter.ToInt32(MethodTypes.CTS);
                 }
 
                 header.SequenceID = item.SequenceID;

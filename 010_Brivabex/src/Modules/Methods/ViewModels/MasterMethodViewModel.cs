@@ -131,13 +131,13 @@ namespace Brivabex.Modules.Methods.ViewModels
         {
             switch (CurrentSelectedMethod)
             {
-                case MethodTypes.Ctd:
+                case MethodTypes.CTD:
                     return CtdMethodViewModel;
-                case MethodTypes.Mpt:
+                case MethodTypes.MPT:
                     return MptMethodViewModel;
-                case MethodTypes.Cts:
+                case MethodTypes.CTS:
                     return CtsMethodViewModel;
-                case MethodTypes.Mil:
+                case MethodTypes.MIL:
                     return MilMethodViewModel;
                 default:
                     return CtdMethodViewModel;
@@ -148,15 +148,15 @@ namespace Brivabex.Modules.Methods.ViewModels
         {
             switch (CurrentSelectedMethod)
             {
-                case MethodTypes.Ctd:
+                case MethodTypes.CTD:
                     return CtdMethodViewModel;
-                case MethodTypes.Mpt:
+                case MethodTypes.MPT:
                     return MptMethodViewModel;
-                case MethodTypes.Cts:
+                case MethodTypes.CTS:
                     return CtsMethodViewModel;
-                case MethodTypes.Mil:
+                case MethodTypes.MIL:
                     return MilMethodViewModel;
-              case MethodTypes.Cts_C2:
+              case MethodTypes.CTSC2:
                     return C2MethodViewModel;
 
                 default:

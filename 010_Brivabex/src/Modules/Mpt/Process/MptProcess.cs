@@ -519,7 +519,7 @@ namespace Brivabex.Modules.Mpt.Process
                 }
                 else if (parameters.SequenceItem.RunType == "MIL3")
                 {
-                    header.RunTypeId = (long)MethodTypesConverter.ToInt32(Belrador.Common.Data.E7200.Enums.MethodTypes.Millam);
+                    header.RunTypeId = (long)MethodTypesConverter.ToInt32(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL);
                 }
                 else if (parameters.SequenceItem.RunType == "LP13")
                 {
