@@ -321,7 +321,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
                                                                     _SettingsPath,
                                                                     INLET_ONE_BOARD_NUMBER,
                                                                     ValveControllerType.E22,
-                                                                    GCType.GC7890,
+                                                                    GCType.Agilent,
                                                                     _LogDirectory);
             _DefaultInstrument7032 = RotaryInstrumentFactory.Create(settings, _IsTestMode) as Instrument7032;
         }
@@ -334,7 +334,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
                                                                     _SettingsPath,
                                                                     INLET_ONE_BOARD_NUMBER,
                                                                     ValveControllerType.E22,
-                                                                    GCType.GC7890,
+                                                                    GCType.Agilent,
                                                                     _LogDirectory);
             _DefaultInstrument7032D = RotaryInstrumentFactory.Create(settings, _IsTestMode) as Instrument7032D;
         }
@@ -347,7 +347,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
                                                                           _SettingsPath,
                                                                           INLET_ONE_BOARD_NUMBER,
                                                                           ValveControllerType.E22,
-                                                                          GCType.GC7890,
+                                                                          GCType.Agilent,
                                                                           _LogDirectory);
             Inlet1 = RotaryInstrumentFactory.Create(inlet1Settings, _IsTestMode);
             // Heaters start off until setpoints are explicitly applied.
@@ -370,7 +370,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
                                                                               _SettingsPath,
                                                                               INLET_TWO_BOARD_NUMBER,
                                                                               ValveControllerType.E22,
-                                                                              GCType.GC7890,
+                                                                              GCType.Agilent,
                                                                               _LogDirectory);
                 Inlet2 = RotaryInstrumentFactory.Create(inlet2Settings, _IsTestMode);
                 Inlet2.TemperatureZones.TurnOffAllZones();
@@ -386,7 +386,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary
                                                                           _SettingsPath,
                                                                           INLET_THREE_BOARD_NUMBER,
                                                                           ValveControllerType.E22,
-                                                                          GCType.GC7890,
+                                                                          GCType.Agilent,
                                                                           _LogDirectory);
             Inlet3 = RotaryInstrumentFactory.Create(inlet3Settings, _IsTestMode);
             Inlet3.TemperatureZones.TurnOffAllZones();

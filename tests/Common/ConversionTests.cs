@@ -37,7 +37,7 @@ namespace Brivabex.Tests.Common
         [Fact]
         public void GCTypeGivesTheContactTheBoardReads()
         {
-            Assert.Equal(ContactType.NormallyOpen, GCType.GC7890.GetContactType());
+            Assert.Equal(ContactType.NormallyOpen, GCType.Agilent.GetContactType());
             Assert.Equal(ContactType.NormallyClosed, GCType.Agilent5890.GetContactType());
             Assert.Equal(ContactType.Inversed, GCType.Agilent.GetContactType());
         }

@@ -43,10 +43,5 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
         /// </summary>
         [Description("1/128th Rotation")]
         OneTwentyEightRotation,
-
-        /// <summary>
-        /// A position not known, which the tower is never sent to.
-        /// </summary>
-        Undetermined = Unknown,
     }
 }

@@ -39,10 +39,5 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
         TwoFourteen,
         TwoFifteen,
         TwoSixteen,
-
-        /// <summary>
-        /// No position selected.
-        /// </summary>
-        NULL = Unknown,
     }
 }

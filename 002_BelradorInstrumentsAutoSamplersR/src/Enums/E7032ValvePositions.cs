@@ -8,10 +8,5 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
         Unknown = 0,
         One,
         Two,
-
-        /// <summary>
-        /// No valve position selected.
-        /// </summary>
-        Undetermined = Unknown,
     }
 }

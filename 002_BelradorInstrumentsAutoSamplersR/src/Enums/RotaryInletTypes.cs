@@ -31,15 +31,5 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
 
         [Description("E7032D")]
         E7032D = 6,
-
-        /// <summary>
-        /// The names the program's inlet types convert to: each 7016/7032 model under its own
-        /// value, and every inlet that is no rotary autosampler as Error.
-        /// </summary>
-        _7016CA = E7016CA2,
-        _7016D = E7016D,
-        _7032 = E7032,
-        _7032D = E7032D,
-        null_States = Error,
     }
 }

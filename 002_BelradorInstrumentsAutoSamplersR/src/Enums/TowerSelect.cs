@@ -18,14 +18,5 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Enums
 
         [Description("Tower 3")]
         Tower3 = 3,
-
-        /// <summary>
-        /// The names the program's inlet positions convert to: positions one to three select the
-        /// tower of that number, and any other position is no tower.
-        /// </summary>
-        Position1Selected = Tower1,
-        Position2Selected = Tower2,
-        Position3Selected = Tower3,
-        Undetermined = Error,
     }
 }

@@ -18,9 +18,5 @@ namespace Belrador.Common.Enums
         /// No GC type was given; not listed in GCTypeOptions.
         /// </summary>
         Error,
-        /// <summary>
-        /// The 7890 is one of the Agilent 6890+ GCs.
-        /// </summary>
-        GC7890 = Agilent
     }
 }

@@ -30,12 +30,5 @@ namespace Belrador.Common.Enums
         FourL,
         V1600ml,
         _3600,
-
-        NotSet = Error,
-        ml6 = Canister6L,
-        /// <summary>
-        /// The transfer line volume, the same 3600 mL.
-        /// </summary>
-        Transfer_Line_To_M4_formerly_C2 = _3600
     };
 }

@@ -19,11 +19,5 @@ namespace Belrador.Common.Modules.HideBehavior
         /// Item will be hidden if all of the IHideBehaviors it is monitoring are true
         /// </summary>
         IfAllTrueHide,
-
-        /// <summary>
-        /// Other names: shown only when every monitor shows, or when any one shows.
-        /// </summary>
-        OnlyHideWhenAllMonitorsReturnShows = IfAnyTrueHide,
-        ShowIfAnyMonitorReturnsShows = IfAllTrueHide,
     }
 }

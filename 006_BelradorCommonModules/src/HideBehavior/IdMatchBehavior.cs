@@ -13,7 +13,5 @@ namespace Belrador.Common.Modules.HideBehavior
         /// The item is hidden while the current id matches.
         /// </summary>
         HideOnIdMatch,
-        MatchEqual = ShowOnIdMatch,
-        MatchNotEqual = HideOnIdMatch,
     }
 }

@@ -554,7 +554,7 @@ namespace Belrador.Instruments.AutoSamplers.E7650.ViewModels
       if (_Configuration.IsFixedDEnabled) AddToCurrentPositions(new FixedDPositions(), index);
       else RemoveFromCurrentPositions(new FixedDPositions());
 
-      if (_Configuration.OvenType != OvenTypes.None) AddToCurrentPositions(new FixedOvenPositions(), index);
+      if (_Configuration.OvenType != OvenTypes.Disabled) AddToCurrentPositions(new FixedOvenPositions(), index);
       else RemoveFromCurrentPositions(new FixedOvenPositions());
 
       // Base fixed positions are always present, and SyncCollections then overlays any custom

@@ -59,19 +59,6 @@ namespace Belrador.Common.Modules.Sequence.Enums
 
         Moving = 160,
 
-        /// <summary>
-        /// Other names the program uses for the statuses above.
-        /// </summary>
-        Queued = Queue,
-        Complete = Completed,
-        Cancelled = Canceled,
-        Aborted = Canceled,
-        Stop = Canceled,
-        InProgress = Running,
-        Errored = Error,
-        Failed = Error,
-        Fail = Error,
-
         Finishing = 165,
         Paused = 170,
         SampleInOven = 175,

@@ -37,6 +37,5 @@ namespace Belrador.Common.Modules.StepStatus.Enums
         /// The last step is ending.
         /// </summary>
         Finishing,
-        Finished = Complete,
     }
 }

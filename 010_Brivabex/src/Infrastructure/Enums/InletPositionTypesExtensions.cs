@@ -14,16 +14,16 @@ namespace Brivabex.Infrastructure.Enums
             switch (inletPositionTypes)
             {
                 case InletPositionTypes.One:
-                    return TowerSelect.Position1Selected;
+                    return TowerSelect.Tower1;
 
                 case InletPositionTypes.Two:
-                    return TowerSelect.Position2Selected;
+                    return TowerSelect.Tower2;
 
                 case InletPositionTypes.Three:
-                    return TowerSelect.Position3Selected;
+                    return TowerSelect.Tower3;
 
                 default:
-                    return TowerSelect.Undetermined;
+                    return TowerSelect.Error;
             }
         }
 

@@ -77,15 +77,15 @@ namespace Brivabex.Infrastructure.Extensions
             switch (inletValue)
             {
                 case InletTypes.E7016CA2:
-                    return RotaryInletTypes._7016CA;
+                    return RotaryInletTypes.E7016CA2;
                 case InletTypes.E7016D:
-                    return RotaryInletTypes._7016D;
+                    return RotaryInletTypes.E7016D;
                 case InletTypes.E7032:
-                    return RotaryInletTypes._7032;
+                    return RotaryInletTypes.E7032;
                 case InletTypes.E7032D:
-                    return RotaryInletTypes._7032D;
+                    return RotaryInletTypes.E7032D;
                 default:
-                    return RotaryInletTypes.null_States;
+                    return RotaryInletTypes.Error;
             }
         }
 

@@ -49,7 +49,7 @@ namespace Brivabex.Infrastructure.Extensions
         {
             if (sequenceItem == null)
                 return false;
-            else if (sequenceItem.Status == SequenceStatus.Queued || sequenceItem.Status == SequenceStatus.Blank)
+            else if (sequenceItem.Status == SequenceStatus.Queue || sequenceItem.Status == SequenceStatus.Blank)
                 return true;
             else
                 return false;
@@ -63,7 +63,7 @@ namespace Brivabex.Infrastructure.Extensions
         {
             if (sequenceItem == null)
                 return false;
-            else if (sequenceItem.Status == SequenceStatus.Queued ||
+            else if (sequenceItem.Status == SequenceStatus.Queue ||
                      sequenceItem.Status == SequenceStatus.Blank ||
                      sequenceItem.Status == SequenceStatus.Repeat)
                 return true;
@@ -75,7 +75,7 @@ namespace Brivabex.Infrastructure.Extensions
         {
             if (sequenceItem == null)
                 return false;
-            else if (sequenceItem.Status == SequenceStatus.Queued)
+            else if (sequenceItem.Status == SequenceStatus.Queue)
                 return true;
             else
                 return false;
@@ -85,7 +85,7 @@ namespace Brivabex.Infrastructure.Extensions
         {
             if (sequenceItem == null)
                 return false;
-            else if (sequenceItem.Status == SequenceStatus.Queued ||
+            else if (sequenceItem.Status == SequenceStatus.Queue ||
                      sequenceItem.Status == SequenceStatus.Repeat)
                 return true;
             else
@@ -141,7 +141,7 @@ namespace Brivabex.Infrastructure.Extensions
             if (sequenceItem == null)
                 return;
 
-            sequenceItem.Status = SequenceStatus.Queued;
+            sequenceItem.Status = SequenceStatus.Queue;
         }
 
         public static void SetStatusToRepeat(this SequenceItem sequenceItem)

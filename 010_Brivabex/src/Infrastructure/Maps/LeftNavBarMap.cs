@@ -49,7 +49,7 @@ namespace Brivabex.Infrastructure.Maps
         {
             // Each entry below is only displayed while the InstrumentAutoLeakChk top button owns
             // the left bar.
-            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.InstrumentAutoLeakChk, 0);
+            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.LeakCheck, 0);
             Modules.LeakCheck.Process.LeakCheckProcess leakCheckProcess = base.GetProcess<Modules.LeakCheck.Process.LeakCheckProcess>(ProcessType.LeakCheck);
 
             //createFileLoadSaveContainer
@@ -87,7 +87,7 @@ namespace Brivabex.Infrastructure.Maps
 
         private void AddMethodLeftNavGroup()
         {
-            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.InstrumentMethod, 0);
+            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.Method, 0);
             // The method view-model is looked up through the MethodTemperatures view, and the load
             // and save commands of the whole method come from it.
             Modules.Methods.ViewModels.MasterMethodViewModel methodViewModel = GetViewModel<Modules.Methods.ViewModels.MasterMethodViewModel>(Views.MethodTemperatures);
@@ -103,8 +103,8 @@ namespace Brivabex.Infrastructure.Maps
             // Both monitors watch CurrentSelectedMethod against Millionaire, one with MatchEqual
             // and one with MatchNotEqual, so the navigation set swaps whenever the selected method
             // type changes.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor millionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor topAndMillionaireMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Common.Data.E7200.Enums.MethodTypes.MIL, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.HideOnIdMatch, nameof(Brivabex.Modules.Methods.Models.MasterMethodModel.CurrentSelectedMethod));
 
             // MILLIONAIRE and TEMPERATURES are both marked as the default control for their views.
             // Their monitors are exact opposites, so only one default is visible for any selected
@@ -118,7 +118,7 @@ namespace Brivabex.Infrastructure.Maps
 
         private void AddSequenceLeftNavGroup()
         {
-            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.InstrumentSequence, 0);
+            LeftNavNavigationSectionFactory<Views> parentFactory = base.GetNewTopNavChildSectionFactory(Belrador.Common.Modules.Navigation.TopNavBar.Enums.TopNavButtonType.Sequence, 0);
 
             //sequence single line buttons
             this.AddMapItem(parentFactory.CreateSingleLineCommand(GetProcess<Modules.Sequence.Process.SequenceProcess>(ProcessType.Sequence).StartCommand, "RUN"));
@@ -164,7 +164,7 @@ namespace Brivabex.Infrastructure.Maps
 
             //real time sequence
             Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor hideBehaviorMonitor = 
-                Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+                Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             LeftNavItemContainerParameters realTimeSequenceItemParameters = parentFactory.CreateItemContainer("SCHEDULE RT", hideBehaviorMonitor);
             List<ILeftNavBarItemParameters> realTimeSubItems = new List<ILeftNavBarItemParameters>()
@@ -238,18 +238,18 @@ namespace Brivabex.Infrastructure.Maps
             // Both monitors are built from the same two CTS types with opposite match behaviours,
             // so exactly one of them shows for any E7200Value. Entries gated by isOldCtsMonitor
             // and entries gated by isCtsMonitor never appear together.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isOldCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchNotEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isOldCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.HideOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor isCtsMonitor = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor(e7200C2Types, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             //supress if 7200 CTS
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200Cts, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS2 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200Cts, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor suppressCTS2 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.E7200Types.Is7200CtsC2, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.E7200Value));
 
             //show if 6L Tray and 7650
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is6LTray = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.HS_LT900_006, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.TrayA));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is6LTray = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Belrador.Instruments.AutoSamplers.E7650.Models.Trays.TrayOptions.HS_LT900_006, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.TrayA));
             // Inlet one decides whether a 7650 is installed. Inlets two and three are not
             // consulted here.
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
             Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitor showIf6LTrayAnd7650 = Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitorFactory.Create("showIf6LTrayAnd7650");
             showIf6LTrayAnd7650.AddHideBehaviorMonitor(is6LTray);
             showIf6LTrayAnd7650.AddHideBehaviorMonitor(is7650);
@@ -257,7 +257,7 @@ namespace Brivabex.Infrastructure.Maps
             // the same aggregate then gates both the separator and the "Verify 6L Tray" entry.
             // Both entries therefore follow one rule and appear or disappear together, so no
             // separator is left standing on its own.
-            showIf6LTrayAnd7650.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.OnlyHideWhenAllMonitorsReturnShows);
+            showIf6LTrayAnd7650.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.IfAnyTrueHide);
 
             List<ILeftNavBarItemParameters> subParameters = new List<ILeftNavBarItemParameters>()
             {
@@ -282,7 +282,7 @@ namespace Brivabex.Infrastructure.Maps
                 topNavFactory.CreateSubCommandSeparator(isOldCtsMonitor),
                 topNavFactory.CreateSubCommand(GetProcess<InjProcess>(ProcessType.Inj).StartCommand, "Start Injection", isOldCtsMonitor, null),
                 topNavFactory.CreateSubCommandSeparator(showIf6LTrayAnd7650),
-                topNavFactory.CreateSubCommand(GetProcess<SixLTrayProcess>(ProcessType.SixLTray).StartCommand, "Verify 6L Tray", showIf6LTrayAnd7650, Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.OnlyHideWhenAllMonitorsReturnShows),
+                topNavFactory.CreateSubCommand(GetProcess<SixLTrayProcess>(ProcessType.SixLTray).StartCommand, "Verify 6L Tray", showIf6LTrayAnd7650, Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.IfAnyTrueHide),
 
                 //clear error
                 topNavFactory.CreateSubCommandSeparator(),
@@ -304,27 +304,27 @@ namespace Brivabex.Infrastructure.Maps
             this.AddMapItem(topNavFactory.CreateSingleLineCommand(GetProcess<Modules.Sequence.Process.SequenceProcess>(ProcessType.Sequence).SkipCommand, "SKIP"));
 
             //diagnostics views
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7410 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7410, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7032D = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7032D, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7410 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7410, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7032D = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7032D, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
             // The aggregate's name string differs from its variable name. Use the string when
             // matching it in the hide-behaviour framework.
             Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitor showIfRotarityOr7032 = Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitorFactory.Create("showIfAnyTowerOr7032");
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032 }.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue)));
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032}.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletTwoValue)));
             showIfRotarityOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032 }.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletThreeValue)));
             // The three per-inlet monitors are combined with "any shows": the rotary diagnostics
             // toggle appears when inlet one, two or three reports a 7016CA2, 7016D or 7032, so one
             // matching inlet is enough even if the others hold a different type.
-            showIfRotarityOr7032.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.ShowIfAnyMonitorReturnsShows);
+            showIfRotarityOr7032.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.IfAllTrueHide);
 
             // All diagnostics toggles share one unique id, so they belong to one group. The 7200
             // toggle has no monitor and is always present. The others follow the inlet type
@@ -445,7 +445,7 @@ namespace Brivabex.Infrastructure.Maps
             saveCommand.RegisterCommand(this.GetViewModel<Tab7650CalibrationViewModel>(Views.Unical7650).ConfigurationViewModel.SaveDefaultCommand);
 
             //supress for non 7650
-            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
+            Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitor is7650 = Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateSingleValueMonitor(Brivabex.Infrastructure.Enums.InletTypes.E7650, Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch, nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue));
 
             LeftNavNavigationParameters<Views> params7650 = parentFactory.CreateNavigation(Views.Unical7650, groupId, "7650", is7650);
             this.AddMapItem(params7650);
@@ -467,21 +467,21 @@ namespace Brivabex.Infrastructure.Maps
             Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitor showIfAnyTowerOr7032 = Belrador.Common.Modules.HideBehavior.IAggregateHideBehaviorMonitorFactory.Create("showIfAnyTowerOr7032");
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032, InletTypes.E7032D }.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletOneValue)));
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D, InletTypes.E7032, InletTypes.E7032D }.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletTwoValue)));
             showIfAnyTowerOr7032.AddHideBehaviorMonitor(Belrador.Common.Modules.HideBehavior.IHideBehaviorMonitorFactory.CreateMultiValueMonitor
                                                         (new List<InletTypes> { InletTypes.E7016CA2, InletTypes.E7016D }.AsReadOnly(),
-                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.MatchEqual,
+                                                        Belrador.Common.Modules.HideBehavior.IdMatchBehavior.ShowOnIdMatch,
                                                         nameof(Brivabex.Modules.Configuration.Models.IConfigurationModel.InletThreeValue)));
             // Combined with "any shows", so the rotary calibration page appears when any one inlet
             // matches. Inlets one and two accept 7032D as well as 7016CA2, 7016D and 7032, while
             // inlet three accepts only 7016CA2 and 7016D. A 7032 fitted only on inlet three
             // therefore does not show this page.
-            showIfAnyTowerOr7032.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.ShowIfAnyMonitorReturnsShows);
+            showIfAnyTowerOr7032.SetAggregateHideBehavior(Belrador.Common.Modules.HideBehavior.AggregateHideBehavior.IfAllTrueHide);
 
             // The monitor is passed by name, so the positional defaults of CreateNavigation still
             // apply to its other arguments.

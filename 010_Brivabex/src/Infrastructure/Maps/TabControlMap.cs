@@ -30,22 +30,22 @@ namespace Brivabex.Infrastructure.Maps
         {
             // Every tab mapped here uses the Closable view type. A view that must stay open needs
             // a different ViewType.
-            MapViewToTabItem( Views.Sequence,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Display,            Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Configuration,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Override,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Temperatures,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.ValveCalibration,   Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Unical7200,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.Unical7650,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.UnicalTowers,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.MethodMIL,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.MethodTemperatures, Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.MethodFlowsVolume,  Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.MethodEvents,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.MethodOptions,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.LeakCheck,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
-            MapViewToTabItem( Views.FlowRate,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.Closable );
+            MapViewToTabItem( Views.Sequence,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Display,            Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Configuration,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Override,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Temperatures,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.ValveCalibration,   Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Unical7200,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Unical7650,         Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.UnicalTowers,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.MethodMIL,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.MethodTemperatures, Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.MethodFlowsVolume,  Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.MethodEvents,       Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.MethodOptions,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.LeakCheck,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.FlowRate,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
         }
 
         /// <summary>

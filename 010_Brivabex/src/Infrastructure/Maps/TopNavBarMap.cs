@@ -24,7 +24,7 @@ namespace Brivabex.Infrastructure.Maps
             RegisterButtonToView( TopNavButtonType.View, Views.Display, "VIEW", null, false, false );
             // METHOD and SETTINGS are registered without a view. SETTINGS is the only one with the
             // last argument set to true.
-            RegisterButton( TopNavButtonType.Methods, "METHOD", null, false, false );
+            RegisterButton( TopNavButtonType.Method, "METHOD", null, false, false );
             RegisterButtonToView( TopNavButtonType.LeakCheck, Views.LeakCheck, "LEAK CHECK", null, false, false );
             RegisterButton( TopNavButtonType.Settings, "SETTINGS", null, false, true );
         }

@@ -22,9 +22,5 @@ namespace Belrador.Common.Modules.Navigation.TabControl.Enums
         /// Shown as a view that is toggled on and off.
         /// </summary>
         ToggleView,
-        /// <summary>
-        /// Another name for a tab.
-        /// </summary>
-        Closable = TabItem
     }
 }

@@ -22,10 +22,5 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Enums
         Analysis,
         SamplePrep,
         HeaderOnly,
-        // Other names the program's maps use for the same buttons.
-        Methods = Method,
-        InstrumentSequence = Sequence,
-        InstrumentMethod = Method,
-        InstrumentAutoLeakChk = LeakCheck,
     }
 }

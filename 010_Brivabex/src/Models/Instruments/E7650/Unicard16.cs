@@ -59,7 +59,7 @@ namespace Brivabex.Models.Instruments.E7650
 
 		private void ConfigureOven()
 		{
-			if (_Configuration.OvenType == OvenTypes.MixingOven)
+			if (_Configuration.OvenType == OvenTypes.Mixing)
 				ChangeOvenTypeToMixingOven();
 			else
 				ChangeOvenTypeToOven();

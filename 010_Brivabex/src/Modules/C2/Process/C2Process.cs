@@ -269,19 +269,19 @@ namespace Brivabex.Modules.C2.Process
         {
             if (isCancelled)
             {
-                item.Status = SequenceStatus.Cancelled;
+                item.Status = SequenceStatus.Canceled;
             }
             else
             {
-                if (item.Status != SequenceStatus.Failed)
+                if (item.Status != SequenceStatus.Error)
                 {
-                    if (item.Status == SequenceStatus.InProgress)
+                    if (item.Status == SequenceStatus.Running)
                     {
-                        item.Status = SequenceStatus.Complete;
+                        item.Status = SequenceStatus.Completed;
                     }
-                    else if (item.Status == SequenceStatus.Errored)
+                    else if (item.Status == SequenceStatus.Error)
                     {
-                        item.Status = SequenceStatus.Errored;
+                        item.Status = SequenceStatus.Error;
                     }
                 }
             }
@@ -337,7 +337,7 @@ namespace Brivabex.Modules.C2.Process
             Boolean isPositionValid = IsPositionValid(parameters);
             Boolean isVolumeValid = parameters.SequenceItem.SampleVolume > 0;
             Boolean isSampleHeated = parameters.Method.IsSampleHeated;
-            Boolean isHeatedModuleOn = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
+            Boolean isHeatedModuleOn = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Disabled;
 
             if (isPositionValid && isSampleHeated && isHeatedModuleOn && isVolumeValid) return true;
 

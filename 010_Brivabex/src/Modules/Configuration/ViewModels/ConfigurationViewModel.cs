@@ -647,7 +647,7 @@ namespace Brivabex.Modules.Configuration.ViewModels {
       // the default reservoir volume (6 L) before validation, so those fields are never left
       // unset.
       if (E7200Value == E7200Types.IsNot7200) E7200Value = E7200Types.Is7200;
-      if (ReservoirVolumeType == VolumeTypes.NotSet) ReservoirVolumeType = VolumeTypes.Volume6_0;
+      if (ReservoirVolumeType == VolumeTypes.Error) ReservoirVolumeType = VolumeTypes.Volume6_0;
  
       ValidateProperties();
 

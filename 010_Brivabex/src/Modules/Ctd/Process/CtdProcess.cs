@@ -442,19 +442,19 @@ namespace Brivabex.Modules.Ctd.Process
             if (isCancelled)
             {
                 // STOPPPED
-                item.Status = SequenceStatus.Stop;
+                item.Status = SequenceStatus.Canceled;
             }
             else
             {
                 if (item.Status == SequenceStatus.StopPending)
                 {
                     // Stop pending is the command to place the sample back in the queue, queued
-                    item.Status = SequenceStatus.Queued;
+                    item.Status = SequenceStatus.Queue;
                 }
-                else if (item.Status == (SequenceStatus.Failed | SequenceStatus.Retry | SequenceStatus.StopPending))
+                else if (item.Status == (SequenceStatus.Error | SequenceStatus.Retry | SequenceStatus.StopPending))
                 {
                     // Action was to mark the item failed and stop analysis
-                    item.Status = (SequenceStatus.Failed | SequenceStatus.Retry | SequenceStatus.StopPending);
+                    item.Status = (SequenceStatus.Error | SequenceStatus.Retry | SequenceStatus.StopPending);
                 }
             }
 
@@ -524,7 +524,7 @@ namespace Brivabex.Modules.Ctd.Process
 
             bool IsSampHeated = parameters.Method.IsSampleHeated;
 
-            bool IsOvenTypeValid = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
+            bool IsOvenTypeValid = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Disabled;
 
             if (IsPosValid && IsSampHeated && IsOvenTypeValid && IsVolValid)
                 return true;

@@ -388,7 +388,7 @@ namespace Brivabex.Modules.Cts.Process
                 {
                     if (item.Status == SequenceStatus.Finishing)
                     {
-                        item.Status = SequenceStatus.Complete;
+                        item.Status = SequenceStatus.Completed;
                     }
                     else if (item.Status == SequenceStatus.Running)
                     {
@@ -453,7 +453,7 @@ namespace Brivabex.Modules.Cts.Process
             var isValidPosition = IsPositionValid(parameters);
             var hasSampleVolume = parameters.SequenceItem.SampleVolume > 0;
             var isSampleHeatedEnabled = parameters.Method.IsSampleHeated;
-            var isOven7100Installed = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
+            var isOven7100Installed = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Disabled;
 
             if (isValidPosition && isSampleHeatedEnabled && isOven7100Installed && hasSampleVolume)
                 return true;

@@ -448,7 +448,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 			{
 				var position = (E7016Positions)arg;
 				// Undetermined is skipped so the tower is never commanded to an unknown position.
-				if (position != E7016Positions.Undetermined)
+				if (position != E7016Positions.Unknown)
 					Inlet1.GotoPosition(position);
 			}
 			catch
@@ -464,7 +464,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 			try
 			{
 				var position = (E7016Positions)arg;
-				if (position != E7016Positions.Undetermined)
+				if (position != E7016Positions.Unknown)
 					Inlet2.GotoPosition(position);
 			}
 			catch
@@ -480,7 +480,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 			try
 			{
 				var position = (E7016Positions)arg;
-				if (position != E7016Positions.Undetermined)
+				if (position != E7016Positions.Unknown)
 					Inlet3.GotoPosition(position);
 			}
 			catch
@@ -627,7 +627,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 
 			// Only Load and Inject act. Undetermined and any other value return without touching
 			// the valve.
-			if (position == E7032ValvePositions.Undetermined)
+			if (position == E7032ValvePositions.Unknown)
 				return;
 
 			switch (position)

@@ -70,8 +70,8 @@ namespace Brivabex.Modules.Mil.Process
 
             // This decides the final item status, which SequenceProcess's CleanUp leaves unchanged
             // for Complete or Aborted.
-            if (!isError) m_Parameters.SequenceItem.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Complete;
-            else m_Parameters.SequenceItem.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Aborted;
+            if (!isError) m_Parameters.SequenceItem.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Completed;
+            else m_Parameters.SequenceItem.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Canceled;
 
             m_Parameters = null;
 

@@ -382,7 +382,7 @@ namespace Brivabex.Modules.Mpt.Process
         {
             if (isCancelled)
             {
-                item.Status = SequenceStatus.Aborted;
+                item.Status = SequenceStatus.Canceled;
             }
             else if (item.Status != SequenceStatus.Repeat)
             {
@@ -445,7 +445,7 @@ namespace Brivabex.Modules.Mpt.Process
             bool isPositionValid = IsPositionValid(parameters);
             bool hasSampleVolume = parameters.SequenceItem.SampleVolume > 0;
             bool isMethodHeated = parameters.Method.IsSampleHeated;
-            bool hasOven = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.None;
+            bool hasOven = parameters.Configuration.OvenType != Belrador.Instruments.AutoSamplers.E7650.Enums.OvenTypes.Disabled;
             
             if (
                 isPositionValid &&

@@ -77,7 +77,7 @@ namespace Brivabex.Modules.Sequence.Process
         {
             if (isCancelled)
             {
-                item.Status = SequenceStatus.Aborted;
+                item.Status = SequenceStatus.Canceled;
                 SetStatus(MessageDictionary.GetMessage(8));
             }
             else
@@ -86,7 +86,7 @@ namespace Brivabex.Modules.Sequence.Process
                 {
                     if (item.Status == SequenceStatus.Running)
                     {
-                        item.Status = SequenceStatus.Complete;
+                        item.Status = SequenceStatus.Completed;
                     }
                     else if (item.Status == SequenceStatus.Repeat)
                     {
@@ -179,7 +179,7 @@ namespace Brivabex.Modules.Sequence.Process
                         // fields cannot be changed while it runs.
                         item.IsEnabled = false;
 
-                        if (item.Status == SequenceStatus.Queued)
+                        if (item.Status == SequenceStatus.Queue)
                         {
                             item.Status = SequenceStatus.Running;
                         }

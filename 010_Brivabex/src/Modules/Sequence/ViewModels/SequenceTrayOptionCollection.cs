@@ -116,7 +116,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
                     TrayOptionC.IsVisible = _ConfigSub.IsFixedCEnabled ? true : false;
                     TrayOptionD.IsVisible = _ConfigSub.IsFixedDEnabled ? true : false;
                     // Tray O is shown for any oven type except NoOven.
-                    TrayOptionO.IsVisible = _ConfigSub.OvenType == OvenTypes.NoOven ? false : true;
+                    TrayOptionO.IsVisible = _ConfigSub.OvenType == OvenTypes.Disabled ? false : true;
                 }
                 else
                 {

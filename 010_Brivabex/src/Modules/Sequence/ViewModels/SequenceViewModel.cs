@@ -141,7 +141,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
 
             foreach (var item in Model.Collection)
             {
-                if (item.Status == SequenceStatus.Queued && item.Tray == TrayTypes.P)
+                if (item.Status == SequenceStatus.Queue && item.Tray == TrayTypes.P)
                 {
                     return true;
                 }
@@ -159,7 +159,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
 
             foreach (var item in Model.Collection)
             {
-                if (item.Status == SequenceStatus.Queued && this.Is7650Tray(item))
+                if (item.Status == SequenceStatus.Queue && this.Is7650Tray(item))
                 {
                     return true;
                 }
@@ -178,7 +178,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
             foreach (var item in Model.Collection)
             {
                 // The run type is compared with the CTS method name regardless of case.
-                if (item.Status == SequenceStatus.Queued
+                if (item.Status == SequenceStatus.Queue
                     && item.RunType.ToUpper() == MethodTypes.CTS.ToString().ToUpper())
                 {
                     return true;
@@ -336,7 +336,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
             // target keeps its current status.
             if (!string.IsNullOrEmpty(this.CachedItems[0].MethodName))
             {
-                item.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Queued;
+                item.Status = Belrador.Common.Modules.Sequence.Enums.SequenceStatus.Queue;
             }
 
             item.Tray = this.CachedItems[0].Tray;

@@ -609,7 +609,7 @@ namespace Brivabex.Modules.Temperatures.ViewModels
             }
             // The mixing oven is shown only for the air oven type.
             if (e.PropertyName.Equals("OvenType"))
-                IsMixingOvenVisable = _ConfigSub.OvenType == OvenTypes.Air;
+                IsMixingOvenVisable = _ConfigSub.OvenType == OvenTypes.Mixing;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Brivabex.Views.Tabs.Sequence
 			{
 				case "Foreground":
 
-					if ((SequenceStatus)value == SequenceStatus.Fail) {
+					if ((SequenceStatus)value == SequenceStatus.Error) {
 						return "Red";
 					}
 					if ((SequenceStatus)value == SequenceStatus.Running)
@@ -26,7 +26,7 @@ namespace Brivabex.Views.Tabs.Sequence
 					return "Black";
 				case "Background":
 
-					if ((SequenceStatus)value == SequenceStatus.Fail)
+					if ((SequenceStatus)value == SequenceStatus.Error)
 					{
 						return "LightPink";
 					}
@@ -46,7 +46,7 @@ namespace Brivabex.Views.Tabs.Sequence
 					{
 						return false;
 					}
-					if ((SequenceStatus)value == SequenceStatus.Fail)
+					if ((SequenceStatus)value == SequenceStatus.Error)
 					{
 						return false;
 					}

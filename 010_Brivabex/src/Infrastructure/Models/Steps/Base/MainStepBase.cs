@@ -175,7 +175,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
                 return;
             }
 
-            EventAggregator.GetEvent<Belrador.Common.Modules.StepStatus.Events.StepChangedEvent>().Publish(new Belrador.Common.Modules.StepStatus.Events.StepChangedEventArgs(GroupId, Belrador.Common.Modules.StepStatus.Enums.StepStatusTypes.Finished));
+            EventAggregator.GetEvent<Belrador.Common.Modules.StepStatus.Events.StepChangedEvent>().Publish(new Belrador.Common.Modules.StepStatus.Events.StepChangedEventArgs(GroupId, Belrador.Common.Modules.StepStatus.Enums.StepStatusTypes.Complete));
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
                 return;
             }
 
-            EventAggregator.GetEvent<Belrador.Common.Modules.StepStatus.Events.StepChangedEvent>().Publish(new Belrador.Common.Modules.StepStatus.Events.StepChangedEventArgs(id, Belrador.Common.Modules.StepStatus.Enums.StepStatusTypes.Finished));
+            EventAggregator.GetEvent<Belrador.Common.Modules.StepStatus.Events.StepChangedEvent>().Publish(new Belrador.Common.Modules.StepStatus.Events.StepChangedEventArgs(id, Belrador.Common.Modules.StepStatus.Enums.StepStatusTypes.Complete));
         }
 
         protected void RaiseStepRunning(string id)
@@ -929,7 +929,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
             }
             else
             {
-                _FlowController = new FlowController(EventAggregator, VolumeTypes.ml6.GetTrueVolumeML());
+                _FlowController = new FlowController(EventAggregator, VolumeTypes.Canister6L.GetTrueVolumeML());
             }
         }
 

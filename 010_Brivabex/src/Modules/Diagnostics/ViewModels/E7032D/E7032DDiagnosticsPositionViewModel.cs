@@ -254,7 +254,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
         private void GoToStreamPositionCommandExecute(object arg)
         {
             // NULL means no position is selected, so the command does nothing.
-            if (E7032Position.Equals(E7032Positions.NULL))
+            if (E7032Position.Equals(E7032Positions.Unknown))
                 return;
 
             // The 7200 stream valve is set before the 7032D moves, so both rotary valves are sent

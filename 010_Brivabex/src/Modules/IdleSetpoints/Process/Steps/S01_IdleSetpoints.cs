@@ -22,7 +22,7 @@ namespace Brivabex.Modules.IdleSetpoints.Process.Steps
             if (Parameters.Configuration.E7200Value.Is7200CtsC2())
                 _FlowController = new FlowController(EventAggregator,Parameters.Configuration.ReservoirVolumeType.GetTrueVolumeML());
             else
-                _FlowController =new FlowController(EventAggregator,VolumeTypes.Transfer_Line_To_M4_formerly_C2.GetTrueVolumeML());
+                _FlowController =new FlowController(EventAggregator,VolumeTypes._3600.GetTrueVolumeML());
         }
 
         protected override bool Start()

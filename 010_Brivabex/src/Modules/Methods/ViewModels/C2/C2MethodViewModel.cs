@@ -916,7 +916,7 @@ namespace Brivabex.Modules.Methods.ViewModels.C2
         {
             // This assumes _Configuration is set. It is reached only from the configuration
             // handler, which exists only when _Configuration does.
-            if (this._Configuration.OvenType == OvenTypes.T7650) 
+            if (this._Configuration.OvenType == OvenTypes.Mixing) 
                 this.IsMixingOvenVisible = true;
             else
                 this.IsMixingOvenVisible = false;

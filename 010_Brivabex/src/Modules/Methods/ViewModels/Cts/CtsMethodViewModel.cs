@@ -931,7 +931,7 @@ namespace Brivabex.Modules.Methods.ViewModels.Cts
         /// </summary>
         private void UpdateIsMixingOvenVisible()
         {
-            if (_Configuration.OvenType == OvenTypes.Ten_ML_MIXING_RVB_OVEN)
+            if (_Configuration.OvenType == OvenTypes.Mixing)
                 IsMixingOvenVisible = true;
             else
                 IsMixingOvenVisible = false;
