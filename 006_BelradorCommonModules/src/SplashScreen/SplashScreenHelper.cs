@@ -1,9 +1,8 @@
 using System;
-using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.Common.Modules.SplashScreen
 {
@@ -28,6 +27,12 @@ namespace Belrador.Common.Modules.SplashScreen
         /// This method will close the splash screen.
         /// </summary>
         public static void Close()
+        {
+            // Where the WPF runtime is not installed (the test machines) there is no splash screen.
+            DesignModeHelper.RunWpf(CloseSplashScreen);
+        }
+
+        private static void CloseSplashScreen()
         {
             try
             {
@@ -118,6 +123,11 @@ namespace Belrador.Common.Modules.SplashScreen
         /// </summary>
         public static void ShowWindowControls()
         {
+            DesignModeHelper.RunWpf(ShowSplashScreenWindowControls);
+        }
+
+        private static void ShowSplashScreenWindowControls()
+        {
             if (SplashScreen == null)
             {
                 return;
@@ -169,17 +179,9 @@ namespace Belrador.Common.Modules.SplashScreen
         /// <param name="startUpStatus">The startup status to display on the splash screen.</param>
         public static void ShowStartUpStatus(string startUpStatus)
         {
-            // Where the WPF runtime is not installed (the test machines) there is no splash screen.
-            try
-            {
-                SetStartUpStatus(startUpStatus);
-            }
-            catch (FileNotFoundException)
-            {
-            }
+            DesignModeHelper.RunWpf(() => SetStartUpStatus(startUpStatus));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void SetStartUpStatus(string startUpStatus)
         {
             if (SplashScreen == null)

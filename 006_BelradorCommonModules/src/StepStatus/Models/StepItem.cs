@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Media;
 using Belrador.Common.Modules.StepStatus.Enums;
 using Prism.Mvvm;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.Common.Modules.StepStatus.Models
 {
@@ -33,8 +34,9 @@ namespace Belrador.Common.Modules.StepStatus.Models
             Id = id;
             Description = description;
             ColumnIndex = columnIndex;
-            // Background is left null until SetBackground is called.
-            Foreground = Brushes.Black;
+            // Background is left null until SetBackground is called. The brushes are WPF's; where
+            // the WPF runtime is not installed (the test machines) the item has none.
+            DesignModeHelper.RunWpf(() => Foreground = Brushes.Black);
         }
 
         /// <summary>
@@ -47,8 +49,11 @@ namespace Belrador.Common.Modules.StepStatus.Models
                 return;
             UniqueID = item.UniqueID;
             Description = item.Description;
-            Foreground = item.Foreground;
-            Background = item.Background;
+            DesignModeHelper.RunWpf(() =>
+            {
+                Foreground = item.Foreground;
+                Background = item.Background;
+            });
             Id = item.Id;
             Status = item.Status;
             ColumnIndex = item.ColumnIndex;

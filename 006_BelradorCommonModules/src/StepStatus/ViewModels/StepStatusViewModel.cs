@@ -3,6 +3,7 @@ using System.Windows.Media;
 using Belrador.Common.Modules.StepStatus.Events;
 using Belrador.Common.Modules.StepStatus.Models;
 using Prism.Events;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Belrador.Common.Modules.StepStatus.ViewModels
 {
@@ -54,16 +55,19 @@ namespace Belrador.Common.Modules.StepStatus.ViewModels
                 stepItem.SetStatus(e.Status);
             if (stepItem.UniqueID == e.Id || stepItem.SubStepItems.Any(q => q.UniqueID == e.Id))
             {
-                if (e.Status == Enums.StepStatusTypes.Running)
+                DesignModeHelper.RunWpf(() =>
                 {
-                    stepItem.SetBackground(Brushes.LightGray);
-                    stepItem.SetForeGround(Brushes.Green);
-                }
-                else
-                {
-                    stepItem.SetBackground(Brushes.Transparent);
-                    stepItem.SetForeGround(Brushes.Black);
-                }
+                    if (e.Status == Enums.StepStatusTypes.Running)
+                    {
+                        stepItem.SetBackground(Brushes.LightGray);
+                        stepItem.SetForeGround(Brushes.Green);
+                    }
+                    else
+                    {
+                        stepItem.SetBackground(Brushes.Transparent);
+                        stepItem.SetForeGround(Brushes.Black);
+                    }
+                });
             }
             // The recursion reaches sub-steps at any depth.
             if (stepItem.SubStepItems.Any() == false)

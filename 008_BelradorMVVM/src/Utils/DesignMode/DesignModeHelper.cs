@@ -23,15 +23,18 @@ namespace Belrador.MVVM.Utils.DesignMode
 
         /// <summary>
         /// The call is compiled on its own, so the caller does not load WPF before it is reached.
+        /// Returns false when the call was skipped.
         /// </summary>
-        public static void RunWpf(Action call)
+        public static bool RunWpf(Action call)
         {
             try
             {
                 call();
+                return true;
             }
             catch (FileNotFoundException)
             {
+                return false;
             }
         }
     }

@@ -3,6 +3,7 @@ using Prism.Mvvm;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using Belrador.MVVM.Utils.DesignMode;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Infrastructure.Enums;
 
@@ -81,10 +82,15 @@ namespace Brivabex.Infrastructure.Images
 
         private void Initialize()
         {
-            CreateDictionary();
+            // The logos are WPF resources; where the WPF runtime is not installed (the test
+            // machines) there are none, and the logo stays null.
+            DesignModeHelper.RunWpf(() =>
+            {
+                CreateDictionary();
 
-            // Always starts with the plain 7200 logo until E7200Value raises a change.
-            CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                // Always starts with the plain 7200 logo until E7200Value raises a change.
+                CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+            });
 
             SubscribeToEvents();
         }
@@ -98,36 +104,39 @@ namespace Brivabex.Infrastructure.Images
             // Only E7200Value changes switch the logo. Other property changes on the sub config
             // are ignored.
             if (e.PropertyName.Equals( nameof( ConfigurationSub.E7200Value ) ))
+                DesignModeHelper.RunWpf(ShowLogo);
+        }
+
+        private void ShowLogo()
+        {
+            switch (_SubConfig.E7200Value)
             {
-                switch (_SubConfig.E7200Value)
-                {
-                    // Error, IsNot7200, Is7200, Is7200WithLoop and any unlisted value all show the
-                    // plain 7200 logo. Only the three CTS variants get their own logo.
-                    case E7200Types.Error:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
-                        break;
-                    case E7200Types.IsNot7200:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
-                        break;
-                    case E7200Types.Is7200:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
-                        break;
-                    case E7200Types.Is7200WithLoop:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
-                        break;
-                    case E7200Types.Is7200Cts:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSLogo.ToString()];
-                        break;
-                    case E7200Types.Is7200CtsC2:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSC2Logo.ToString()];
-                        break;
-                    case E7200Types.Is7200CtsLN2:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSLN2Logo.ToString()];
-                        break;
-                    default:
-                        CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
-                        break;
-                }
+                // Error, IsNot7200, Is7200, Is7200WithLoop and any unlisted value all show the
+                // plain 7200 logo. Only the three CTS variants get their own logo.
+                case E7200Types.Error:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                    break;
+                case E7200Types.IsNot7200:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                    break;
+                case E7200Types.Is7200:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                    break;
+                case E7200Types.Is7200WithLoop:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                    break;
+                case E7200Types.Is7200Cts:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSLogo.ToString()];
+                    break;
+                case E7200Types.Is7200CtsC2:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSC2Logo.ToString()];
+                    break;
+                case E7200Types.Is7200CtsLN2:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200CTSLN2Logo.ToString()];
+                    break;
+                default:
+                    CurrentLogo = _LogoDictionary[LogoTypes.E7200Logo.ToString()];
+                    break;
             }
         }
 

@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using Belrador.Common.Modules.SplashScreen;
 using Belrador.Common.Modules.StepStatus.Events;
 using Belrador.Logging;
+using Belrador.MVVM.Utils.DesignMode;
 using Belrador.MVVM.ViewModels.Base;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Images;
@@ -64,24 +65,30 @@ public class InstrumentViewModel : BelradorViewModelBase
 		//Run the splash screen on it's own thread
 		var thread = new Thread(new ThreadStart(() =>
 			{
-				// The splash gets its own dispatcher so it stays responsive while Initialize
-				// blocks the UI thread.
-				SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
+				// Where the WPF runtime is not installed (the test machines) there is no splash
+				// screen to wait for.
+				if (!DesignModeHelper.RunWpf(() =>
+				{
+					// The splash gets its own dispatcher so it stays responsive while Initialize
+					// blocks the UI thread.
+					SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
 
-				SplashScreenHelper.SplashScreen = new SplashScreenView();
+					SplashScreenHelper.SplashScreen = new SplashScreenView();
 
-				// Closing the splash shuts down this dispatcher, which ends Dispatcher.Run and the
-				// thread.
-				SplashScreenHelper.SplashScreen.Closed += (s, e) => Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
+					// Closing the splash shuts down this dispatcher, which ends Dispatcher.Run and the
+					// thread.
+					SplashScreenHelper.SplashScreen.Closed += (s, e) => Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
 
-				SplashScreenHelper.Show(splashScreenTitle, false);
+					SplashScreenHelper.Show(splashScreenTitle, false);
 
-				Dispatcher.Run();
+					Dispatcher.Run();
+				}))
+					SplashScreenHelper.IsSplashScreenShown.Set();
 			})
 		);
 		// WPF windows need an STA thread, and the thread is foreground, so it keeps the process
 		// alive until the splash closes.
-		thread.SetApartmentState(ApartmentState.STA);
+		thread.TrySetApartmentState(ApartmentState.STA);
 		thread.Start();
 	}
 

@@ -520,7 +520,7 @@ namespace Brivabex.ViewModels.LeakCheck
 				if (enable == false) row.IsSelected = false;
 			}
 			//filter view to redisplay
-			FilteredCollection.Refresh();
+			DesignModeHelper.RunWpf(() => FilteredCollection.Refresh());
 		}
 
 		#endregion Private Methods

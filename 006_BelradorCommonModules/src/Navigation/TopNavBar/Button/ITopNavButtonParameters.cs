@@ -23,12 +23,12 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
         /// <summary>
         /// Image shown while the button is checked.
         /// </summary>
-        ImageSource ButtonCheckedImage { get; }
+        object ButtonCheckedImage { get; }
 
         /// <summary>
         /// Image shown while the button is not checked.
         /// </summary>
-        ImageSource ButtonUncheckedImage { get; }
+        object ButtonUncheckedImage { get; }
 
         /// <summary>
         /// Marks the last button on the bar.

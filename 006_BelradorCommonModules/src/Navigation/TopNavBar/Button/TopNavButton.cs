@@ -31,18 +31,18 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
         /// <summary>
         /// Returns the Checked state Image as defined by the <see cref="ITopNavButtonParameters{T}"/> object.
         /// </summary>
-        public ImageSource ButtonCheckedImage => Parameters.ButtonCheckedImage;
+        public object ButtonCheckedImage => Parameters.ButtonCheckedImage;
 
         /// <summary>
         /// Returns the Unchecked state Image as defined by the <see cref="ITopNavButtonParameters{T}"/> object.
         /// </summary>
-        public ImageSource ButtonUncheckedImage => Parameters.ButtonUncheckedImage;
+        public object ButtonUncheckedImage => Parameters.ButtonUncheckedImage;
 
 
         /// <summary>
         /// Returns the Checked/Unchecked state Image that currently is in-use by the user.
         /// </summary>
-        public ImageSource CurrentImage
+        public object CurrentImage
         {
             // This reads IsSelected on every call and caches nothing. The UI only refreshes it
             // because OnIsSelectedChanged raises a change notification for CurrentImage.

@@ -14,7 +14,7 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
     public sealed class TopNavButtonParameters<TView> : NavButtonParametersBase<TView>, ITopNavButtonParameters<TView>
     {
         public TopNavButtonParameters(TopNavButtonType topNavButton, string uniqueName, TView navigatesTo, bool navigatesToLeftNav,
-            int index,  IHideBehaviorMonitor hideBehaviorMonitor, ImageSource buttonCheckedImage, ImageSource buttonUncheckedImage,
+            int index,  IHideBehaviorMonitor hideBehaviorMonitor, object buttonCheckedImage, object buttonUncheckedImage,
              string headerLine1 = null, string headerLine2 = null, bool isLastButton = false, bool isSelectedByDefault = false)
             : base(NavBarType.TopNav, GlobalGuidPool.Instance.GetNextUniqueGuid(), navigatesTo, index, headerLine1, hideBehaviorMonitor, headerLine2, isSelectedByDefault)
         {
@@ -31,7 +31,7 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
         /// never take a monitored hidden state.
         /// </summary>
         public TopNavButtonParameters(TopNavButtonType topNavButton, string uniqueName, TView navigatesTo, bool navigatesToLeftNav,
-            int index, ImageSource buttonCheckedImage, ImageSource buttonUncheckedImage,
+            int index, object buttonCheckedImage, object buttonUncheckedImage,
             string headerLine1 = null, string headerLine2 = null, bool isLastButton = false, bool isSelectedByDefault = false)
             : base(NavBarType.TopNav, GlobalGuidPool.Instance.GetNextUniqueGuid(), navigatesTo, index, headerLine1, headerLine2, isSelectedByDefault)
         {
@@ -46,12 +46,12 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
         /// <summary>
         /// See <see cref="ITopNavButtonParameters{TView}.ButtonCheckedImage"/>
         /// </summary>
-        public ImageSource ButtonCheckedImage { get; }
+        public object ButtonCheckedImage { get; }
 
         /// <summary>
         /// See <see cref="ITopNavButtonParameters{TView}.ButtonUncheckedImage"/>
         /// </summary>
-        public ImageSource ButtonUncheckedImage { get; }
+        public object ButtonUncheckedImage { get; }
 
 
         /// <summary>

@@ -1,8 +1,7 @@
-using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
 using Belrador.Common.Modules.HideBehavior;
+using Belrador.MVVM.Utils.DesignMode;
 using Belrador.Common.Modules.Navigation.TopNavBar.Constants;
 using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
 using Belrador.Common.Modules.Navigation.TopNavBar.Utils;
@@ -107,24 +106,12 @@ namespace Belrador.Common.Modules.Navigation.TopNavBar.Button
         /// Looks the key up in the application's resources; a key that no dictionary holds gives no
         /// image. Where the WPF runtime is not installed (the test machines) there are no resources.
         /// </summary>
-        private static ImageSource FindDrawingImage(string key)
+        private static object FindDrawingImage(string key)
         {
-            if (key == null)
-                return null;
-            try
-            {
-                return FindResource(key);
-            }
-            catch (FileNotFoundException)
-            {
-                return null;
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static ImageSource FindResource(string key)
-        {
-            return Application.Current?.TryFindResource(key) as ImageSource;
+            object image = null;
+            if (key != null)
+                DesignModeHelper.RunWpf(() => image = Application.Current?.TryFindResource(key) as ImageSource);
+            return image;
         }
     }
 }

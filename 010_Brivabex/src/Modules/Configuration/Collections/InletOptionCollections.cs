@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Windows.Data;
 using Brivabex.Modules.Configuration.ViewModels;
 using Prism.Mvvm;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Brivabex.Modules.Configuration.Collections
 {
@@ -63,8 +64,11 @@ namespace Brivabex.Modules.Configuration.Collections
 
                 // Changing IsVisible on an item does not re-run the view's filter, so only the two
                 // affected views are refreshed explicitly.
-                this.InletOne.Refresh();
-                this.InletTwo.Refresh();
+                DesignModeHelper.RunWpf(() =>
+                {
+                    this.InletOne.Refresh();
+                    this.InletTwo.Refresh();
+                });
             }
         }
 
@@ -135,10 +139,13 @@ namespace Brivabex.Modules.Configuration.Collections
             _InletThree = GetCollection(InletPositionTypes.Three);
             _InletFour = GetCollection(InletPositionTypes.Four);
 
-            this.InletOne = CollectionViewSource.GetDefaultView(_InletOne);
-            this.InletTwo = CollectionViewSource.GetDefaultView(_InletTwo);
-            this.InletThree = CollectionViewSource.GetDefaultView(_InletThree);
-            this.InletFour = CollectionViewSource.GetDefaultView(_InletFour);
+            DesignModeHelper.RunWpf(() =>
+            {
+                this.InletOne = CollectionViewSource.GetDefaultView(_InletOne);
+                this.InletTwo = CollectionViewSource.GetDefaultView(_InletTwo);
+                this.InletThree = CollectionViewSource.GetDefaultView(_InletThree);
+                this.InletFour = CollectionViewSource.GetDefaultView(_InletFour);
+            });
         }
 
         /// <summary>

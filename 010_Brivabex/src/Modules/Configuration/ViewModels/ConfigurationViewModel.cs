@@ -18,6 +18,7 @@ using Brivabex.Infrastructure.Utils;
 using Belrador.SL2.Interfaces;
 using Prism.Events;
 using Belrador.Common.Enums;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Brivabex.Modules.Configuration.ViewModels {
   /// <summary>
@@ -744,8 +745,10 @@ namespace Brivabex.Modules.Configuration.ViewModels {
 
       InletCollectionViews = new InletOptionCollections(eventAggregator);
       // Only inlets one and two are filtered; inlets three and four show every option.
-      InletCollectionViews.InletOne.Filter = CTSCollectionFilter;
-      InletCollectionViews.InletTwo.Filter = CTSCollectionFilter;
+      DesignModeHelper.RunWpf(() => {
+        InletCollectionViews.InletOne.Filter = CTSCollectionFilter;
+        InletCollectionViews.InletTwo.Filter = CTSCollectionFilter;
+      });
 
       // Subscriptions come last, so setting up the model and collections raises no change
       // handling.

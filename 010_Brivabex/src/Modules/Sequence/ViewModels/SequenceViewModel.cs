@@ -31,6 +31,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
 
     using Telerik.Reporting;
     using Telerik.Reporting.Processing;
+    using Belrador.MVVM.Utils.DesignMode;
 
     public sealed class SequenceViewModel : SequenceViewModelBase<SequenceModel, SequenceCollection, SequenceItem>
     {
@@ -513,12 +514,18 @@ namespace Brivabex.Modules.Sequence.ViewModels
             
             this.AddDefaultSequenceItems();
             this._InletOptionCollection = new SequenceInletOptionCollection(this._EventAggregator);
-            this.InletCollectionView = CollectionViewSource.GetDefaultView(this._InletOptionCollection);
-            this.InletCollectionView.Filter = this.InletFilter;
+            DesignModeHelper.RunWpf(() =>
+            {
+                this.InletCollectionView = CollectionViewSource.GetDefaultView(this._InletOptionCollection);
+                this.InletCollectionView.Filter = this.InletFilter;
+            });
           
             this._TrayOptionCollection = new SequenceTrayOptionCollection(this._EventAggregator);
-            this.TrayCollectionView = CollectionViewSource.GetDefaultView(this._TrayOptionCollection);
-            this.TrayCollectionView.Filter = this.TrayFilter;
+            DesignModeHelper.RunWpf(() =>
+            {
+                this.TrayCollectionView = CollectionViewSource.GetDefaultView(this._TrayOptionCollection);
+                this.TrayCollectionView.Filter = this.TrayFilter;
+            });
 
             // Default rows were added before any property change handling existed, so their limits
             // are set here once.
@@ -702,7 +709,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
             this.Collection.First().Status = SequenceStatus.Excluded;
             this.Collection[2].IsEnabled = false;
             this._TrayOptionCollection = new SequenceTrayOptionCollection(null);
-            this.TrayCollectionView = CollectionViewSource.GetDefaultView(this._TrayOptionCollection);
+            DesignModeHelper.RunWpf(() => this.TrayCollectionView = CollectionViewSource.GetDefaultView(this._TrayOptionCollection));
         }
 
         protected override void SetModelDefaultValues()
@@ -722,7 +729,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
             object sender,
             PropertyChangedEventArgs e)
         {
-            this.InletCollectionView.Refresh();
+            DesignModeHelper.RunWpf(() => this.InletCollectionView.Refresh());
         }
 
         /// <summary>
@@ -916,7 +923,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
 
         private void TrayOptionCollection_CollectionItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            this.TrayCollectionView.Refresh();
+            DesignModeHelper.RunWpf(() => this.TrayCollectionView.Refresh());
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using Belrador.SLX.Events;
 using Brivabex.Models.Instruments.E7650;
 using Brivabex.Modules.Configuration.ViewModels;
 using Prism.Events;
+using Belrador.MVVM.Utils.DesignMode;
 
 namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 {
@@ -53,7 +54,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 	        PositionsCollection.SetTrayA(_ConfigSub.TrayA);
 	        PositionsCollection.SetTrayB(_ConfigSub.TrayB);
 
-            PositionsCollectionView = CollectionViewSource.GetDefaultView(PositionsCollection);
+            DesignModeHelper.RunWpf(() => PositionsCollectionView = CollectionViewSource.GetDefaultView(PositionsCollection));
 
             // The instrument is assigned after the subscriptions are made. A communication event
             // raised before this point sees a null instrument, and CanExecute returns false.
@@ -68,7 +69,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 
 	    #region Themed Field DependentProperty 
 		#region View
-        public ICollectionView PositionsCollectionView { get; }
+        public ICollectionView PositionsCollectionView { get; private set; }
         #endregion
 
 	    public BelradorCommand ClearStallsCommand { get; private set; }
