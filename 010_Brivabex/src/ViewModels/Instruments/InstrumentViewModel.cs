@@ -42,8 +42,8 @@ public class InstrumentViewModel : BelradorViewModelBase
 		StartSplashScreen();
 
 		// Waits at most 10 s for the splash, so the status messages below reach a visible window.
+		// The handle is static, shared by every start in the process, so it stays open.
 		SplashScreenHelper.IsSplashScreenShown?.WaitOne(10000);
-		SplashScreenHelper.IsSplashScreenShown?.Dispose();
 
 		// After this call, a start-up error leaves the splash open with its window controls so the
 		// error message stays readable.
