@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading;
 using Belrador.Common.Globalization.Dictionaries;
 using Belrador.Instruments.AutoSamplers.E7650.Models.Trays;
