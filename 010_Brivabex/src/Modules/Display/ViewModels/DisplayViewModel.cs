@@ -139,6 +139,7 @@ namespace Brivabex.Modules.Display.ViewModels
       Voltages = new VoltageSensorsViewModel(EventAggregator);
       GCReady = new GCReadyViewModel(EventAggregator);
       StepStatusViewModel = new Belrador.Common.Modules.StepStatus.ViewModels.StepStatusViewModel(EventAggregator);
+      ErrorViewModel = new Belrador.Common.Modules.ApplicationStatus.ViewModels.ErrorViewModel(EventAggregator);
       LinkActiveLEDViewModel = new LinkActiveViewModel(EventAggregator);
       M3ViewModel = new M3ViewModel(EventAggregator);
 
