@@ -18,8 +18,35 @@ namespace Telerik.Windows.Controls
     {
     }
 
+    /// <summary>
+    /// A number box: the typed text gives its Value (none while the text is not a number), and a
+    /// Value set from a binding shows as its text.
+    /// </summary>
     public class RadMaskedNumericInput : TextBox
     {
+        public static readonly DependencyProperty ValueProperty =
+            DependencyProperty.Register(nameof(Value), typeof(double?), typeof(RadMaskedNumericInput),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RadMaskedNumericInput)d).OnValueChanged()));
+
+        public double? Value
+        {
+            get => (double?)GetValue(ValueProperty);
+            set => SetValue(ValueProperty, value);
+        }
+
+        static double? Parse(string text) => double.TryParse(text, out var value) ? value : null;
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            Value = Parse(Text);
+        }
+
+        void OnValueChanged()
+        {
+            if (Parse(Text) != Value)
+                Text = Value?.ToString() ?? string.Empty;
+        }
     }
 
     public class RadMenuItem : MenuItem

@@ -7,11 +7,17 @@ using Belrador.Common.Modules.Navigation.LeftNavBar.Button.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.Base;
 using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
+using Belrador.Common.Modules.Navigation.LeftNavBar.ViewModels;
 using Belrador.MVVM.Commands;
 using Belrador.SL2.Controllers;
 using Belrador.SL2.Lib;
+using Brivabex.Infrastructure.Directories;
 using Brivabex.Models.Instruments;
+using Brivabex.Modules.Configuration.ViewModels;
+using Brivabex.Modules.Diagnostics.ViewModels;
+using Brivabex.Modules.Display.ViewModels;
 using Brivabex.ViewModels.Instruments;
+using Prism.Events;
 using Xunit;
 
 namespace Brivabex.Tests.Program.Diagnostics
@@ -26,8 +32,20 @@ namespace Brivabex.Tests.Program.Diagnostics
     {
         readonly TestDirectory _Directory = new TestDirectory();
 
-        public Bench(bool isTestMode = true)
+        /// <summary>
+        /// With a configure action, the configuration file is written first, as the user would have
+        /// saved it before this start.
+        /// </summary>
+        public Bench(bool isTestMode = true, Action<ConfigurationViewModel> configure = null)
         {
+            if (configure != null)
+            {
+                Paths.Current.CreateDirectories();
+                var configuration = new ConfigurationViewModel(new EventAggregator());
+                configuration.LoadDefaultFile();
+                configure(configuration);
+                Assert.True(configuration.SaveToPath($"{Paths.Current.Configuration}Default.7200.Config"));
+            }
             Brivabex.Properties.Settings.Default.IsTestMode = isTestMode;
             Program = new InstrumentViewModel();
         }
@@ -45,9 +63,16 @@ namespace Brivabex.Tests.Program.Diagnostics
         public LeftNavBarItemBase Item(string topButton, string line1, string line2 = null)
         {
             Program.TopNavBarViewModel.Collection.Single(b => b.HeaderLine1 == topButton).IsSelected = true;
-            var items = Program.LeftNavBarViewModel.Collection.Where(q => q.IsVisible).ToList();
-            items.AddRange(items.OfType<LeftNavBarItemContainer>().SelectMany(c => c.Collection).ToList());
-            return items.Single(q => q.HeaderLine1 == line1 && (line2 == null || q.HeaderLine2 == line2));
+            LeftNavBarItemBase item = null;
+            // Items follow the configuration through hide behaviours, which may settle a moment later.
+            SpinWait.SpinUntil(() =>
+            {
+                var items = Program.LeftNavBarViewModel.Collection.Where(q => q.IsVisible).ToList();
+                items.AddRange(items.OfType<LeftNavBarItemContainer>().SelectMany(c => c.Collection).ToList());
+                item = items.SingleOrDefault(q => q.HeaderLine1 == line1 && (line2 == null || q.HeaderLine2 == line2));
+                return item != null;
+            }, 2000);
+            return item ?? throw new InvalidOperationException($"{topButton} shows no {line1} {line2}");
         }
 
         /// <summary>Presses a command item; a process's start command stays busy while it runs.</summary>
@@ -64,6 +89,15 @@ namespace Brivabex.Tests.Program.Diagnostics
             ((LeftNavButtonBase<Brivabex.Infrastructure.Enums.Views>)Item(topButton, line1)).IsSelected = isSelected;
         }
 
+        /// <summary>Presses a VIEW diagnostics toggle and waits for its panel to show.</summary>
+        public T ShowDiagnostics<T>(string toggle, Func<MasterDiagnosticsViewModel, T> panel) where T : LeftNavViewToggleViewModelBase
+        {
+            var viewModel = panel(Screen<MasterDisplayViewModel>(Brivabex.Infrastructure.Enums.Views.Display).DisplayViewModel.MasterDiagnosticsViewModel);
+            Select("VIEW", toggle);
+            Assert.True(SpinWait.SpinUntil(() => viewModel.IsVisible, 2000));
+            return viewModel;
+        }
+
         public static void Run(BelradorCommand command, object parameter = null)
         {
             command.Execute(parameter);
@@ -72,6 +106,10 @@ namespace Brivabex.Tests.Program.Diagnostics
 
         ProcessUnicard Board(byte number)
         {
+            var towers = Instrument.RotaryAutoSamplers;
+            foreach (var tower in new UnicardController[] { towers.Inlet1, towers.Inlet2, towers.Inlet3 })
+                if (tower.BoardNumber == number)
+                    return (ProcessUnicard)typeof(UnicardController).GetField("_ProcessUnicard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tower);
             foreach (var controller in new MultiUnicardController[] { Instrument.Instrument7200, Instrument.Instrument7650 })
             {
                 var boards = (IDictionary)typeof(MultiUnicardController).GetField("_Unicards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);

@@ -1,31 +1,19 @@
 using System.Threading;
-using Brivabex.Modules.Diagnostics.ViewModels.E7200;
-using Brivabex.Modules.Display.ViewModels;
 using Xunit;
 
 namespace Brivabex.Tests.Program.Diagnostics
 {
-    using Views = Brivabex.Infrastructure.Enums.Views;
-
     public class E7200DiagnosticsTests
     {
         /// <summary>The 7200 boards drive their solenoids inverted: an open valve is a clear bit of byte 7.</summary>
         static bool IsOpen(Bench bench, byte board, int solenoid) => (bench.Feed(board)[7] & (0x80 >> (solenoid - 1))) == 0;
-
-        static E7200DiagnosticsViewModel Show7200(Bench bench)
-        {
-            var diagnostics = bench.Screen<MasterDisplayViewModel>(Views.Display).DisplayViewModel.MasterDiagnosticsViewModel.E7200Diagnostics;
-            bench.Select("VIEW", "7200");
-            Assert.True(SpinWait.SpinUntil(() => diagnostics.IsVisible, 2000));
-            return diagnostics;
-        }
 
         [Fact]
         public void ValveCommandsOpenTheValvesAndVacuumAndPressurizeShutEachOther()
         {
             using (var bench = new Bench())
             {
-                var valves = Show7200(bench).E7200DiagnosticsValvesView;
+                var valves = bench.ShowDiagnostics("7200", d => d.E7200Diagnostics).E7200DiagnosticsValvesView;
 
                 Bench.Run(valves.ManualVacuumCommand, true);
                 // Vacuum: evacuation control (board 5 solenoid 1) and pump isolation (board 4 solenoid 2).
@@ -45,7 +33,7 @@ namespace Brivabex.Tests.Program.Diagnostics
         {
             using (var bench = new Bench())
             {
-                var test = Show7200(bench).E7200DiagnosticsMiscViewModel.MasterCryoTestCommands;
+                var test = bench.ShowDiagnostics("7200", d => d.E7200Diagnostics).E7200DiagnosticsMiscViewModel.MasterCryoTestCommands;
 
                 test.StartCommand.Execute(null);
                 // Master cryo valve: board 5 solenoid 4.

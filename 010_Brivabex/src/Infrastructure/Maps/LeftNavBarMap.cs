@@ -220,6 +220,9 @@ namespace Brivabex.Infrastructure.Maps
             //FLOW RATE
             this.CreateSettingsFlowRatesNavigation(parentFactory, topNavId);
 
+            //DIAGNOSTICS
+            this.CreateSettingsDiagnosticsNavigation(parentFactory, topNavId);
+
             // The FILE container is built after the page builders, so it holds the save commands
             // in the order the pages were added.
             parameters.AddChildren(subParameters);

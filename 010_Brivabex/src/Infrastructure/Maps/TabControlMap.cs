@@ -9,8 +9,8 @@ namespace Brivabex.Infrastructure.Maps
     #region Tab Control Map
 
     /// <summary>
-    /// Only the views listed here are mapped to tab items. Views such as the diagnostics screens,
-    /// which ViewModelMap registers, have no tab mapping here.
+    /// Only the views listed here are mapped to tab items. The device diagnostics screens, which
+    /// the VIEW toggles show inside the display, have no tab mapping here.
     /// </summary>
     internal sealed class TabControlMap : TabItemViewMapBase<Views>
     {
@@ -46,6 +46,7 @@ namespace Brivabex.Infrastructure.Maps
             MapViewToTabItem( Views.MethodOptions,      Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
             MapViewToTabItem( Views.LeakCheck,          Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
             MapViewToTabItem( Views.FlowRate,           Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
+            MapViewToTabItem( Views.Diagnostics,        Belrador.Common.Modules.Navigation.TabControl.Enums.ViewType.TabItem );
         }
 
         /// <summary>
