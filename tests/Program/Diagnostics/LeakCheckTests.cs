@@ -1,7 +1,12 @@
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Belrador.Common.Modules.Sequence.Enums;
+using Brivabex.Infrastructure.Directories;
+using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.LeakCheck.ViewModels;
+using Brivabex.Modules.Sequence.Models;
+using Brivabex.Modules.Sequence.ViewModels;
 using Xunit;
 
 namespace Brivabex.Tests.Program.Diagnostics
@@ -34,6 +39,39 @@ namespace Brivabex.Tests.Program.Diagnostics
                 Assert.Equal(2.98, position.StartPressure);
                 Assert.Equal(2.98, position.EndPressure);
                 Assert.NotNull(position.EndTime);
+            }
+        }
+
+        [Fact]
+        public void ImportSequenceSelectsTheTowerPositionsAndTheSingleCanInletsPositions()
+        {
+            using (var bench = new Bench())
+            {
+                var leakCheck = bench.Screen<LeakCheckParametersViewModel>(Views.LeakCheck).LeakCheckViewModel;
+                var sequence = bench.Screen<SequenceViewModel>(Views.Sequence);
+                sequence.Collection.Add(new SequenceItem { InletType = InletTypes.E7016CA2, Inlet = InletPositionTypes.One, Position = "3" });
+                // A single can on inlet two stands on the 7200's own position 6.
+                sequence.Collection.Add(new SequenceItem { InletType = InletTypes.SingleCan, Inlet = InletPositionTypes.Two, Position = "9" });
+
+                bench.Press("LEAK CHECK", "IMPORT", "SEQUENCE");
+
+                Assert.True(SpinWait.SpinUntil(() => leakCheck.Collection.Count(q => q.IsSelected) == 2, 2000));
+                Assert.True(leakCheck.Collection.Single(q => q.Inlet == 1 && q.Position == 3).IsSelected);
+                Assert.True(leakCheck.Collection.Single(q => q.Inlet == 7200 && q.Position == 6).IsSelected);
+            }
+        }
+
+        [Fact]
+        public void SaveSettingsWritesTheLeakCheckFile()
+        {
+            using (var bench = new Bench())
+            {
+                var leakCheck = bench.Screen<LeakCheckParametersViewModel>(Views.LeakCheck).LeakCheckViewModel;
+                leakCheck.FlushCycles = 7;
+
+                bench.Press("LEAK CHECK", "Save Settings");
+
+                Assert.True(SpinWait.SpinUntil(() => File.ReadAllText($"{Paths.Current.LeakChecks}Default.7200.LK").Contains("<FlushCycles>7</FlushCycles>"), 3000));
             }
         }
     }
