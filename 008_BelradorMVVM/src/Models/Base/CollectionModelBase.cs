@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
+using System.Xml.Serialization;
 using Prism.Mvvm;
 using Belrador.MVVM.Utils.DesignMode;
 
@@ -23,6 +24,7 @@ namespace Belrador.MVVM.Models.Base
         }
 
 
+        [XmlIgnore]
         public ICollectionView CollectionView { get; private set; }
 
         protected CollectionModelBase<TCollection, TItem> InternalDeepClone()
