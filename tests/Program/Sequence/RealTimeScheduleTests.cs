@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using Belrador.Common.Modules.Sequence.Enums;
+using Brivabex.Infrastructure.Directories;
+using Brivabex.Infrastructure.Enums;
+using Brivabex.Modules.Sequence.ViewModels;
+using Xunit;
+
+namespace Brivabex.Tests.Program.Sequence
+{
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
+    /// <summary>J3: SEQUENCE "SCHEDULE RT" of a CTS-C2 with real time gives blank rows hourly start times.</summary>
+    public class RealTimeScheduleTests
+    {
+        static ProgramUnderTest StartCtsC2() => new ProgramUnderTest(configuration =>
+        {
+            configuration.E7200Value = E7200Types.Is7200CtsC2;
+            configuration.IsRealTimeEnabled = true;
+        });
+
+        [Fact]
+        public void ScheduleGivesBlankRowsHourlyTimesAndClearTakesThemAway()
+        {
+            using (var test = StartCtsC2())
+            {
+                var rows = test.Screen<SequenceViewModel>(Views.Sequence).Collection;
+                Assert.Equal(24, rows.Count);
+                var earliest = DateTime.Now.AddMinutes(5);
+
+                test.Press("Schedule 1 hour intervals for 8 Hours");
+
+                var first = rows[0].RealTime.Value;
+                Assert.InRange(first, earliest.AddMinutes(-1), earliest.AddMinutes(1));
+                Assert.Equal(0, first.Second);
+                Assert.Equal(Enumerable.Range(0, 8).Select(h => (DateTime?)first.AddHours(h)), rows.Take(8).Select(r => r.RealTime));
+                Assert.All(rows.Skip(8), r => Assert.Null(r.RealTime));
+
+                test.Press("Clear All Scheduled Times");
+
+                Assert.All(rows, r => Assert.Null(r.RealTime));
+            }
+        }
+
+        [Fact]
+        public void TimesStayAnHourApartAndOnlyBlankRowsAreCleared()
+        {
+            using (var test = StartCtsC2())
+            {
+                var rows = test.Screen<SequenceViewModel>(Views.Sequence).Collection;
+                var now = DateTime.Now;
+                var taken = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddHours(2);
+                rows[0].MethodName = $"{Paths.Current.Methods}Default.CTSC2";
+                rows[0].RealTime = taken;
+                Assert.Equal(SequenceStatus.Repeat, rows[0].Status);
+
+                // A time within an hour of a taken one is refused.
+                rows[1].RealTime = taken.AddMinutes(30);
+                Assert.Null(rows[1].RealTime);
+
+                // Scheduling counts the hours from the first scheduled time, and skips the taken one.
+                test.Press("Schedule 1 hour intervals for 8 Hours");
+                Assert.Equal(Enumerable.Range(1, 7).Select(h => (DateTime?)taken.AddHours(h)), rows.Skip(1).Take(7).Select(r => r.RealTime));
+                Assert.Null(rows[8].RealTime);
+
+                test.Press("Clear All Scheduled Times");
+                Assert.Equal(taken, rows[0].RealTime);
+                Assert.All(rows.Skip(1), r => Assert.Null(r.RealTime));
+            }
+        }
+    }
+}
