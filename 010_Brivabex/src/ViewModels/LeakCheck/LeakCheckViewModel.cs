@@ -244,7 +244,7 @@ namespace Brivabex.ViewModels.LeakCheck
 		/// <summary>
 		/// Generates the document.
 		/// </summary>
-		private void GenerateReport()
+		internal void GenerateReport()
 		{
 			var report = new Telerik.Reporting.InstanceReportSource();
 

@@ -466,7 +466,7 @@ namespace Brivabex.Modules.Sequence.ViewModels
             this.Save(parameter.ToString(), report);
         }
 
-        private InstanceReportSource GenerateReport()
+        internal InstanceReportSource GenerateReport()
         {
             InstanceReportSource report = new InstanceReportSource();
             SequenceReport reportForCode = new SequenceReport();
