@@ -139,6 +139,8 @@ namespace Brivabex.Modules.Methods.ViewModels
                     return CtsMethodViewModel;
                 case MethodTypes.MIL:
                     return MilMethodViewModel;
+                case MethodTypes.CTSC2:
+                    return C2MethodViewModel;
                 default:
                     return CtdMethodViewModel;
             }
