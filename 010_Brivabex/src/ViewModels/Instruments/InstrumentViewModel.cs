@@ -43,7 +43,9 @@ public class InstrumentViewModel : BelradorViewModelBase
 
 		// Waits at most 10 s for the splash, so the status messages below reach a visible window.
 		SplashScreenHelper.IsSplashScreenShown?.WaitOne(10000);
-		SplashScreenHelper.IsSplashScreenShown?.Dispose();
+		// Where no WPF runtime is installed no splash shows and the handle is kept, since the
+		// tests start the program more than once in one process.
+		DesignModeHelper.RunWpf(() => { if (SplashScreenHelper.SplashScreen != null) SplashScreenHelper.IsSplashScreenShown?.Dispose(); });
 
 		// After this call, a start-up error leaves the splash open with its window controls so the
 		// error message stays readable.
