@@ -1,0 +1,54 @@
+using Brivabex.Infrastructure.Enums;
+using Brivabex.Modules.UnicardCalibration.ViewModels;
+using Brivabex.ViewModels.Instruments;
+using Xunit;
+using static Brivabex.Tests.Program.Settings.ProgramDriver;
+
+namespace Brivabex.Tests.Program.Settings
+{
+    using Views = Brivabex.Infrastructure.Enums.Views;
+
+    public class UniCalTowersTests
+    {
+        [Fact]
+        public void TowerCalibrationIsAppliedResetToItsDefaultsAndSavedForTheNextStart()
+        {
+            using (new TestDirectory())
+            {
+                Configure(c => c.InletOneValue = InletTypes.E7016D);
+                var program = new InstrumentViewModel();
+                try
+                {
+                    var screen = Open<UniCalTowersViewModel>(program, "SETTINGS", "ROT. AS. CAL.");
+                    var sample = screen.Inlet1TemperatureZones.Sample;
+                    sample.Gain.Setpoint = 1100;
+                    sample.Zero.Setpoint = 150;
+                    Run(screen.ApplyCalibrationDataCommand);
+                    Assert.Equal((1100, 150), (sample.Gain.Value, sample.Zero.Value));
+
+                    // The defaults are setpoints only, until applied.
+                    Run(screen.ResetToDefaultCommand);
+                    Assert.Equal((1200, 180), (sample.Gain.Setpoint, sample.Zero.Setpoint));
+                    Assert.Equal((1100, 150), (sample.Gain.Value, sample.Zero.Value));
+
+                    Press(program, "Save Rotary Autosamplers Calibration");
+                }
+                finally
+                {
+                    program.OnClosing();
+                }
+
+                var next = new InstrumentViewModel();
+                try
+                {
+                    var sample = ((UniCalTowersViewModel)next.TabControlViewModel.GetTabItem(Views.UnicalTowers).ViewModel).Inlet1TemperatureZones.Sample;
+                    Assert.Equal((1100, 150), (sample.Gain.Value, sample.Zero.Value));
+                }
+                finally
+                {
+                    next.OnClosing();
+                }
+            }
+        }
+    }
+}
