@@ -48,6 +48,11 @@ namespace Brivabex.Modules.ApplicationStatus.ViewModels
 		    IsTestMode = isTestMode;
 		    PressureSensors = new PressureSensorsViewModel(eventAggregator);
 
+		    // A process start restarts the process and step times; each step time heard moves
+		    // them on.
+		    EventAggregator?.GetEvent<ProcessStartTimeChangedEvent>().Subscribe(OnProcessStartTimeChanged);
+		    PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Elapsed)) UpdateProcessAndStepTime(); };
+
             // Test mode subscribes to no communication events, so IsCommunicating stays true for
             // this instance.
             if (IsTestMode) IsCommunicating = true;
@@ -101,6 +106,12 @@ namespace Brivabex.Modules.ApplicationStatus.ViewModels
             }
         }
 
+		private void OnProcessStartTimeChanged(ProcessStartTimeChangedEventArgs e)
+		{
+			// The end of a process is published as no start time, which leaves the times running.
+			if (e.Value != null) ResetProcessAndStepTime();
+		}
+
 		#endregion Event Callbacks
 
 		#region Private Methods
@@ -113,6 +124,7 @@ namespace Brivabex.Modules.ApplicationStatus.ViewModels
 		private void UnsubscribeFromEvents()
 		{
 			EventAggregator?.GetEvent<MultiUnicardCommunicationEvent>().Unsubscribe(OnComCallBack);
+			EventAggregator?.GetEvent<ProcessStartTimeChangedEvent>().Unsubscribe(OnProcessStartTimeChanged);
 		}
 
         private void ResetProcessAndStepTime()
