@@ -1,5 +1,6 @@
 using System.Threading;
 using Belrador.Common.Data.E7200.Enums;
+using Belrador.Common.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.UnicardCalibration.ViewModels;
@@ -54,6 +55,24 @@ namespace Brivabex.Tests.Program.Settings
                 {
                     next.OnClosing();
                 }
+            }
+        }
+
+        [Fact]
+        public void FileWithoutA7200TypeOrReservoirVolumeLoadsAsA7200OnSixLitres()
+        {
+            using (new TestDirectory())
+            {
+                Configure(c =>
+                {
+                    c.E7200Value = E7200Types.IsNot7200;
+                    c.ReservoirVolumeType = VolumeTypes.Error;
+                });
+
+                var loaded = new ConfigurationViewModel(new EventAggregator());
+                Assert.True(loaded.LoadDefaultFile());
+                Assert.Equal(E7200Types.Is7200, loaded.E7200Value);
+                Assert.Equal(VolumeTypes.Volume6_0, loaded.ReservoirVolumeType);
             }
         }
 

@@ -1,4 +1,6 @@
+using System.Threading;
 using Belrador.SL2.Controllers.TemperatureZones;
+using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Temperatures.ViewModels;
 using Brivabex.ViewModels.Instruments;
 using Xunit;
@@ -11,7 +13,7 @@ namespace Brivabex.Tests.Program.Settings
     public class TemperaturesTests
     {
         [Fact]
-        public void SavedIdleTemperaturesAreTheOnesIdleSets()
+        public void TemperaturesWithinTheZonesLimitsAreSavedAndIdleSetsTheSavedOnes()
         {
             using (new TestDirectory())
             {
@@ -22,6 +24,12 @@ namespace Brivabex.Tests.Program.Settings
                 try
                 {
                     var screen = Open<TemperaturesViewModel>(program, "SETTINGS", "TEMPERATURES");
+                    // A bake-out temperature is held to its zone's limits on the configured 7200
+                    // (trap 1 of a 7200 with loop: -180 to 230), or 0.
+                    Assert.True(SpinWait.SpinUntil(() => screen.E7200Value == E7200Types.Is7200WithLoop, Wait));
+                    screen.BakeOutTrap1 = 500;
+                    Assert.False(screen.SaveDefaultCommand.CanExecute(null));
+                    screen.BakeOutTrap1 = 0;
                     screen.IdleTrap1 = 45;
                     screen.IdleGCTransferLine = 95;
                     Press(program, "Save Temperatures");
