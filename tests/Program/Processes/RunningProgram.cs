@@ -16,7 +16,6 @@ using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Instruments;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.Temperatures.ViewModels;
-using Brivabex.Properties;
 using Brivabex.ViewModels.Instruments;
 using Prism.Events;
 using Xunit;
@@ -48,7 +47,7 @@ namespace Brivabex.Tests.Program.Processes
 
         void Start(E7200Types type, Action<ConfigurationViewModel> configure, Action<TemperaturesViewModel> temperatures, bool isTestMode)
         {
-            Settings.Default.IsTestMode = isTestMode;
+            Brivabex.Properties.Settings.Default.IsTestMode = isTestMode;
             Paths.Current.CreateDirectories();
             var configuration = new ConfigurationViewModel();
             configuration.SetDefaultValues(type);
@@ -191,7 +190,7 @@ namespace Brivabex.Tests.Program.Processes
             }
             finally
             {
-                Settings.Default.IsTestMode = false;
+                Brivabex.Properties.Settings.Default.IsTestMode = false;
                 _Directory.Dispose();
             }
         }
