@@ -43,7 +43,6 @@ public class InstrumentViewModel : BelradorViewModelBase
 
 		// Waits at most 10 s for the splash, so the status messages below reach a visible window.
 		SplashScreenHelper.IsSplashScreenShown?.WaitOne(10000);
-		SplashScreenHelper.IsSplashScreenShown?.Dispose();
 
 		// After this call, a start-up error leaves the splash open with its window controls so the
 		// error message stays readable.
