@@ -1,0 +1,226 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Belrador.Common.Data.E7200;
+using Belrador.Common.Modules.ApplicationStatus.Events;
+using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base;
+using Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.Base;
+using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
+using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
+using Belrador.Common.Modules.Sequence.Enums;
+using Belrador.Common.Modules.StepStatus.Events;
+using Belrador.MVVM.Commands;
+using Belrador.SL2.Controllers;
+using Belrador.SL2.Lib;
+using Belrador.SL2.Models;
+using Brivabex.Infrastructure.Directories;
+using Brivabex.Infrastructure.Enums;
+using Brivabex.Models.Instruments;
+using Brivabex.Modules.Configuration.ViewModels;
+using Brivabex.Modules.Sequence.Models;
+using Brivabex.Modules.Sequence.ViewModels;
+using Brivabex.Properties;
+using Brivabex.ViewModels.Instruments;
+using Prism.Events;
+using Xunit;
+
+namespace Brivabex.Tests.Program.Runs
+{
+    /// <summary>
+    /// The program started in its own directory over a saved configuration of the given 7200,
+    /// in the program's test mode unless asked otherwise. It records the step events, statuses and
+    /// errors the processes publish, queues sequence rows as the grid does (choosing a method queues the
+    /// row), presses left bar items, and hands the program's boards the frames they would send.
+    /// Disposing it stops a run still going and closes the program.
+    /// </summary>
+    public sealed class SequenceBench : IDisposable
+    {
+        const string Database = "BrivabexSQL2015Entities";
+        readonly TestDirectory _Directory = new TestDirectory();
+
+        public SequenceBench(E7200Types type, Action<ConfigurationViewModel> configure = null, bool isTestMode = true)
+        {
+            try
+            {
+                Settings.Default.IsTestMode = isTestMode;
+                Paths.Current.CreateDirectories();
+                var configuration = new ConfigurationViewModel();
+                configuration.SetDefaultValues(type);
+                configure?.Invoke(configuration);
+                Assert.True(configuration.SaveToPath($"{configuration.DefaultFolder}Default.{configuration.DefaultExtension}"));
+
+                Program = new InstrumentViewModel();
+                var eventAggregator = (IEventAggregator)Member(Program, "EventAggregator");
+                eventAggregator.GetEvent<StepChangedEvent>().Subscribe(e => Steps.Enqueue($"{e.Id} {e.Status}"));
+                eventAggregator.GetEvent<StatusChangedEvent>().Subscribe(e => Statuses.Enqueue(e.Value ?? ""));
+                eventAggregator.GetEvent<ErrorChangedEvent>().Subscribe(e => { if (!string.IsNullOrEmpty(e.Value)) Errors.Enqueue(e.Value); });
+                Instrument = (Instrument)Member(Program, "_Instrument");
+                Sequence = (SequenceViewModel)Program.TabControlViewModel.GetTabItem(Infrastructure.Enums.Views.Sequence).ViewModel;
+                Run = (BelradorCommand)Item(TopNavButtonType.Sequence, "RUN").Command;
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        public InstrumentViewModel Program { get; private set; }
+        internal Instrument Instrument { get; }
+        public SequenceViewModel Sequence { get; }
+        public BelradorCommand Run { get; }
+        public ConcurrentQueue<string> Steps { get; } = new ConcurrentQueue<string>();
+        public ConcurrentQueue<string> Errors { get; } = new ConcurrentQueue<string>();
+        public ConcurrentQueue<string> Statuses { get; } = new ConcurrentQueue<string>();
+
+        /// <summary>
+        /// Fills the next blank row and chooses its method, the default method file of the type.
+        /// </summary>
+        public SequenceItem Queue(string methodExtension, Action<SequenceItem> fill = null)
+        {
+            var row = Sequence.Collection.First(r => r.Status == SequenceStatus.Blank);
+            fill?.Invoke(row);
+            row.MethodName = $"{Paths.Current.Methods}Default.{methodExtension}";
+            return row;
+        }
+
+        /// <summary>
+        /// The left bar item with these header lines under the top bar button, once it shows (a
+        /// command item may hide while its command is disabled).
+        /// </summary>
+        public LeftNavCommandBase Item(TopNavButtonType top, string line1, string line2 = "")
+        {
+            Program.TopNavBarViewModel.Collection.Single(b => b.TopNavButtonType == top).IsSelected = true;
+            var items = Program.LeftNavBarViewModel.Collection
+                .SelectMany(i => (i as LeftNavBarItemContainer)?.Collection.Prepend(i) ?? new[] { i })
+                .OfType<LeftNavCommandBase>()
+                .Where(i => i.HeaderLine1 == line1 && (i.HeaderLine2 ?? "") == line2);
+            SpinWait.SpinUntil(() => items.Any(i => i.IsVisible && i.Command.CanExecute(i.CommandParameter)), 3000);
+            return items.Single(i => i.IsVisible);
+        }
+
+        public void Press(TopNavButtonType top, string line1, string line2 = "")
+        {
+            var item = Item(top, line1, line2);
+            Assert.True(item.Command.CanExecute(item.CommandParameter), line1 + " is disabled");
+            item.Command.Execute(item.CommandParameter);
+        }
+
+        /// <summary>
+        /// Presses RUN and waits until the run has ended.
+        /// </summary>
+        public void RunToEnd()
+        {
+            Press(TopNavButtonType.Sequence, "RUN");
+            Assert.True(SpinWait.SpinUntil(() => !Run.IsBusy, 4000), "the run goes on");
+        }
+
+        public bool WaitForStep(string step) => SpinWait.SpinUntil(() => Steps.Contains(step), 4000);
+
+        public bool WaitForStatus(string start) => SpinWait.SpinUntil(() => Statuses.Any(s => s.StartsWith(start)), 4000);
+
+        /// <summary>
+        /// The run's header, once its method parameters are stored under it.
+        /// </summary>
+        internal Header WaitForHeader()
+        {
+            Header header = null;
+            SpinWait.SpinUntil(() =>
+            {
+                using (var db = new BrivabexSQL2015Entities(Database))
+                {
+                    header = db.Headers.Include("Methods.MethodParameter").Include("OtherDataPoints").FirstOrDefault();
+                    return header != null && header.Methods.Any();
+                }
+            }, 4000);
+            Assert.NotNull(header);
+            return header;
+        }
+
+        internal static T Read<T>(Func<BrivabexSQL2015Entities, T> query)
+        {
+            using (var db = new BrivabexSQL2015Entities(Database))
+                return query(db);
+        }
+
+        /// <summary>
+        /// Processes the frame the board would send (five times, so the averaged zone readings
+        /// settle on it) and gives the output frame the board is sent next.
+        /// </summary>
+        internal byte[] Send(byte boardNumber, byte[] frame)
+        {
+            var process = (ProcessUnicard)Member(Board(boardNumber), "_ProcessUnicard");
+            for (int i = 0; i < 5; i++)
+                process.Process(frame, true);
+            return process.GetOutput().ToArray();
+        }
+
+        /// <summary>
+        /// Sends the frame of a board whose zones have reached their setpoints.
+        /// </summary>
+        internal byte[] SendAtSetpoints(byte boardNumber)
+        {
+            var board = (Unicard)Member(Board(boardNumber), "_Unicard");
+            return Send(boardNumber, Frame(boardNumber, board.TemperatureZone1.Setpoint, board.TemperatureZone2.Setpoint,
+                board.TemperatureZone3.Setpoint, board.TemperatureZone4.Setpoint));
+        }
+
+        /// <summary>
+        /// A board's frame with its four zones at the given temperatures (above 0 °C, as the
+        /// installed calibration, gain 1200 and zero 180, reads them).
+        /// </summary>
+        public static byte[] Frame(byte boardNumber, double zone1, double zone2, double zone3, double zone4)
+        {
+            var frame = new byte[32];
+            frame[0] = boardNumber;
+            var zones = new[] { zone4, zone3, zone2, zone1 };
+            for (int i = 0; i < 4; i++)
+            {
+                var count = (int)Math.Round((1543 + (zones[i] * 10 + 180) / 1.2) * 65535 / 5000);
+                frame[2 + 2 * i] = (byte)count;
+                frame[3 + 2 * i] = (byte)(count >> 8);
+            }
+            return frame;
+        }
+
+        UnicardController Board(byte boardNumber)
+        {
+            object instrument = boardNumber < 16 ? Instrument.Instrument7200 : Instrument.Instrument7650;
+            return (UnicardController)((IDictionary)Member(instrument, "_Unicards"))[boardNumber];
+        }
+
+        static object Member(object target, string name)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, flags);
+                if (field != null) return field.GetValue(target);
+                var property = type.GetProperty(name, flags);
+                if (property != null) return property.GetValue(target);
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (Run != null && Run.IsBusy)
+                {
+                    Item(TopNavButtonType.View, "STOP").Command.Execute(null);
+                    SpinWait.SpinUntil(() => !Run.IsBusy, 4000);
+                }
+                Program?.OnClosing();
+            }
+            finally
+            {
+                Settings.Default.IsTestMode = false;
+                _Directory.Dispose();
+            }
+        }
+    }
+}
