@@ -77,21 +77,26 @@ namespace Belrador.Common.Modules.HideBehavior
         /// Before any value arrives, the subscriber's Value is default(TValue), so an id equal to
         /// that default already counts as a match.
         /// </summary>
-        private void CheckHideIdBehavior()
+        private void CheckHideIdBehavior(TValue value)
         {
-            if (_Parameters.Ids.Contains(_HideSubscriber.Value)) IsHidden = true;
+            if (_Parameters.Ids.Contains(value)) IsHidden = true;
             else IsHidden = false;
         }
 
-        private void CheckShowIdBehavior()
+        private void CheckShowIdBehavior(TValue value)
         {
-            if (_Parameters.Ids.Contains(_HideSubscriber.Value)) IsHidden = false;
+            if (_Parameters.Ids.Contains(value)) IsHidden = false;
             else IsHidden = true;
         }
 
+        /// <summary>
+        /// A monitor shared by several items has a subscriber for each, and each takes the value
+        /// on its own background thread: the value is read from the subscriber that changed, as
+        /// the last one made may not have taken it yet.
+        /// </summary>
         private void HideSubscriber_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            UpdateIsHidden();
+            UpdateIsHidden(((IHideBehaviorSubscriber<TValue>)sender).Value);
         }
 
         private void InitializeHideSubscriber()
@@ -117,10 +122,10 @@ namespace Belrador.Common.Modules.HideBehavior
                 _HideSubscriber.PropertyChanged -= HideSubscriber_PropertyChanged;   
         }
 
-        private void UpdateIsHidden()
+        private void UpdateIsHidden(TValue value)
         {
-            if (_Parameters.IdMatchBehavior == IdMatchBehavior.ShowOnIdMatch) CheckShowIdBehavior();
-            else CheckHideIdBehavior();
+            if (_Parameters.IdMatchBehavior == IdMatchBehavior.ShowOnIdMatch) CheckShowIdBehavior(value);
+            else CheckHideIdBehavior(value);
         }
 
         #endregion
