@@ -22,7 +22,6 @@ using Brivabex.Models.Instruments;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.Sequence.Models;
 using Brivabex.Modules.Sequence.ViewModels;
-using Brivabex.Properties;
 using Brivabex.ViewModels.Instruments;
 using Prism.Events;
 using Xunit;
@@ -45,7 +44,7 @@ namespace Brivabex.Tests.Program.Runs
         {
             try
             {
-                Settings.Default.IsTestMode = isTestMode;
+                Brivabex.Properties.Settings.Default.IsTestMode = isTestMode;
                 Paths.Current.CreateDirectories();
                 var configuration = new ConfigurationViewModel();
                 configuration.SetDefaultValues(type);
@@ -218,7 +217,7 @@ namespace Brivabex.Tests.Program.Runs
             }
             finally
             {
-                Settings.Default.IsTestMode = false;
+                Brivabex.Properties.Settings.Default.IsTestMode = false;
                 _Directory.Dispose();
             }
         }
