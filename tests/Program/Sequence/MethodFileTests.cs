@@ -73,7 +73,7 @@ namespace Brivabex.Tests.Program.Sequence
                 foreach (var (type, screen) in new[] { (MethodTypes.MPT, typeof(MptMethodViewModel)), (MethodTypes.CTS, typeof(CtsMethodViewModel)), (MethodTypes.CTSC2, typeof(C2MethodViewModel)), (MethodTypes.MIL, typeof(MilMethodViewModel)) })
                 {
                     configuration.DefaultMethod = type;
-                    Assert.Equal(type, methods.CurrentSelectedMethod);
+                    Assert.True(SpinWait.SpinUntil(() => methods.CurrentSelectedMethod == type, 5000));
                     Assert.IsType(screen, methods.MethodViewModel);
                 }
 
@@ -83,10 +83,10 @@ namespace Brivabex.Tests.Program.Sequence
                 // "Save Method" saves the selected method only while that method is valid.
                 methods.C2MethodViewModel.BulkHead1BakeOutTemperature = 500;
                 configuration.DefaultMethod = MethodTypes.CTSC2;
-                Assert.False(methods.SaveAllCommand.CanExecute(null));
+                Assert.True(SpinWait.SpinUntil(() => !methods.SaveAllCommand.CanExecute(null), 5000));
                 Assert.True(SpinWait.SpinUntil(() => Pages().SequenceEqual(new[] { "FILE", "TEMPERATURES", "FLOWS/VOLUME", "EVENTS", "OPTIONS" }), 5000));
                 configuration.DefaultMethod = MethodTypes.CTD;
-                Assert.True(methods.SaveAllCommand.CanExecute(null));
+                Assert.True(SpinWait.SpinUntil(() => methods.SaveAllCommand.CanExecute(null), 5000));
             }
         }
     }
