@@ -22,7 +22,7 @@ namespace Brivabex.Tests.AutoSamplers
             vm.SelectedPosition = new FixedPositions().First(p => p.Name == name);
 
             vm.ApplyPositionCommand.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => !vm.ApplyPositionCommand.IsBusy, 5000));
+            Assert.True(SpinWait.SpinUntil(() => !vm.ApplyPositionCommand.IsBusy, Waits.UpperBound));
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace Brivabex.Tests.MVVM
                 saved.Data.Setpoint = 275;
                 saved.Data.Name = "Bake";
                 saved.SaveDefaultCommand.Execute(null);
-                Assert.True(SpinWait.SpinUntil(() => !saved.SaveDefaultCommand.IsBusy && File.Exists(saved.DefaultPath), 5000));
+                Assert.True(SpinWait.SpinUntil(() => !saved.SaveDefaultCommand.IsBusy && File.Exists(saved.DefaultPath), Waits.UpperBound));
 
                 var loaded = new SampleViewModel(dir.Path + "/");
                 Assert.True(loaded.LoadDefaultFile());

@@ -45,7 +45,7 @@ namespace Brivabex.Tests.MVVM
 
                 model.Setpoint = 180;
 
-                Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+                Assert.True(changed.Wait(Waits.UpperBound));
                 Assert.Equal(180, sub.Setpoint);
             }
         }

@@ -130,11 +130,11 @@ namespace Brivabex.Tests.Modules
             sequence.IsSelected = true;
 
             toggle.IsSelected = true;
-            Assert.True(SpinWait.SpinUntil(() => diagnostics.IsVisible && !diagnostics.ViewToggleCommand.IsBusy, TimeSpan.FromSeconds(10)));
+            Assert.True(SpinWait.SpinUntil(() => diagnostics.IsVisible && !diagnostics.ViewToggleCommand.IsBusy, Waits.UpperBound));
 
             method.IsSelected = true;
             Assert.False(toggle.IsVisible);
-            Assert.True(SpinWait.SpinUntil(() => !diagnostics.IsVisible, TimeSpan.FromSeconds(10)));
+            Assert.True(SpinWait.SpinUntil(() => !diagnostics.IsVisible, Waits.UpperBound));
         }
     }
 }

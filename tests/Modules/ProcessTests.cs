@@ -78,8 +78,6 @@ namespace Brivabex.Tests.Modules
 
     public class ProcessTests
     {
-        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
-
         static ConcurrentQueue<string> RecordSteps(IEventAggregator ea)
         {
             var steps = new ConcurrentQueue<string>();
@@ -106,13 +104,13 @@ namespace Brivabex.Tests.Modules
 
             process.StartCommand.Execute(null);
 
-            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && times.Count == 2, Timeout));
+            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && times.Count == 2, Waits.UpperBound));
             Assert.True(process.Result);
             Assert.Equal(new[] { "S1 Running", "S1 Complete", "S2 Running", "S2 Complete" }, steps.ToArray());
             Assert.Equal(new[] { "S1 running", "S2 running" }, statuses.ToArray());
             Assert.NotNull(times.First());
             Assert.Null(times.Last());
-            Assert.True(SpinWait.SpinUntil(() => !process.IsBusy, Timeout));
+            Assert.True(SpinWait.SpinUntil(() => !process.IsBusy, Waits.UpperBound));
         }
 
         [Fact]
@@ -124,10 +122,10 @@ namespace Brivabex.Tests.Modules
             var process = new TwoStepProcess(ea, "StopGroup", int.MaxValue);
 
             process.StartCommand.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => steps.Contains("S1 Running") && process.StopCommand.CanExecute(null), Timeout));
+            Assert.True(SpinWait.SpinUntil(() => steps.Contains("S1 Running") && process.StopCommand.CanExecute(null), Waits.UpperBound));
             process.StopCommand.Execute(null);
 
-            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && times.Count == 2, Timeout));
+            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && times.Count == 2, Waits.UpperBound));
             Assert.False(process.Result);
             Assert.True(process.IsStopped);
             Assert.True(process.Step1.IsStopped);
@@ -144,7 +142,7 @@ namespace Brivabex.Tests.Modules
 
             process.StartCommand.Execute(null);
 
-            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && errorViewModel.IsErrorVisible, Timeout));
+            Assert.True(SpinWait.SpinUntil(() => process.Result.HasValue && errorViewModel.IsErrorVisible, Waits.UpperBound));
             Assert.False(process.Result);
             Assert.Equal("S1 failed", process.Error);
             Assert.Equal("S1 failed", errorViewModel.Error);
@@ -152,7 +150,7 @@ namespace Brivabex.Tests.Modules
 
             process.Step1.ClearStepError();
 
-            Assert.True(SpinWait.SpinUntil(() => !errorViewModel.IsErrorVisible, Timeout));
+            Assert.True(SpinWait.SpinUntil(() => !errorViewModel.IsErrorVisible, Waits.UpperBound));
             Assert.Null(process.Error);
         }
     }

@@ -19,7 +19,8 @@ namespace Brivabex.Tests.SL2
                 byte comport = BelradorFtdi.GetPortFor("E7200 LN2 RV2", FtdiChannel.A);
 
                 var board = new BoardFour(eventAggregator, dir.Path + "/", comport);
-                // A started board would read at once and then every 400 ms.
+                // A started board would read at once and then every 400 ms: a short wait for reads that
+                // must not happen.
                 Thread.Sleep(1000);
                 board.Dispose();
 

@@ -14,7 +14,7 @@ namespace Brivabex.Tests.Program.Diagnostics
             using (var bench = new Bench())
             {
                 bench.Select("SETTINGS", "DIAGNOSTICS");
-                Assert.True(SpinWait.SpinUntil(() => bench.Program.TabControlViewModel.GetTabItem(Views.Diagnostics).IsSelected, 2000));
+                Assert.True(SpinWait.SpinUntil(() => bench.Program.TabControlViewModel.GetTabItem(Views.Diagnostics).IsSelected, Waits.UpperBound));
                 var diagnostics = bench.Screen<TabDiagnosticsViewModel>(Views.Diagnostics);
                 // The reservoir (board 5 analog in 2, bytes 12-13) far above its cut-off.
                 bench.Feed(5, (12, 60000));
@@ -22,9 +22,9 @@ namespace Brivabex.Tests.Program.Diagnostics
                 diagnostics.StartCommand.Execute(null);
 
                 // The flow-rate test first evacuates the reservoir: board 6 solenoid 2, inverted.
-                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, 3000));
+                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, Waits.UpperBound));
                 Bench.Run(diagnostics.StopCommand);
-                Assert.True(SpinWait.SpinUntil(() => !diagnostics.StartCommand.IsBusy, 3000));
+                Assert.True(SpinWait.SpinUntil(() => !diagnostics.StartCommand.IsBusy, Waits.UpperBound));
                 Assert.Equal(0x40, bench.Feed(6)[7] & 0x40);
             }
         }

@@ -71,7 +71,7 @@ namespace Brivabex.Tests.Program.Diagnostics
                 items.AddRange(items.OfType<LeftNavBarItemContainer>().SelectMany(c => c.Collection).ToList());
                 item = items.SingleOrDefault(q => q.HeaderLine1 == line1 && (line2 == null || q.HeaderLine2 == line2));
                 return item != null;
-            }, 2000);
+            }, Waits.UpperBound);
             return item ?? throw new InvalidOperationException($"{topButton} shows no {line1} {line2}");
         }
 
@@ -94,14 +94,14 @@ namespace Brivabex.Tests.Program.Diagnostics
         {
             var viewModel = panel(Screen<MasterDisplayViewModel>(Brivabex.Infrastructure.Enums.Views.Display).DisplayViewModel.MasterDiagnosticsViewModel);
             Select("VIEW", toggle);
-            Assert.True(SpinWait.SpinUntil(() => viewModel.IsVisible, 2000));
+            Assert.True(SpinWait.SpinUntil(() => viewModel.IsVisible, Waits.UpperBound));
             return viewModel;
         }
 
         public static void Run(BelradorCommand command, object parameter = null)
         {
             command.Execute(parameter);
-            Assert.True(SpinWait.SpinUntil(() => !command.IsBusy, 5000));
+            Assert.True(SpinWait.SpinUntil(() => !command.IsBusy, Waits.UpperBound));
         }
 
         ProcessUnicard Board(byte number)
@@ -141,7 +141,7 @@ namespace Brivabex.Tests.Program.Diagnostics
             try
             {
                 // The program's processes share one busy group across programs: none may outlive its test.
-                Assert.True(SpinWait.SpinUntil(() => !Belrador.Common.Modules.Process.ProcessGroupIsBusyEnforcer.GetIsGroupBusy("Default"), 5000));
+                Assert.True(SpinWait.SpinUntil(() => !Belrador.Common.Modules.Process.ProcessGroupIsBusyEnforcer.GetIsGroupBusy("Default"), Waits.UpperBound));
                 Program.OnClosing();
             }
             finally

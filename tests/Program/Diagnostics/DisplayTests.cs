@@ -23,15 +23,15 @@ namespace Brivabex.Tests.Program.Diagnostics
                 var errors = new ConcurrentQueue<string>();
                 display.ErrorViewModel.PropertyChanged += (s, e) => errors.Enqueue(display.ErrorViewModel.Error);
                 Bench.Run(display.MasterDiagnosticsViewModel.E7200Diagnostics.E7200DiagnosticsMiscViewModel.MasterCryoTestCommands.StartCommand);
-                Assert.True(SpinWait.SpinUntil(() => errors.Contains("7200 Instrument Not Communicating, aborting..."), 2000));
+                Assert.True(SpinWait.SpinUntil(() => errors.Contains("7200 Instrument Not Communicating, aborting..."), Waits.UpperBound));
 
                 // Board 4: GC ready A (byte 1 bit 6) and the system pressure.
                 bench.Feed(4, (1, 0x40), (28, 16000));
                 bench.Instrument.Valves.EvacControlValve = true;
 
-                Assert.True(SpinWait.SpinUntil(() => display.PressureSensors.System.Value == 12.4512, 2000));
+                Assert.True(SpinWait.SpinUntil(() => display.PressureSensors.System.Value == 12.4512, Waits.UpperBound));
                 Assert.True(display.GCReady.IsGCReadyA);
-                Assert.True(SpinWait.SpinUntil(() => display.Valves.EvacControlValve, 2000));
+                Assert.True(SpinWait.SpinUntil(() => display.Valves.EvacControlValve, Waits.UpperBound));
             }
         }
     }

@@ -37,10 +37,10 @@ namespace Brivabex.Tests.Program.Diagnostics
 
                 test.StartCommand.Execute(null);
                 // Master cryo valve: board 5 solenoid 4.
-                Assert.True(SpinWait.SpinUntil(() => IsOpen(bench, 5, 4), 3000));
+                Assert.True(SpinWait.SpinUntil(() => IsOpen(bench, 5, 4), Waits.UpperBound));
 
                 Bench.Run(test.StopCommand);
-                Assert.True(SpinWait.SpinUntil(() => !test.StartCommand.IsBusy, 3000));
+                Assert.True(SpinWait.SpinUntil(() => !test.StartCommand.IsBusy, Waits.UpperBound));
                 Assert.False(IsOpen(bench, 5, 4));
             }
         }

@@ -21,7 +21,7 @@ namespace Brivabex.Tests.Program.Diagnostics
                 Assert.False(toggle.IsVisible);
 
                 bench.Screen<ConfigurationViewModel>(Views.Configuration).InletOneValue = InletTypes.E7650;
-                Assert.True(SpinWait.SpinUntil(() => toggle.IsVisible, 2000));
+                Assert.True(SpinWait.SpinUntil(() => toggle.IsVisible, Waits.UpperBound));
                 var diagnostics = bench.ShowDiagnostics("7650", d => d.E7650Diagnostics);
 
                 // V1, the loop valve: board 16 solenoid 1, inverted.

@@ -33,9 +33,9 @@ namespace Brivabex.Tests.Program.Diagnostics
                 bench.Press("LEAK CHECK", "RUN LEAK CHECK");
 
                 // Pump isolation (board 4 solenoid 2, inverted) opens while the system is above 4 psia.
-                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(4, (28, HighPressure))[7] & 0x40) == 0, 3000));
+                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(4, (28, HighPressure))[7] & 0x40) == 0, Waits.UpperBound));
                 bench.Feed(4, (28, LowPressure));
-                Assert.True(SpinWait.SpinUntil(() => position.Status == SequenceStatus.Success, 5000));
+                Assert.True(SpinWait.SpinUntil(() => position.Status == SequenceStatus.Success, Waits.UpperBound));
                 Assert.Equal(2.98, position.StartPressure);
                 Assert.Equal(2.98, position.EndPressure);
                 Assert.NotNull(position.EndTime);
@@ -55,7 +55,7 @@ namespace Brivabex.Tests.Program.Diagnostics
 
                 bench.Press("LEAK CHECK", "IMPORT", "SEQUENCE");
 
-                Assert.True(SpinWait.SpinUntil(() => leakCheck.Collection.Count(q => q.IsSelected) == 2, 2000));
+                Assert.True(SpinWait.SpinUntil(() => leakCheck.Collection.Count(q => q.IsSelected) == 2, Waits.UpperBound));
                 Assert.True(leakCheck.Collection.Single(q => q.Inlet == 1 && q.Position == 3).IsSelected);
                 Assert.True(leakCheck.Collection.Single(q => q.Inlet == 7200 && q.Position == 6).IsSelected);
             }
@@ -71,7 +71,7 @@ namespace Brivabex.Tests.Program.Diagnostics
 
                 bench.Press("LEAK CHECK", "Save Settings");
 
-                Assert.True(SpinWait.SpinUntil(() => File.ReadAllText($"{Paths.Current.LeakChecks}Default.7200.LK").Contains("<FlushCycles>7</FlushCycles>"), 3000));
+                Assert.True(SpinWait.SpinUntil(() => File.ReadAllText($"{Paths.Current.LeakChecks}Default.7200.LK").Contains("<FlushCycles>7</FlushCycles>"), Waits.UpperBound));
             }
         }
     }

@@ -20,13 +20,13 @@ namespace Brivabex.Tests.Program.Diagnostics
                 var calibration = bench.Screen<TabValveCalibrationViewModel>(Views.ValveCalibration);
 
                 calibration.StartCommand.Execute(null);
-                Assert.True(SpinWait.SpinUntil(() => bench.Program.ApplicationStatusViewModel.Status == "Finding M1M2 Stall", 3000));
+                Assert.True(SpinWait.SpinUntil(() => bench.Program.ApplicationStatusViewModel.Status == "Finding M1M2 Stall", Waits.UpperBound));
                 Bench.Run(calibration.StopCommand);
-                Assert.True(SpinWait.SpinUntil(() => !calibration.StartCommand.IsBusy, 3000));
+                Assert.True(SpinWait.SpinUntil(() => !calibration.StartCommand.IsBusy, Waits.UpperBound));
 
                 calibration.ValvesCalibrationViewModel.TrapTargetM1M2 = 3.21;
                 bench.Press("SETTINGS", "Save Valves Calibration");
-                Assert.True(SpinWait.SpinUntil(() => File.ReadAllText($"{Paths.Current.Configuration}Default.7200.Valves").Contains(">3.21<"), 3000));
+                Assert.True(SpinWait.SpinUntil(() => File.ReadAllText($"{Paths.Current.Configuration}Default.7200.Valves").Contains(">3.21<"), Waits.UpperBound));
             }
         }
 
@@ -45,10 +45,10 @@ namespace Brivabex.Tests.Program.Diagnostics
 
                 // Reservoir evacuation: board 6 solenoid 2, inverted. Flow follows six seconds after
                 // the reservoir is down.
-                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, 3000));
+                Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, Waits.UpperBound));
                 Assert.Equal("Evacuating Reservoir", bench.Program.ApplicationStatusViewModel.Status);
                 Bench.Run(flowRate.StopCommand);
-                Assert.True(SpinWait.SpinUntil(() => !flowRate.StartCommand.IsBusy, 3000));
+                Assert.True(SpinWait.SpinUntil(() => !flowRate.StartCommand.IsBusy, Waits.UpperBound));
                 Assert.Equal(0x40, bench.Feed(6)[7] & 0x40);
             }
         }

@@ -23,7 +23,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 program.Press("STOP", "BAKE OUT");
 
-                Assert.True(SpinWait.SpinUntil(() => !bakeOut.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !bakeOut.IsBusy, Waits.UpperBound));
                 Assert.True(program.WaitForStatus("IdleSetpointsProcess: Instrument Idle"));
                 output = program.Send(4, RunningProgram.Frame(4, 25, 25, 25, 25));
                 Assert.Equal(0xFF, output[7]);
@@ -48,7 +48,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 program.Send(5, RunningProgram.Frame(5, 100, 25, 25, 25));
 
-                Assert.True(SpinWait.SpinUntil(() => !bakeOut.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !bakeOut.IsBusy, Waits.UpperBound));
                 Assert.Equal(new byte[] { 0, 0, 0 }, program.Send(6, RunningProgram.Frame(6, 25, 25, 25, 25))[1..4]);
             }
         }

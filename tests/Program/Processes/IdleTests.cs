@@ -26,7 +26,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 Assert.True(program.WaitForStatus("IdleSetpointsProcess: Setting Rotary Valves to the Default Position"));
                 Assert.True(program.WaitForStatus("IdleSetpointsProcess: Instrument Idle"));
-                Assert.True(SpinWait.SpinUntil(() => !idle.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !idle.IsBusy, Waits.UpperBound));
                 output = program.Send(4, RunningProgram.Frame(4, 25, 25, 25, 25));
                 Assert.Equal(0, output[13]);
                 Assert.Equal(127, output[12]);

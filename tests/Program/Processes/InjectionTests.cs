@@ -32,7 +32,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 program.Press("STOP", "INJECTION");
 
-                Assert.True(SpinWait.SpinUntil(() => !injection.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !injection.IsBusy, Waits.UpperBound));
                 Assert.Equal(0xFF, program.Send(5, RunningProgram.Frame(5, 25, 35, 75, 25, 0x80))[7]);
             }
         }

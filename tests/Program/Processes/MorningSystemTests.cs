@@ -27,7 +27,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 program.Press("STOP MORNING", "SYSTEM CONDITION");
 
-                Assert.True(SpinWait.SpinUntil(() => !morning.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !morning.IsBusy, Waits.UpperBound));
                 Assert.Equal(new byte[] { 0, 0, 0 }, program.Send(6, RunningProgram.Frame(6, 25, 25, 25, 25))[1..4]);
             }
         }

@@ -96,7 +96,7 @@ namespace Brivabex.Tests.Program.Processes
         {
             var item = Item(line1, line2);
             var command = (BelradorCommand)item.Command;
-            Assert.True(SpinWait.SpinUntil(() => command.CanExecute(item.CommandParameter), 4000));
+            Assert.True(SpinWait.SpinUntil(() => command.CanExecute(item.CommandParameter), Waits.UpperBound));
             command.Execute(item.CommandParameter);
             return command;
         }
@@ -114,9 +114,9 @@ namespace Brivabex.Tests.Program.Processes
         /// <summary>
         /// Waits until a status that starts with the text has been published.
         /// </summary>
-        public bool WaitForStatus(string status, int milliseconds = 8000)
+        public bool WaitForStatus(string status)
         {
-            return SpinWait.SpinUntil(() => Statuses.Any(s => s.StartsWith(status)), milliseconds);
+            return SpinWait.SpinUntil(() => Statuses.Any(s => s.StartsWith(status)), Waits.UpperBound);
         }
 
         /// <summary>

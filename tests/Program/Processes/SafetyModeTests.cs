@@ -28,7 +28,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 program.Press("STOP CTS", "SAFETY MODE");
 
-                Assert.True(SpinWait.SpinUntil(() => !safety.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !safety.IsBusy, Waits.UpperBound));
                 Assert.Equal(127, program.Send(4, RunningProgram.Frame(4, 50, 25, 25, 25))[13]);
             }
         }

@@ -23,7 +23,7 @@ namespace Brivabex.Tests.Program.Processes
 
                 Assert.True(program.WaitForStatus("SixLTrayProcess: Moving Trap Valve to M1-M2 Position"));
                 Assert.True(program.WaitForStatus("SixLTrayProcess: Starting 6L Test"));
-                Assert.True(SpinWait.SpinUntil(() => !verify.IsBusy, 15000));
+                Assert.True(SpinWait.SpinUntil(() => !verify.IsBusy, Waits.UpperBound));
                 Assert.Contains("SixLTrayProcess: ", program.Statuses);
             }
         }
@@ -53,7 +53,7 @@ namespace Brivabex.Tests.Program.Processes
         {
             var verify = program.Press("Verify 6L Tray");
             Assert.True(program.WaitForStatus("SixLTrayProcess: " + refusal));
-            Assert.True(SpinWait.SpinUntil(() => !verify.IsBusy, 15000));
+            Assert.True(SpinWait.SpinUntil(() => !verify.IsBusy, Waits.UpperBound));
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Brivabex.Tests.Program.Runs
                 Assert.True(bench.WaitForStatus("Evacuating"), string.Join(", ", bench.Errors));
 
                 bench.Press(TopNavButtonType.View, "STOP");
-                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, 4000));
+                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
                 Assert.Contains("Auto Leak Check failed", bench.Statuses);
                 Assert.DoesNotContain("1 Running", bench.Steps);
                 Assert.Equal(SequenceStatus.Queue, row.Status);

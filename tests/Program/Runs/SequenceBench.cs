@@ -97,7 +97,7 @@ namespace Brivabex.Tests.Program.Runs
                 .SelectMany(i => (i as LeftNavBarItemContainer)?.Collection.Prepend(i) ?? new[] { i })
                 .OfType<LeftNavCommandBase>()
                 .Where(i => i.HeaderLine1 == line1 && (i.HeaderLine2 ?? "") == line2);
-            SpinWait.SpinUntil(() => items.Any(i => i.IsVisible && i.Command.CanExecute(i.CommandParameter)), 3000);
+            SpinWait.SpinUntil(() => items.Any(i => i.IsVisible && i.Command.CanExecute(i.CommandParameter)), Waits.UpperBound);
             return items.Single(i => i.IsVisible);
         }
 
@@ -114,12 +114,12 @@ namespace Brivabex.Tests.Program.Runs
         public void RunToEnd()
         {
             Press(TopNavButtonType.Sequence, "RUN");
-            Assert.True(SpinWait.SpinUntil(() => !Run.IsBusy, 4000), "the run goes on");
+            Assert.True(SpinWait.SpinUntil(() => !Run.IsBusy, Waits.UpperBound), "the run goes on");
         }
 
-        public bool WaitForStep(string step) => SpinWait.SpinUntil(() => Steps.Contains(step), 4000);
+        public bool WaitForStep(string step) => SpinWait.SpinUntil(() => Steps.Contains(step), Waits.UpperBound);
 
-        public bool WaitForStatus(string start) => SpinWait.SpinUntil(() => Statuses.Any(s => s.StartsWith(start)), 4000);
+        public bool WaitForStatus(string start) => SpinWait.SpinUntil(() => Statuses.Any(s => s.StartsWith(start)), Waits.UpperBound);
 
         /// <summary>
         /// The run's header, once its method parameters are stored under it.
@@ -134,7 +134,7 @@ namespace Brivabex.Tests.Program.Runs
                     header = db.Headers.Include("Methods.MethodParameter").Include("OtherDataPoints").FirstOrDefault();
                     return header != null && header.Methods.Any();
                 }
-            }, 4000);
+            }, Waits.UpperBound);
             Assert.NotNull(header);
             return header;
         }
@@ -211,7 +211,7 @@ namespace Brivabex.Tests.Program.Runs
                 if (Run != null && Run.IsBusy)
                 {
                     Item(TopNavButtonType.View, "STOP").Command.Execute(null);
-                    SpinWait.SpinUntil(() => !Run.IsBusy, 4000);
+                    SpinWait.SpinUntil(() => !Run.IsBusy, Waits.UpperBound);
                 }
                 Program?.OnClosing();
             }

@@ -46,17 +46,17 @@ namespace Brivabex.Tests.Program.Runs
                     header.Methods.Single(m => m.MethodParameter.Value == "GCTransferLineTemperature").Value);
                 Assert.Equal("False", header.OtherDataPoints.Single().Value);
 
-                Assert.True(SpinWait.SpinUntil(() => bench.Send(4, SequenceBench.Frame(4, 25, 25, 25, 25))[12] > 0, 3000));
+                Assert.True(SpinWait.SpinUntil(() => bench.Send(4, SequenceBench.Frame(4, 25, 25, 25, 25))[12] > 0, Waits.UpperBound));
                 Assert.True(SpinWait.SpinUntil(() =>
                 {
                     bench.SendAtSetpoints(4);
                     bench.SendAtSetpoints(5);
                     return bench.Steps.Contains("1 Complete");
-                }, 4000), string.Join(", ", bench.Statuses));
-                Assert.True(SpinWait.SpinUntil(() => SequenceBench.Read(db => db.ZoneTemperatures.Any(z => z.HeaderId == header.HeaderId && z.Step == "1")), 2000));
+                }, Waits.UpperBound), string.Join(", ", bench.Statuses));
+                Assert.True(SpinWait.SpinUntil(() => SequenceBench.Read(db => db.ZoneTemperatures.Any(z => z.HeaderId == header.HeaderId && z.Step == "1")), Waits.UpperBound));
 
                 bench.Press(TopNavButtonType.View, "STOP");
-                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, 4000));
+                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
                 Assert.Equal(SequenceStatus.Canceled, row.Status);
                 Assert.Null(SequenceBench.Read(db => db.Headers.Single().InjectTime));
             }
@@ -94,19 +94,19 @@ namespace Brivabex.Tests.Program.Runs
                 bench.Press(TopNavButtonType.Sequence, "RUN");
                 Assert.True(bench.WaitForStep("1 Running"), string.Join(", ", bench.Errors));
 
-                Assert.True(SpinWait.SpinUntil(() => bench.Send(16, SequenceBench.Frame(16, 25, 25, 25, 25))[13] > 0, 3000));
+                Assert.True(SpinWait.SpinUntil(() => bench.Send(16, SequenceBench.Frame(16, 25, 25, 25, 25))[13] > 0, Waits.UpperBound));
                 Assert.True(SpinWait.SpinUntil(() =>
                 {
                     foreach (byte board in new byte[] { 4, 5, 16, 17 })
                         bench.SendAtSetpoints(board);
                     return bench.Steps.Contains("1 Complete");
-                }, 4000), string.Join(", ", bench.Statuses));
+                }, Waits.UpperBound), string.Join(", ", bench.Statuses));
                 Assert.True(bench.WaitForStatus("Waiting for GC Ready"));
                 bench.Press(TopNavButtonType.View, "SKIP");
                 Assert.True(bench.WaitForStep("4 Running"));
 
                 bench.Press(TopNavButtonType.View, "STOP");
-                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, 4000));
+                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
                 Assert.Equal(SequenceStatus.Canceled, row.Status);
                 Assert.Equal(0, SequenceBench.Read(db => db.Headers.Count()));
             }
@@ -125,7 +125,7 @@ namespace Brivabex.Tests.Program.Runs
                 var noMethod = bench.Sequence.Collection[0];
                 bench.Sequence.SelectedItems.Add(noMethod);
                 bench.Press(TopNavButtonType.Sequence, "Queue");
-                Assert.True(SpinWait.SpinUntil(() => noMethod.Status == SequenceStatus.Queue, 3000));
+                Assert.True(SpinWait.SpinUntil(() => noMethod.Status == SequenceStatus.Queue, Waits.UpperBound));
                 var noPosition = bench.Queue("CTD3", r => { r.Inlet = InletPositionTypes.One; r.SampleVolume = 5; });
 
                 bench.RunToEnd();

@@ -73,20 +73,20 @@ namespace Brivabex.Tests.Program.Sequence
                 foreach (var (type, screen) in new[] { (MethodTypes.MPT, typeof(MptMethodViewModel)), (MethodTypes.CTS, typeof(CtsMethodViewModel)), (MethodTypes.CTSC2, typeof(C2MethodViewModel)), (MethodTypes.MIL, typeof(MilMethodViewModel)) })
                 {
                     configuration.DefaultMethod = type;
-                    Assert.True(SpinWait.SpinUntil(() => methods.CurrentSelectedMethod == type, 5000));
+                    Assert.True(SpinWait.SpinUntil(() => methods.CurrentSelectedMethod == type, Waits.UpperBound));
                     Assert.IsType(screen, methods.MethodViewModel);
                 }
 
                 // A Millionaire method has its one page.
-                Assert.True(SpinWait.SpinUntil(() => Pages().SequenceEqual(new[] { "FILE", "MILLIONAIRE" }), 5000));
+                Assert.True(SpinWait.SpinUntil(() => Pages().SequenceEqual(new[] { "FILE", "MILLIONAIRE" }), Waits.UpperBound));
 
                 // "Save Method" saves the selected method only while that method is valid.
                 methods.C2MethodViewModel.BulkHead1BakeOutTemperature = 500;
                 configuration.DefaultMethod = MethodTypes.CTSC2;
-                Assert.True(SpinWait.SpinUntil(() => !methods.SaveAllCommand.CanExecute(null), 5000));
-                Assert.True(SpinWait.SpinUntil(() => Pages().SequenceEqual(new[] { "FILE", "TEMPERATURES", "FLOWS/VOLUME", "EVENTS", "OPTIONS" }), 5000));
+                Assert.True(SpinWait.SpinUntil(() => !methods.SaveAllCommand.CanExecute(null), Waits.UpperBound));
+                Assert.True(SpinWait.SpinUntil(() => Pages().SequenceEqual(new[] { "FILE", "TEMPERATURES", "FLOWS/VOLUME", "EVENTS", "OPTIONS" }), Waits.UpperBound));
                 configuration.DefaultMethod = MethodTypes.CTD;
-                Assert.True(SpinWait.SpinUntil(() => methods.SaveAllCommand.CanExecute(null), 5000));
+                Assert.True(SpinWait.SpinUntil(() => methods.SaveAllCommand.CanExecute(null), Waits.UpperBound));
             }
         }
     }

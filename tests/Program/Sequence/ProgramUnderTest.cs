@@ -51,11 +51,11 @@ namespace Brivabex.Tests.Program.Sequence
             LeftNavCommandBase item = null;
             Assert.True(SpinWait.SpinUntil(() => (item = Program.LeftNavBarViewModel.Collection
                 .SelectMany(q => q is LeftNavBarItemContainer c ? c.Collection.Where(s => q.IsVisible) : new[] { q })
-                .OfType<LeftNavCommandBase>().SingleOrDefault(q => q.IsVisible && q.HeaderLine1 == header)) != null, 5000), header);
+                .OfType<LeftNavCommandBase>().SingleOrDefault(q => q.IsVisible && q.HeaderLine1 == header)) != null, Waits.UpperBound), header);
             var command = (BelradorCommand)item.Command;
             Assert.True(command.CanExecute(item.CommandParameter), header);
             command.Execute(item.CommandParameter);
-            Assert.True(SpinWait.SpinUntil(() => !command.IsBusy, 5000));
+            Assert.True(SpinWait.SpinUntil(() => !command.IsBusy, Waits.UpperBound));
         }
 
         public void Dispose()

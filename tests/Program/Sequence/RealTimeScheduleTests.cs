@@ -26,12 +26,13 @@ namespace Brivabex.Tests.Program.Sequence
             {
                 var rows = test.Screen<SequenceViewModel>(Views.Sequence).Collection;
                 Assert.Equal(24, rows.Count);
-                var earliest = DateTime.Now.AddMinutes(5);
+                // Five minutes from the press, cut to the minute, however long the press takes.
+                var earliest = DateTime.Now.AddMinutes(4);
 
                 test.Press("Schedule 1 hour intervals for 8 Hours");
 
                 var first = rows[0].RealTime.Value;
-                Assert.InRange(first, earliest.AddMinutes(-1), earliest.AddMinutes(1));
+                Assert.InRange(first, earliest, DateTime.Now.AddMinutes(5));
                 Assert.Equal(0, first.Second);
                 Assert.Equal(Enumerable.Range(0, 8).Select(h => (DateTime?)first.AddHours(h)), rows.Take(8).Select(r => r.RealTime));
                 Assert.All(rows.Skip(8), r => Assert.Null(r.RealTime));
@@ -48,8 +49,8 @@ namespace Brivabex.Tests.Program.Sequence
             using (var test = StartCtsC2())
             {
                 var rows = test.Screen<SequenceViewModel>(Views.Sequence).Collection;
-                var now = DateTime.Now;
-                var taken = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddHours(2);
+                // Midday, so that neither the refused time nor the scheduled hours reach another day.
+                var taken = DateTime.Today.AddHours(12);
                 rows[0].MethodName = $"{Paths.Current.Methods}Default.CTSC2";
                 rows[0].RealTime = taken;
                 Assert.Equal(SequenceStatus.Repeat, rows[0].Status);

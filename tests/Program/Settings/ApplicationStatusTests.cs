@@ -42,8 +42,10 @@ namespace Brivabex.Tests.Program.Settings
                     // restarts it.
                     Assert.True(SpinWait.SpinUntil(() => status.ProcessTime != null && TimeSpan.Parse(status.ProcessTime) >= TimeSpan.FromSeconds(1), Wait));
                     program.TopNavBarViewModel.Collection.Find(b => b.HeaderLine1 == "VIEW").IsSelected = true;
+                    var restarted = false;
+                    status.PropertyChanged += (s, e) => restarted |= e.PropertyName == nameof(status.ProcessTime) && status.ProcessTime == TimeSpan.Zero.ToString();
                     Press(program, "Idle");
-                    Assert.True(TimeSpan.Parse(status.ProcessTime) < TimeSpan.FromSeconds(1));
+                    Assert.True(SpinWait.SpinUntil(() => restarted, Wait));
                     Assert.True(SpinWait.SpinUntil(() => status.StepTime == status.Elapsed, Wait));
                 }
                 finally

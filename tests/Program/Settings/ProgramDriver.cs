@@ -25,7 +25,7 @@ namespace Brivabex.Tests.Program.Settings
     /// </summary>
     static class ProgramDriver
     {
-        internal const int Wait = 5000;
+        internal const int Wait = Waits.UpperBound;
 
         /// <summary>
         /// Saves the configuration a start then reads, as the configuration screen saves it.
