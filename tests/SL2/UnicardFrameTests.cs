@@ -1,8 +1,14 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Belrador.Common.Enums;
+using Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032;
+using Belrador.Instruments.AutoSamplers.Rotary.ViewModels.Position;
+using Belrador.SL2.Controllers;
 using Belrador.SL2.Lib;
 using Belrador.SL2.Models;
 using Belrador.SLX.Events;
+using Brivabex.Models.Instruments.E7200.Multi;
+using Brivabex.Modules.Configuration.ViewModels;
 using Prism.Events;
 using Xunit;
 
@@ -29,6 +35,14 @@ namespace Brivabex.Tests.SL2
         static Unicard Build(EventAggregator eventAggregator, string folder)
         {
             return new Unicard(eventAggregator, new BoardFourMap(folder + "/"), 4);
+        }
+
+        /// <summary>The frame a board's controller sends after the board's own frame.</summary>
+        static byte[] Answer(UnicardController board, byte[] input)
+        {
+            var process = (ProcessUnicard)typeof(UnicardController).GetField("_ProcessUnicard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+            process.Process(input, true);
+            return process.GetOutput();
         }
 
         [Fact]
@@ -134,5 +148,45 @@ namespace Brivabex.Tests.SL2
                 Assert.Equal(4, process.GetOutput()[0]);
             }
         }
-    }
+    
+        [Fact]
+        public void GCStartOfTheProgramsBoardFourWithoutAValveComesOutInByteEight()
+        {
+            using (new TestDirectory())
+            {
+                var eventAggregator = new EventAggregator();
+                var board = new Unicard4(eventAggregator, 0, new ConfigurationSub(eventAggregator));
+
+                // The GC lines, bits 0 and 1, are active low.
+                Assert.Equal(0x03, Answer(board, Frame())[8]);
+                board.GetGCOut("GCStartA").SetValue(true);
+                Assert.Equal(0x02, Answer(board, Frame())[8]);
+                board.GetGCOut("GCStartA").SetValue(false);
+                Assert.Equal(0x03, Answer(board, Frame())[8]);
+                board.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ValveOneOfA7032ComesOutInByteNine()
+        {
+            using (var dir = new TestDirectory())
+            {
+                var eventAggregator = new EventAggregator();
+                var folder = dir.Path + "/";
+                var instrument = new Instrument7032(new Instrument7032Parameters(eventAggregator, folder, folder, "7032", 7, 0,
+                    new E7032PositionViewModel(eventAggregator), folder));
+                var frame = Frame();
+                frame[0] = 7;
+
+                // Valve one is bit 0, valve two bit 1; both off at the start.
+                Assert.Equal(0xFC, Answer(instrument, frame)[9]);
+                instrument.SetLoadPosition();
+                Assert.Equal(0xFD, Answer(instrument, frame)[9]);
+                instrument.SetInjectPosition();
+                Assert.Equal(0xFE, Answer(instrument, frame)[9]);
+                instrument.Dispose();
+            }
+        }
+}
 }

@@ -61,18 +61,18 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Models
         #region TwoPositionValves
 
         /// <summary>
-        /// Two-position valve driven through a solenoid output named "TwoPosA".
+        /// Two-position valve output named "TwoPosA".
         /// </summary>
         public bool TwoPosA
         {
-            get { return _UnicardComponents.GetSolenoid("TwoPosA").Value; }
-            set { _UnicardComponents.GetSolenoid("TwoPosA").SetValue(value); }
+            get { return _UnicardComponents.GetTwoPosValve("TwoPosA").Value; }
+            set { _UnicardComponents.GetTwoPosValve("TwoPosA").SetValue(value); }
         }
 
         public bool TwoPosB
         {
-            get { return _UnicardComponents.GetSolenoid("TwoPosB").Value; }
-            set { _UnicardComponents.GetSolenoid("TwoPosB").SetValue(value); }
+            get { return _UnicardComponents.GetTwoPosValve("TwoPosB").Value; }
+            set { _UnicardComponents.GetTwoPosValve("TwoPosB").SetValue(value); }
         }
 
         #endregion TwoPositionValves

@@ -41,6 +41,9 @@ namespace Brivabex.Models.Instruments.E7200.Multi
             SetIsSolenoidsInversed(true);
             SetGCReadyContactType(configuration.GCType.GetContactType());
             SetIgnoreGCOut1Shutdown(true);
+            // No multi-position valve on this board: output byte 8 carries the GC start bits
+            // themselves, not the valve table's entry for position 0 (which is 0).
+            SetIsMPOSBitsEnabled(true);
 
             // The name must match the Map4 key "System", or the lookup fails.
             ConfigurePressureSensor("System").SetSensorRange(50);
