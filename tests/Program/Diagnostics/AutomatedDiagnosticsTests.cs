@@ -1,4 +1,5 @@
 using System.Threading;
+using Belrador.Common.Controls.Indicators;
 using Brivabex.Modules.Diagnostics.Modules.Automated.ViewModels;
 using Xunit;
 
@@ -9,7 +10,7 @@ namespace Brivabex.Tests.Program.Diagnostics
     public class AutomatedDiagnosticsTests
     {
         [Fact]
-        public void SettingsDiagnosticsOpensItsTabWhoseStartEvacuatesTheReservoir()
+        public void SettingsDiagnosticsOpensItsTabWhoseStartEvacuatesTheReservoirAndPassesAFlowThatReachesItsTarget()
         {
             using (var bench = new Bench())
             {
@@ -23,8 +24,15 @@ namespace Brivabex.Tests.Program.Diagnostics
 
                 // The flow-rate test first evacuates the reservoir: board 6 solenoid 2, inverted.
                 Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, Waits.UpperBound));
-                Bench.Run(diagnostics.StopCommand);
+                // 8000 reads 1.5381 psia, below the cut-off of 3: the reservoir settles, then flows.
+                bench.Feed(5, (12, 8000));
+                Assert.True(SpinWait.SpinUntil(() => bench.Program.ApplicationStatusViewModel.Status?.StartsWith("Flowing") == true, Waits.UpperBound));
+                // 12040 reads 2.644 psia: 1.1059 psi over 14.7 psi of the 1600 ml reservoir is 120.4 cc,
+                // within 1 cc of the 120 cc target.
+                bench.Feed(5, (12, 12040));
                 Assert.True(SpinWait.SpinUntil(() => !diagnostics.StartCommand.IsBusy, Waits.UpperBound));
+
+                Assert.Equal(StatusIcons.Complete, diagnostics.ValvesViewModel.ResIso.StatusIcon);
                 Assert.Equal(0x40, bench.Feed(6)[7] & 0x40);
             }
         }

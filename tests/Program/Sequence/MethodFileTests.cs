@@ -69,12 +69,17 @@ namespace Brivabex.Tests.Program.Sequence
                 var configuration = test.Screen<ConfigurationViewModel>(Views.Configuration);
                 test.Program.TopNavBarViewModel.Collection.Single(b => b.TopNavButtonType == TopNavButtonType.Method).IsSelected = true;
                 string[] Pages() => test.Program.LeftNavBarViewModel.Collection.Where(q => q.IsVisible).Select(q => q.HeaderLine1).ToArray();
+                // The method pages bind MethodViewModel: they show what its change announces.
+                object shown = null;
+                methods.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(methods.MethodViewModel)) shown = methods.MethodViewModel; };
 
+                // The selection follows the method's file extension, as a loaded method's does.
                 foreach (var (type, screen) in new[] { (MethodTypes.MPT, typeof(MptMethodViewModel)), (MethodTypes.CTS, typeof(CtsMethodViewModel)), (MethodTypes.CTSC2, typeof(C2MethodViewModel)), (MethodTypes.MIL, typeof(MilMethodViewModel)) })
                 {
                     configuration.DefaultMethod = type;
                     Assert.True(SpinWait.SpinUntil(() => methods.CurrentSelectedMethod == type, Waits.UpperBound));
                     Assert.IsType(screen, methods.MethodViewModel);
+                    Assert.True(SpinWait.SpinUntil(() => screen.IsInstanceOfType(shown), Waits.UpperBound));
                 }
 
                 // A Millionaire method has its one page.

@@ -221,6 +221,8 @@ namespace Brivabex.Modules.Methods.ViewModels
         private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             RaisePropertyChanged(e.PropertyName);
+            // The method pages bind MethodViewModel, which follows the selected method.
+            if (e.PropertyName == nameof(CurrentSelectedMethod)) RaisePropertyChanged(nameof(MethodViewModel));
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
             // The band is inclusive. For the process target of 120 it spans 119 to 121.
             Range range = new Range(_TargetVolume - 1.0d, _TargetVolume + 1.0d);
 
-            if (range.ContainsValue(FlowController.Volume, true) == true)
+            if (range.ContainsValue(FlowController.TotalVolume, true) == true)
                 status = Infrastructure.StatusTypes.Passed;
 
             string description = FlowController.VolumeStatus;
@@ -194,7 +194,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
                     case CurrentOperation.Finishing:
                         {
                             // Stopping the timer ends the tick loop. Results are then evaluated
-                            // from the final FlowController.Volume.
+                            // from FlowController.TotalVolume, the volume that flowed.
                             base.StopTimer();
                             break;
                         }
