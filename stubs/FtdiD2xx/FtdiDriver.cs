@@ -10,15 +10,7 @@ namespace FtdiD2xx
     /// </summary>
     public sealed class FtdiDeviceInfo
     {
-        public FtdiDeviceInfo(string description, string serialNumber, int comPort)
-        {
-            Description = description;
-            SerialNumber = serialNumber;
-            ComPort = comPort;
-        }
-
         public string Description { get; }
-        public string SerialNumber { get; }
         /// <summary>The virtual COM port number, 0 when the device has none.</summary>
         public int ComPort { get; }
     }

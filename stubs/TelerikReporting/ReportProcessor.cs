@@ -1,10 +1,9 @@
 // Stand-in for Telerik Reporting's ReportProcessor (not served by the registry), a plain renderer.
-// Whatever format is asked for ("PDF", "XLS", ...), it writes the document as plain UTF-8 text, not
-// as a PDF or Excel file: for a book its document name, then for each report its document name,
-// its parameters ("name: value") and, for a report bound to an ObjectDataSource, the rows its data
-// member gives, one tab-separated line per row under a line of the rows' public property names
-// (those holding plain values: numbers, text, dates, enums). No page layout is drawn. The
-// extension is the format in lower case.
+// Whatever format is asked for ("PDF", "XLS", ...), it writes the report as plain UTF-8 text, not
+// as a PDF or Excel file: its document name and, for a report bound to an ObjectDataSource, the
+// rows its data member gives, one tab-separated line per row under a line of the rows' public
+// property names (those holding plain values: numbers, text, dates, enums). No page layout is
+// drawn. The extension is the format in lower case.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,36 +15,16 @@ namespace Telerik.Reporting.Processing
     {
         public RenderingResult RenderReport(string format, ReportSource reportSource, Hashtable deviceInfo)
         {
-            var document = ((InstanceReportSource)reportSource).ReportDocument;
+            var report = ((InstanceReportSource)reportSource).ReportDocument;
             var text = new StringBuilder();
-            if (document is ReportBook book)
-            {
-                text.AppendLine(book.DocumentName).AppendLine();
-                book.Reports.ForEach(report => WriteReport(report, text));
-            }
-            else
-            {
-                WriteReport((Report)document, text);
-            }
-
-            return new RenderingResult(document.DocumentName, format.ToLowerInvariant(), Encoding.UTF8.GetBytes(text.ToString()));
-        }
-
-        private static void WriteReport(Report report, StringBuilder text)
-        {
             text.AppendLine(report.DocumentName);
-            foreach (var parameter in report.ReportParameters)
-            {
-                text.AppendLine(string.Format("{0}: {1}", parameter.Name, parameter.Value));
-            }
-
             var rows = (report.DataSource as ObjectDataSource)?.GetRows();
             if (rows != null && rows.Count > 0)
             {
                 WriteRows(rows, text);
             }
 
-            text.AppendLine();
+            return new RenderingResult(report.DocumentName, format.ToLowerInvariant(), Encoding.UTF8.GetBytes(text.ToString()));
         }
 
         private static void WriteRows(List<object> rows, StringBuilder text)
