@@ -22,8 +22,7 @@ namespace Brivabex.Models.Instruments.E7650
 		{
 			SetIsSolenoidsInversed(true);
 			SetGCReadyContactType(ContactType.NormallyOpen);
-			// No multi-position valve on this board: output byte 8 carries the GC start bits
-			// themselves, not the valve table's entry for position 0 (which is 0).
+			// No multi-position valve on this board: byte 8 carries the GC start bits.
 			SetIsMPOSBitsEnabled(true);
 
 			// Automatic clearing is off for these zones, so a trip stays latched until reset; the

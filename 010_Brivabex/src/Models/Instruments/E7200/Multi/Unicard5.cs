@@ -32,8 +32,7 @@ namespace Brivabex.Models.Instruments.E7200.Multi
             SetIsSolenoidsInversed(true);
             SetGCReadyContactType(configuration.GCType.GetContactType());
             SetIgnoreGCOut1Shutdown(true);
-            // No multi-position valve on this board: output byte 8 carries the GC start bits
-            // themselves, not the valve table's entry for position 0 (which is 0).
+            // As on board 4, byte 8 carries the (aux) start bits.
             SetIsMPOSBitsEnabled(true);
 
             // Both calls configure the same analog input by name, so "Reservoir" must match Map5.
