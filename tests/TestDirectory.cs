@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 
+// The tests of the started program take turns (see TestDirectory), and the program's processes share
+// one busy group: run the test classes one after another, so that none waits on a thread-pool thread
+// that the program's own workers need.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Brivabex.Tests
 {
     /// <summary>

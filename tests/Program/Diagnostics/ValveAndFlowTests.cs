@@ -46,7 +46,8 @@ namespace Brivabex.Tests.Program.Diagnostics
                 // Reservoir evacuation: board 6 solenoid 2, inverted. Flow follows six seconds after
                 // the reservoir is down.
                 Assert.True(SpinWait.SpinUntil(() => (bench.Feed(6)[7] & 0x40) == 0, Waits.UpperBound));
-                Assert.Equal("Evacuating Reservoir", bench.Program.ApplicationStatusViewModel.Status);
+                // The status line takes its statuses on the thread pool, so it may follow the valve.
+                Assert.True(SpinWait.SpinUntil(() => bench.Program.ApplicationStatusViewModel.Status == "Evacuating Reservoir", Waits.UpperBound));
                 Bench.Run(flowRate.StopCommand);
                 Assert.True(SpinWait.SpinUntil(() => !flowRate.StartCommand.IsBusy, Waits.UpperBound));
                 Assert.Equal(0x40, bench.Feed(6)[7] & 0x40);
