@@ -105,8 +105,8 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7016D
             if (valvePositionFromEnum == RotaryPositions.UnknownPosition)
                 return false;
 
-            // Reset comes before the move. Any exception is swallowed, so once the position is
-            // known this method always returns true.
+            // Reset comes before the move. Any exception from either gives false, and a move that
+            // completes gives true.
             try
             {
                 _ValveController.Reset();
@@ -116,6 +116,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7016D
             }
             catch
             {
+                return false;
             }
 
             return true;
