@@ -223,8 +223,8 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032D
         public string LoopValveStatusMessage => _TwoWayValveController.CyclingMessage;
 
         /// <summary>
-        /// Returns false only when the position has no mapping. Once a move has been attempted it
-        /// always returns true, whatever the result, because any exception is discarded.
+        /// Returns false when the position has no mapping or when the move throws; a move that starts
+        /// gives true.
         /// </summary>
         public override bool GotoPosition(E7016Positions position)
         {
@@ -238,7 +238,7 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments.E7032D
                     _StreamValveController.Reset();
                     _StreamValveController.MoveThenPollForSuccess(convertedPosition, VoltageSensors.Stream.Value);
                 }
-                catch { }
+                catch { return false; }
                 return true;
             }
         }
