@@ -61,11 +61,13 @@ namespace Belrador.Common.Collections
             // dT: change in time between the first and last value in the FlowRateTracker queue
             var dT = (this.Last().DT - this.First().DT).TotalSeconds;
 
+            // With a single reading or equal timestamps, dT is zero and no rate can be derived.
+            if (dT == 0)
+                return;
+
             // Final flow rate.
             var flowRate = ((dP / _Atmosphere) * _CanisterVolume) * (60 / dT);
 
-            // With a single reading, dT is zero, so the result is NaN or infinity and affects the
-            // average.
             _FlowRates.Enqueue(flowRate);
         }
     }
