@@ -52,7 +52,8 @@ namespace Belrador.Common.Controls.Traps
           // 20 gives 0.4, 30 gives 0.6, 40 gives 0.8.
           double val = Value / 5;
           double my = Math.Abs(val / 10);
-         
+          myRecRed.Opacity = 0;
+          myRecBlue.Opacity = 0;
           myRecBase.Opacity = my;
         }
     }
