@@ -412,10 +412,18 @@ namespace Belrador.Common.Data.E7200.Models.Reports.QAQCs
 
                 _OtherDataPoints = _QAQCDataSource.GetOtherDataPoints(headerId);
             }
+            else
+            {
+                _FlowDictionary = new Dictionary<FlowTypes, Flow>();
+
+                _ZoneTemperatureDictionary = new Dictionary<string, ZoneTemperature>();
+
+                _MethodDictionary = new Dictionary<string, string>();
+            }
 
             // Parameters are filled even when the header was not found, so everything
             // SetReportParameters reads must tolerate a zero HeaderId. The flow, zone and method
-            // dictionaries stay unset in that case.
+            // dictionaries are left empty in that case.
             return SetReportParameters();
         }
 
@@ -700,7 +708,7 @@ namespace Belrador.Common.Data.E7200.Models.Reports.QAQCs
             report.ReportParameters["RotASSample"].Value = FormattedValue(ASRotary.Sample, ASRotary.SampleSetpoint);
 
             // Load the COE header report (from legacy version the Continue of Error was maintained on a constant eventually moved to a checkbox)
-            report.ReportParameters["COE"].Value = OtherDataPoints.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").First().OtherDataPointTypeId).First().Value;
+            report.ReportParameters["COE"].Value = OtherDataPoints?.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").FirstOrDefault()?.OtherDataPointTypeId).FirstOrDefault()?.Value;
 
             // The sample start and end times come from the step 9 event.
             report.ReportParameters["SampleStartTime"].Value = Step9.StartTime;
