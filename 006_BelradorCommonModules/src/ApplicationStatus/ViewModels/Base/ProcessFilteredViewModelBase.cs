@@ -53,13 +53,9 @@ namespace Belrador.Common.Modules.ApplicationStatus.ViewModels.Base
       UseFilter = true;
       UseProcessNameFilter = useProcessName;
       UseProcessGroupFilter = useProcessGroup;
-      SubscribeToEventAggregator(ThreadOption.BackgroundThread);
+      SubscribeToEventAggregator(threadOption);
     }
 
-    /// <summary>
-    /// The threadOption argument is passed to the base, but the subscription here always uses a
-    /// background thread.
-    /// </summary>
     public ProcessFilteredViewModelBase(IEventAggregator eventAggregator, ThreadOption threadOption, bool isAutoSubscribe, string processName, bool useProcessName, string processGroup = null, bool useProcessGroup = false)
       : base(eventAggregator, threadOption, false)
     {
@@ -69,7 +65,7 @@ namespace Belrador.Common.Modules.ApplicationStatus.ViewModels.Base
       UseProcessNameFilter = useProcessName;
       UseProcessGroupFilter = useProcessGroup;
       if (isAutoSubscribe)
-        SubscribeToEventAggregator(ThreadOption.BackgroundThread);
+        SubscribeToEventAggregator(threadOption);
     }
 
     public string ProcessGroupFilter { get; private set; }
