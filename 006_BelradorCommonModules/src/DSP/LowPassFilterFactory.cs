@@ -122,6 +122,7 @@ namespace Belrador.Common.Modules.DSP
             float seedValue = Convert.ToSingle(seedFlowRate);
 
             float processResult = -1.0f;
+            float previousResult = float.NaN;
             int resultCount = 0;
 
             int processCount = 0;
@@ -135,6 +136,9 @@ namespace Belrador.Common.Modules.DSP
                 processResult = lowPassFilter.Process(seedValue);
 
                 if (processResult == seedValue) resultCount++;
+                else if (processResult == previousResult || float.IsNaN(processResult) || float.IsInfinity(processResult)) break;
+
+                previousResult = processResult;
             }
 
         }
