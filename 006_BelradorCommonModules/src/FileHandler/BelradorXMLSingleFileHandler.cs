@@ -27,8 +27,8 @@ namespace Belrador.Common.Modules.FileHandler
             _FileExtension = fileExtension;
             _DirectoryPath = directoryPath;
             _FileName = fileName;
-            // The directory is joined without a separator, so directoryPath must end with one.
-            _FilePath = $"{_DirectoryPath}{_FileName}.{_FileExtension}";
+            // The directory and file name are joined with a separator where one is needed.
+            _FilePath = System.IO.Path.Combine(_DirectoryPath, $"{_FileName}.{_FileExtension}");
 
             SaveFileCommand = new BelradorCommand(param => SaveFileCommandExecute(param), param => SaveFileCanExecute(param), true);
 
