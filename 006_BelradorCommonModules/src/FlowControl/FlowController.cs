@@ -313,6 +313,7 @@ namespace Belrador.Common.Modules.FlowControl
 
             // Old samples are dropped so the first difference is taken only within this run.
             _ReservoirPressureReadingsOver2Seconds.Clear();
+            _IsStaticDAC = false;
             // Set last so the published event carries the new setpoints.
             IsFlowing = true;
         }
@@ -422,7 +423,7 @@ namespace Belrador.Common.Modules.FlowControl
         /// </summary>
         private void AdjustmentFlowRate()
         {
-            if (!IsFlowing)
+            if (!IsFlowing || !_DAC.Any() || FlowRateSetpoint == 0)
                 return;
 
             double calculatedNewDAC = 0;
