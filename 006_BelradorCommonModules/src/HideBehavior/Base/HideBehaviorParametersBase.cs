@@ -34,7 +34,7 @@ namespace Belrador.Common.Modules.HideBehavior.Base
             IdMatchBehavior = idMatchBehavior;
             IdName = idName;
 
-            HideBehaviorType = HideBehaviorType.Unfiltered;
+            HideBehaviorType = hideBehaviorType;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Belrador.Common.Modules.HideBehavior.Base
             IdMatchBehavior = idMatchBehavior;
             IdName = idName;
 
-            HideBehaviorType = HideBehaviorType.Unfiltered;
+            HideBehaviorType = hideBehaviorType;
         }
 
         #endregion Constructors
