@@ -71,6 +71,7 @@ namespace Belrador.Common.Modules.Method.ViewItem
         {
             _NavButton = navButton;
             _NavButton.PropertyChanged += _NavButton_PropertyChanged;
+            SetIsVisible();
         }
 
         private void SetCurrentMethodChangedSubscriber(CurrentMethodChangedSubscriber currentMethodChangedSubscriber)
