@@ -86,9 +86,10 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Base
       // Earlier parents are not unsubscribed here, so calling this again leaves the old handlers
       // attached.
       NavigationParents = parents;
-      // Visibility is not evaluated here; the entry keeps its current state until a parent raises
+      // Visibility is evaluated here from the current parent state, and again whenever a parent raises
       // PropertyChanged.
       SubscribeToNavigationParentPropertyChanged();
+      UpdateVisibilityFromNavigationParentState();
     }
 
     #region Private Methods
