@@ -80,9 +80,9 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.Base
 
     private void Command_CanExecuteChanged(object sender, EventArgs e)
     {
-      // CanExecute is always asked with null, not CommandParameter, so a command whose answer
-      // depends on its parameter is judged without it.
-      if (Command.CanExecute(null))
+      // CanExecute is asked with CommandParameter, so a command whose answer depends on its
+      // parameter is judged with it.
+      if (Command.CanExecute(CommandParameter))
         ShowButtonDueToCommandDisable();
       else
         HideButtonDueToCommandDisable();
@@ -104,7 +104,7 @@ namespace Belrador.Common.Modules.Navigation.LeftNavBar.Item.Command.Base
       SubscribeToCommandCanExecuteChanged();
 
       // Checks the state once at start-up because CanExecuteChanged fires only on later changes.
-      if (!Command.CanExecute(null))
+      if (!Command.CanExecute(CommandParameter))
         HideButtonDueToCommandDisable();
     }
     
