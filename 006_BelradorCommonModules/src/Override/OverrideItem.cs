@@ -451,8 +451,8 @@ namespace Belrador.Common.Modules.Override
             hash = (hash * HashingMultiplier) + this.Port.GetHashCode();
             hash = (hash * HashingMultiplier) + this.IsParent.GetHashCode();
 
-            // Child hashes are folded in list order, even though Equals ignores child order.
-            this.Children.ForEach(q => { hash = (hash * HashingMultiplier) + q.GetHashCode(); });
+            // Distinct child hashes are added, so neither child order nor duplicates change the hash, matching Equals.
+            this.Children.Distinct().ToList().ForEach(q => { hash += q.GetHashCode(); });
 
             return hash;
         }
