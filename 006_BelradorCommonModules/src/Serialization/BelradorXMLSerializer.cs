@@ -58,7 +58,7 @@ namespace Belrador.Common.Modules.Serialization
                 // Exceptions from opening the file reach the outer catch and are reported as
                 // stream errors; exceptions from parsing are caught by the inner catch and
                 // reported as serializer errors.
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     try
                     {
