@@ -184,7 +184,15 @@ namespace Belrador.Common.Modules.Timers
                 return;
             }
 
-            TickWrapper();
+            try
+            {
+                TickWrapper();
+            }
+            catch
+            {
+                _rp = false;
+                throw;
+            }
 
             // The timeout is checked after each tick. With the defaults, a step started at 10:00
             // times out on the first tick at or after 11:00.
@@ -200,8 +208,8 @@ namespace Belrador.Common.Modules.Timers
                 }
             }
 
-            // This is not reached if TickWrapper throws through OnErrorThrown, which leaves _rp
-            // true and suppresses all later ticks.
+            // This is not reached if TickWrapper throws through OnErrorThrown; _rp is then cleared
+            // before the rethrow so later ticks still run.
             _rp = false;
         }
 
