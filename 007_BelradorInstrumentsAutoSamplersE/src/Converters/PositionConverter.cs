@@ -10,8 +10,7 @@ namespace Belrador.Instruments.AutoSamplers.E7650.Converters
 	internal class PositionComparer : IEqualityComparer<Position>
 	{
 		/// <summary>
-		/// Matches on tray and name only, while GetHashCode mixes name and point, so two positions
-		/// equal here but at different points can hash differently.
+		/// Matches on tray and name only, and GetHashCode mixes the same tray and name.
 		/// </summary>
 		public bool Equals(Position x, Position y)
 		{
@@ -21,9 +20,9 @@ namespace Belrador.Instruments.AutoSamplers.E7650.Converters
 		{
 			var nameHash = ReferenceEquals(obj.Name, null) ? 0 : obj.Name.GetHashCode();
 
-			var pointHash = obj.Point.GetHashCode();
+			var trayHash = obj.Tray.GetHashCode();
 
-			return nameHash ^ pointHash;
+			return nameHash ^ trayHash;
 		}
 	}
 
