@@ -40,7 +40,7 @@ namespace Belrador.Instruments.AutoSamplers.E7650.Models.Trays
 			// -------------6
 			Add(new Position(Tray, "16", 17.490 + OFFSETX, 0.517 + OFFSETY));
 			Add(new Position(Tray, "17", 18.980 + OFFSETX, 3.117 + OFFSETY));
-			Add(new Position(Tray, "18", 17.490 + OFFSETX, 5.717));
+			Add(new Position(Tray, "18", 17.490 + OFFSETX, 5.717 + OFFSETY));
 			// -------------7
 			Add(new Position(Tray, "19", 20.470 + OFFSETX, 0.517 + OFFSETY));
 			Add(new Position(Tray, "20", 21.960 + OFFSETX, 3.117 + OFFSETY));
