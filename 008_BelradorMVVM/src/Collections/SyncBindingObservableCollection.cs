@@ -122,6 +122,51 @@ namespace Belrador.MVVM.Collections
             }
         }
 
+        protected override void SetItem(int index, T item)
+        {
+            EnableCollectionSynchronizationIfNeeded();
+            lock (_Lock)
+            {
+                base.SetItem(index, item);
+            }
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            EnableCollectionSynchronizationIfNeeded();
+            lock (_Lock)
+            {
+                base.InsertItem(index, item);
+            }
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            EnableCollectionSynchronizationIfNeeded();
+            lock (_Lock)
+            {
+                base.RemoveItem(index);
+            }
+        }
+
+        protected override void ClearItems()
+        {
+            EnableCollectionSynchronizationIfNeeded();
+            lock (_Lock)
+            {
+                base.ClearItems();
+            }
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            EnableCollectionSynchronizationIfNeeded();
+            lock (_Lock)
+            {
+                base.MoveItem(oldIndex, newIndex);
+            }
+        }
+
         /// <summary>
         /// The first call on any thread registers the lock with WPF on the UI thread, so binding
         /// reads take the same lock as the edits here.
