@@ -263,6 +263,8 @@ namespace Belrador.MVVM.Commands
             // By now the worker reports not busy, so this re-enables CanExecute through the IsBusy
             // monitor.
             RaisePropertyChanged(nameof(IsBusy));
+            if (e.Error != null)
+                return;
             RaiseCompleted();
         }
 
