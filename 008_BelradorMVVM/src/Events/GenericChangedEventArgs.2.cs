@@ -47,8 +47,8 @@ namespace Belrador.MVVM.Events
 
         public override string ToString()
         {
-            // Throws when Value is null.
-            return Value.ToString();
+            // Returns an empty string when Value is null.
+            return Value == null ? String.Empty : Value.ToString();
         }
     }
 }
