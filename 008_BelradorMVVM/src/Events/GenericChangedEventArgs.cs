@@ -56,9 +56,9 @@ namespace Belrador.MVVM.Events
 
         public override string ToString()
         {
-            // Throws NullReferenceException when Value or Filter is null, for example default
-            // values of reference types.
-            return String.Format("Value: {0} - Filter: {1}", this.Value.ToString(), this.Filter.ToString());
+            // A null Value or Filter, for example the default value of a reference type,
+            // is written as empty text.
+            return String.Format("Value: {0} - Filter: {1}", this.Value, this.Filter);
         }
     }
 }
