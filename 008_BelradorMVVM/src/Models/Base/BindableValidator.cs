@@ -244,11 +244,11 @@ namespace Belrador.MVVM.Models.Base
             RangeAttribute rangeAttribute = propertyInfo.GetCustomAttribute<RangeAttribute>();
             Object rangeValue = propertyInfo.GetValue(_EntityToValidate);
 
-            // The unboxing casts only succeed when the property value and both Range bounds are
-            // boxed Double; any other type throws InvalidCastException here.
-            Double typedRangeValue = (Double) rangeValue;
-            Double minimum = (Double) rangeAttribute.Minimum;
-            Double maximum = (Double) rangeAttribute.Maximum;
+            // The property value and both Range bounds are converted to Double for the comparison,
+            // and ReflectionHelper converts the clamped value back to the property's own type.
+            Double typedRangeValue = Convert.ToDouble(rangeValue, CultureInfo.InvariantCulture);
+            Double minimum = Convert.ToDouble(rangeAttribute.Minimum, CultureInfo.InvariantCulture);
+            Double maximum = Convert.ToDouble(rangeAttribute.Maximum, CultureInfo.InvariantCulture);
 
             if(typedRangeValue > maximum)
               {
