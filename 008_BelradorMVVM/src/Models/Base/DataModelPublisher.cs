@@ -320,7 +320,7 @@ namespace Belrador.MVVM.Models.Base
           {
             // This check only avoids a useless call; PublishPropertyChanged makes the same check
             // itself.
-            if(_DataModelWrapper.DataModelPropertyInfoByName.ContainsKey(e.PropertyName))
+            if(e.PropertyName != null && _DataModelWrapper.DataModelPropertyInfoByName.ContainsKey(e.PropertyName))
               {
                 PublishPropertyChanged(e.PropertyName);
               }
