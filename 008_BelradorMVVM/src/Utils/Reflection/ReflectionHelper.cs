@@ -163,7 +163,7 @@ namespace Belrador.MVVM.Utils.Reflection
             if (src == null) return src;
             // The check is on the property's declared type, but the conversion targets
             // conversionType. Nullable targets are unwrapped, so for example int? converts to int.
-            if (ImplementsIConvertible(propInfo.PropertyType)) 
+            if (ImplementsIConvertible(Nullable.GetUnderlyingType(propInfo.PropertyType) ?? propInfo.PropertyType)) 
                 return Convert.ChangeType(src, Nullable.GetUnderlyingType(conversionType) ?? conversionType);
             else return src;
         }
