@@ -116,9 +116,9 @@ namespace Belrador.MVVM.Utils.Serialization
 
             try
             {
-                // FileMode.Open is used with the default share mode, so the file is opened for
-                // read and write access.
-                using (FileStream reader = new FileStream(path, FileMode.Open))
+                // FileMode.Open is used with read-only access and a permissive share mode, so
+                // read-only files and files held open by other processes can still be read.
+                using (FileStream reader = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     try
                     {
@@ -175,11 +175,11 @@ namespace Belrador.MVVM.Utils.Serialization
         }
 
         /// <summary>
-        /// A single serializer per helper instance is built lazily and reused for every call.
+        /// A single serializer per model type is built lazily and reused for every call.
         /// XmlSerializer.FromTypes does not cache generated assemblies, so building one per call
         /// would generate a new assembly each time.
         /// </summary>
-        private XmlSerializer _Serializer;
+        private static XmlSerializer _Serializer;
         private XmlSerializer GetSerializer()
         {
             if (_Serializer == null) _Serializer = XmlSerializer.FromTypes(new[] { typeof(TModel) })[0];
@@ -200,9 +200,10 @@ namespace Belrador.MVVM.Utils.Serialization
             bool isXmlSerializerError = false;
             try
             {
-                // StreamWriter creates or overwrites the target file before serialization starts.
-                // A serializer failure can therefore leave a truncated or partial file on disk.
-                using (StreamWriter writer = new StreamWriter(path))
+                // StreamWriter writes to a temporary file first; the target file is replaced only
+                // after serialization succeeds, so a serializer failure leaves it untouched.
+                string tempPath = path + ".tmp";
+                using (StreamWriter writer = new StreamWriter(tempPath))
                 {
                     try
                     {
@@ -229,6 +230,12 @@ namespace Belrador.MVVM.Utils.Serialization
                         Trace.WriteLine(ex.StackTrace);
                     }
                 }
+                if (successfulSerialize)
+                {
+                    if (File.Exists(path)) File.Replace(tempPath, path, null);
+                    else File.Move(tempPath, path);
+                }
+                else File.Delete(tempPath);
             }
             catch (Exception ex)
             {
@@ -241,6 +248,7 @@ namespace Belrador.MVVM.Utils.Serialization
                                     true,
                                     false);
 
+                successfulSerialize = false;
                 isStreamWriterError = true;
                 errorMessage = ex.Message;
                 Trace.WriteLine(errorMessage);
