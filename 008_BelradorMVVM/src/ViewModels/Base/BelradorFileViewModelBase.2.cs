@@ -124,7 +124,7 @@ namespace Belrador.MVVM.ViewModels.Base
 
         public string FileErrorMessage
         {
-            get { return _FileHandler.DefaultSelectedExportFormat; }
+            get { return _FileHandler.FileErrorMessage; }
         }
 
         public string FileName
