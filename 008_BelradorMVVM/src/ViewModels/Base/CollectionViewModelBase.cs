@@ -17,13 +17,25 @@ namespace Belrador.MVVM.ViewModels.Base
 
         where TItem : CollectionItemBase, new()
     {
-        public CollectionViewModelBase() { }
+        public CollectionViewModelBase()
+        {
+            if (_Model != null)
+            {
+                if (_Model.Collection != null)
+                {
+                    _Model.Collection.CollectionItemPropertyChanged += Collection_CollectionItemPropertyChanged;
+                    _Model.Collection.CollectionChanged += Collection_CollectionChanged;
+                }
+
+                _Model.PropertyChanged += Model_PropertyChanged;
+            }
+        }
 
         #region Backings
         
         /// <summary>
-        /// The initial model is assigned to the field directly, bypassing the setter, so its events
-        /// are not subscribed until Model is set again.
+        /// The initial model is assigned to the field directly, bypassing the setter; its events
+        /// are subscribed in the constructor.
         /// </summary>
         private TModel _Model = new TModel();
 
