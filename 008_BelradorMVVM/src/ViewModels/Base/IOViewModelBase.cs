@@ -187,7 +187,7 @@ namespace Belrador.MVVM.ViewModels.Base
             set
             {
                 if (SetProperty(ref _DefaultSelectedExportFormat, value, "DefaultSelectedExportFormat"))
-                    if (!Extensions.ContainsKey(DefaultExtension) && !string.IsNullOrEmpty(value))
+                    if (!string.IsNullOrEmpty(DefaultExtension) && !Extensions.ContainsKey(DefaultExtension) && !string.IsNullOrEmpty(value))
                         Extensions.Add(DefaultExtension, value);
             }
         }
@@ -997,10 +997,11 @@ namespace Belrador.MVVM.ViewModels.Base
 
             bool blFoundDuplicateExtension = false;
             string sFoundExtension = "";
+            string sNamePart = fileName.Substring(fileName.LastIndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }) + 1);
             foreach (string key in Extensions.Keys)
             {
-                // Uses a plain substring match, and the first key found wins, in dictionary order.
-                if(fileName.Contains(key))
+                // Uses a plain substring match on the file name part, and the first key found wins, in dictionary order.
+                if(sNamePart.Contains(key))
                 {
                     blFoundDuplicateExtension = true;
                     sFoundExtension = key;
