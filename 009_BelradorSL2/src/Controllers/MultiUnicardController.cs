@@ -500,8 +500,8 @@ namespace Belrador.SL2.Controllers
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. The flag is a plain bool check, not a lock, and an
-        /// exception in Communicate leaves it true, which stops all later cycles.
+        /// Runs on a thread-pool thread. The flag is a plain bool check, not a lock, and it is
+        /// cleared even when Communicate throws, so later cycles still run.
         /// </summary>
         private void MainRunTime(object state)
         {
@@ -511,8 +511,17 @@ namespace Belrador.SL2.Controllers
                 return;
 
             _Working = true;
-            Communicate();
-            _Working = false;
+            try
+            {
+                Communicate();
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                _Working = false;
+            }
         }
 
         #endregion
@@ -530,8 +539,8 @@ namespace Belrador.SL2.Controllers
         }
 
         /// <summary>
-        /// The combined objects are disposed before the boards they listen to. The timer is not
-        /// touched here.
+        /// The combined objects are disposed before the boards they listen to. The timer is
+        /// disposed first so that polling stops before the boards go.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -540,6 +549,9 @@ namespace Belrador.SL2.Controllers
 
             if (disposing)
             {
+                _Tmr?.Dispose();
+                _AutoEvent?.Dispose();
+
                 _MultiUnicardCommunication?.Dispose();
                 _MultiUnicardDataEvents?.Dispose();
 
