@@ -108,6 +108,8 @@ namespace Belrador.SL2.Controllers.TemperatureZones
                 _TierLevelByPower.Add(i, tierLevel);
                 pwmTableByPower.Add(i, _PulseTablesByTierLevel[tierLevel]);
             }
+            _TierLevelByPower.Add(255, tierLevel);
+            pwmTableByPower.Add(255, _PulseTablesByTierLevel[tierLevel]);
             return new ReadOnlyDictionary<byte, bool[]>(pwmTableByPower);
         }
 
