@@ -267,13 +267,18 @@ namespace Belrador.SL2.Controllers.TemperatureZones
         }
         public bool SetSetpoint(bool value)
         {
+            if (IsSafetyEnabled && IsSafetyTripped)
+            {
+                SafetyShutDown();
+                return false;
+            }
             return ((IComponentSetValue<bool>)_Heater).SetValue(value);
         }
 
         public bool SetSetpoint(bool value, byte heaterMax)
         {
             SetHeaterMax(heaterMax);
-            return ((IComponentSetValue<bool>)_Heater).SetValue(value);
+            return SetSetpoint(value);
         }
 
         public bool SetSetpointAlias(double value)
