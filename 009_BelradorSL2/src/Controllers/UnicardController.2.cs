@@ -91,7 +91,7 @@ namespace Belrador.SL2.Controllers
                 if (parameters.GCConfiguration != null) SetGCConfiguration(parameters.GCConfiguration);
             }
             catch (Exception ex) {
-                DebugLog.WriteToLog(LogDirectory, ex, $"Unicard{BoardNumber}");
+                DebugLog.WriteToLog(LogDirectory, ex, $"Unicard{parameters.BoardNumber}");
             }
         }
 
@@ -114,7 +114,7 @@ namespace Belrador.SL2.Controllers
                 _SafetyTrips.AddListeners(_Unicard.GetTemperatureZones());
             }
             catch (Exception ex) {
-                DebugLog.WriteToLog(LogDirectory, ex, $"Unicard{BoardNumber}");
+                DebugLog.WriteToLog(LogDirectory, ex, $"Unicard{boardNumber}");
             }
         }
 
@@ -543,8 +543,17 @@ namespace Belrador.SL2.Controllers
             if (_Working) return;
 
             _Working = true;
-            Communicate();
-            _Working = false;
+            try
+            {
+                Communicate();
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                _Working = false;
+            }
         }
 
         /// <summary>
