@@ -158,6 +158,8 @@ namespace Belrador.SL2.Models
                 RaisePropertyChanged(nameof(Status));
                 RaisePropertyChanged(nameof(AdjustedValue));
             }
+            else if (e.PropertyName == nameof(Setpoint) || e.PropertyName == nameof(SetpointAlias) || e.PropertyName == nameof(IsSetpointAliasEnabled))
+                RaisePropertyChanged(nameof(AdjustedValue));
         }
         #endregion
 
