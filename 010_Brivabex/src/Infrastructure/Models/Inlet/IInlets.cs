@@ -14,6 +14,7 @@ namespace Brivabex.Infrastructure.Models.Inlet
         bool IsAnyInletATower { get; }
         bool IsAnyInletA7410 { get; }
         bool IsAnyInletATowerOr7032 { get; }
+        bool IsAnyInletA7032 { get; }
         bool IsAnyInletA7032D { get; }
 
         /// <summary>

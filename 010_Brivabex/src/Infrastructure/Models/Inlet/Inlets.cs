@@ -20,8 +20,7 @@ namespace Brivabex.Infrastructure.Models.Inlet {
         public Inlets () { }
 
         /// <summary>
-        /// Deep-copies the four items; IsAnyInletA7032 is not copied here and keeps its default of
-        /// false.
+        /// Deep-copies the four items and copies the summary flags.
         /// </summary>
         internal Inlets(IInlets copyFrom) {
             Inlet1 = new InletItem(copyFrom.Inlet1);
@@ -30,6 +29,7 @@ namespace Brivabex.Infrastructure.Models.Inlet {
             Inlet4 = new InletItem(copyFrom.Inlet4);
 
             IsAnyInletA7410 = copyFrom.IsAnyInletA7410;
+            IsAnyInletA7032 = copyFrom.IsAnyInletA7032;
             IsAnyInletA7650 = copyFrom.IsAnyInletA7650;
             IsAnyInletA7032D = copyFrom.IsAnyInletA7032D;
             IsAnyInletATower = copyFrom.IsAnyInletATower;
