@@ -107,7 +107,7 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
 
                     if (setpoints.TCAux2IsEnabled)
                     {
-                        Instrument.Instrument7650.TemperatureZones.Aux2.Controller.SetSetpoint(0);
+                        Instrument.Instrument7650.TemperatureZones.Aux2.Controller.SetSetpoint(setpoints.TCAux2);
                     }
                 }
             }
@@ -972,6 +972,11 @@ namespace Brivabex.Infrastructure.Models.Steps.Base
             else if (SequenceItem.Inlet > InletPositionTypes.Empty && SequenceItem.Inlet != InletPositionTypes.Four && Configuration.HasTowerOrAny7032)
             {
                 RotaryInstrumentBase? rotaryAutoSampler = Instrument.RotaryAutoSamplers[SequenceItem.Inlet.ToInt32()];
+                if (rotaryAutoSampler is null)
+                {
+                    return;
+                }
+
                 QAQCModel.ASRotary.HeaderId = Parameters.HeaderId;
                 QAQCModel.ASRotary.Step = UniqueId;
                 QAQCModel.ASRotary.Inlet = SequenceItem.Inlet.ToString();
