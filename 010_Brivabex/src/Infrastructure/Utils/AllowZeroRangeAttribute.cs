@@ -71,8 +71,8 @@ namespace Brivabex.Infrastructure.Utils
                 return new ValidationResult($"Value cannot be converted. Please enter a valid number.");
             }
 
-            // Text that does not parse as a double falls through to the base validation.
-            return base.IsValid(value, validationContext);
+            // Text that does not parse as a double is reported as a value that cannot be converted.
+            return new ValidationResult($"Value cannot be converted. Please enter a valid number.");
         }
 
     }
