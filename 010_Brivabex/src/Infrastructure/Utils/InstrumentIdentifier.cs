@@ -51,12 +51,13 @@ namespace Brivabex.Infrastructure.Utils
         }
 
         /// <summary>
-        /// Returns the first dictionary description that starts a connected device's description,
+        /// Returns the longest dictionary description that starts a connected device's description,
         /// or the plain model name if none does.
         /// </summary>
         public static string GetDescriptionFromHub()
         {
             string defaultname = "E7200";
+            string best = null;
 
             foreach (var kvp in _Dictionary)
             {
@@ -66,16 +67,16 @@ namespace Brivabex.Infrastructure.Utils
                     {
                         // This is a prefix match, so a shorter description can match a device
                         // whose description continues with more text.
-                        if (device.StartsWith(kvp.Value))
+                        if (device.StartsWith(kvp.Value) && (best == null || kvp.Value.Length > best.Length))
                         {
-                            //this is our description
-                            return kvp.Value;
+                            //this is our description so far
+                            best = kvp.Value;
                         }
                     }
                 }
             }
-            //nothing has been found, return default
-            return defaultname;
+            //return the longest match, or the default if nothing has been found
+            return best ?? defaultname;
         }
 
         /// <summary>
