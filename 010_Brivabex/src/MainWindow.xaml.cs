@@ -14,6 +14,7 @@ public partial class MainWindow : Window
 {
 	private bool? onDialogCloseResult;
 	private bool? onDialogSaveResult;
+	private bool closeConfirmed;
 
 	public MainWindow()
 	{
@@ -47,6 +48,11 @@ public partial class MainWindow : Window
 
 	private void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 	{
+		if (closeConfirmed) return;
+
+		// The dialog does not block, so this close is held and repeated once the user has answered.
+		e.Cancel = true;
+
 		var confirmText = "Are you sure you want to exit?";
 		RadWindow.Confirm(new DialogParameters
 		{
@@ -56,10 +62,16 @@ public partial class MainWindow : Window
 			CancelButtonContent = "No",
 			Closed = OnConfirmClosed,
 		});
+	}
 
+	private void OnConfirmClosed(object sender, Telerik.Windows.Controls.WindowClosedEventArgs e)
+	{
+		// DialogResult is null when the dialog is closed without a button.
 		// Anything but an explicit Yes, including a dismissed dialog, cancels the close.
-		if (onDialogCloseResult == true)
+		if (e.DialogResult == true)
 		{
+			onDialogCloseResult = e.DialogResult;
+
 			var confirmText2 = "Would you like to save the sequence table?";
 			RadWindow.Confirm(new DialogParameters
 			{
@@ -69,24 +81,6 @@ public partial class MainWindow : Window
 				CancelButtonContent = "No",
 				Closed = OnConfirmSave,
 			});
-
-			if (onDialogSaveResult == true) MyViewModel.BackupSequenceTable();
-
-			// The instrument is shut down whether or not the sequence table was saved.
-			MyViewModel.OnClosing();
-		}
-		else
-		{
-			e.Cancel = true;
-		}
-	}
-
-	private void OnConfirmClosed(object sender, Telerik.Windows.Controls.WindowClosedEventArgs e)
-	{
-		// DialogResult is null when the dialog is closed without a button.
-		if (e.DialogResult == true)
-		{
-			onDialogCloseResult = e.DialogResult;
 		}
 		else
 		{
@@ -104,5 +98,13 @@ public partial class MainWindow : Window
 		{
 			onDialogSaveResult = e.DialogResult;
 		}
+
+		if (onDialogSaveResult == true) MyViewModel.BackupSequenceTable();
+
+		// The instrument is shut down whether or not the sequence table was saved.
+		MyViewModel.OnClosing();
+
+		closeConfirmed = true;
+		Dispatcher.BeginInvoke(new Action(() => Close()));
 	}
 }
