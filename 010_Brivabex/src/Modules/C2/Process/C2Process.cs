@@ -87,9 +87,17 @@ namespace Brivabex.Modules.C2.Process
                 parameters.HeaderId = CreateHeader(parameters);
                 // SaveOtherDataPoints and the method save need the new HeaderId, so they must
                 // follow CreateHeader.
-                SaveOtherDataPoints(parameters);
-                MethodDataSource mds = new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId);
-                mds.SaveMethod(parameters.Method);
+                if (parameters.HeaderId == 0)
+                {
+                    SetError("Unable to create the run header.");
+                    isCancelled = true;
+                }
+                else
+                {
+                    SaveOtherDataPoints(parameters);
+                    MethodDataSource mds = new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId);
+                    mds.SaveMethod(parameters.Method);
+                }
 
                 // zone heat up, trap zone
                 if (!isCancelled && !PerformWork(new S01_ZoneHeatUp(_Core, parameters), OnCallBack)) isCancelled = true;
@@ -224,7 +232,7 @@ namespace Brivabex.Modules.C2.Process
                             {
                                 isCancelled = true;
                             }
-                            else
+                            else if (!isCancelled)
                             {
                                 // The item is disabled only after a successful pre-flush, so that
                                 // it is not picked up again as a fresh queued item.
