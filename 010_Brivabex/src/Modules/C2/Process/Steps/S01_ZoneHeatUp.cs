@@ -131,7 +131,7 @@ namespace Brivabex.Modules.C2.Process.Steps
             // is waited for only when the method enables it.
             if (GetIs7650Sample())
             {
-                if (Method.IsSampleHeated)
+                if (Method.IsSampleHeated && _PreheatStartTime.HasValue)
                 {
                     // Compares elapsed minutes with OvenPreheatDuration; for example 4.5 of 10
                     // minutes keeps the step waiting.
@@ -201,6 +201,7 @@ namespace Brivabex.Modules.C2.Process.Steps
                 if (Instrument.Instrument7200.TemperatureZones.SampleTransferLine.Controller.IsHeating(-10))
                 {
                     SetStatus("Waiting for Sample Transfer Line");
+                    return;
                 }
 
             }
