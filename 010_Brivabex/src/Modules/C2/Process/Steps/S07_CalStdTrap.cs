@@ -112,6 +112,7 @@ namespace Brivabex.Modules.C2.Process.Steps
                     {
                         SetError("Cal. Std. Timed Out. Continuing on");
                         FlowEnding();
+                        _CurrentOperation = CurrentOperation.Finishing;
                     }
                     else
                     {
