@@ -154,8 +154,8 @@ namespace Brivabex.Modules.C2.Process.Steps
                     else
                     {
                         // With continue-on-error and too little volume, the sample is marked
-                        // errored and the error is non-fatal. The step returns here without moving
-                        // to FlowEnding.
+                        // errored and the error is non-fatal. Flow is ended here and the step
+                        // stops its timer.
                         if (Configuration.IsContinueOnErrorEnabled && !GetIsSampleWithinRange())
                         {
                             var IMSStatus = $"SSV: {VoltageSensors.Stream.Value} TV: {VoltageSensors.Trap.Value} LV: {VoltageSensors.Loop.Value}";
@@ -163,6 +163,8 @@ namespace Brivabex.Modules.C2.Process.Steps
                             SetError($"C.O.E. Sampling Timed Out. Ending System Psia: {PressureSensors.System.Value.ToString("N2")}. Ending Reservoir Psia:{PressureSensors.Reservoir.Value.ToString("N2")}. {IMSStatus}", false);
                             Parameters.IsSampleErrored = true;
 
+                            if (_CurrentOperation != CurrentOperation.Finishing) FlowEnding();
+                            StopTimer();
                             return;
 
                         }
@@ -312,7 +314,7 @@ namespace Brivabex.Modules.C2.Process.Steps
                         // Once the attempts are used up, sampling ends without drawing more gas.
                         if (_EvacCount > Method.PulseEvacAttempts)
                         {
-                            _CurrentOperation = CurrentOperation.Finishing;
+                            _CurrentOperation = CurrentOperation.FlowEnding;
                         }
                         else
                         {
