@@ -225,8 +225,9 @@ namespace Brivabex.Modules.C2.Process.Steps
 
                     this.SetStatus("M1 M2 Transfer Finished");
 
-                    // The desorb inlet is closed here, but flow itself is not stopped on this
-                    // path; FlowEnding is called only on timeout.
+                    // The desorb inlet is closed here, and flow is stopped and recorded on this
+                    // path as on timeout.
+                    this.FlowEnding();
                     this.Valves.M1DesorbIn = false;
                     this._CurrentOperation = CurrentOperation.Finishing;
                     return;
