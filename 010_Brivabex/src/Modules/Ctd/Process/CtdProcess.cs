@@ -90,10 +90,12 @@ namespace Brivabex.Modules.Ctd.Process
                 //  - this is used as the primary key for nearly all other objects.
                 // It is created after checking the validity of method loaded in sequence item.
                 parameters.HeaderId = CreateHeader(parameters);
+                IsCancelled = parameters.HeaderId == 0;
 
                 //Save some extra method parameters that are configured in the configuration
                 //menu and not part of the actual method
-                SaveOtherDataPoints(parameters);
+                if (!IsCancelled)
+                    SaveOtherDataPoints(parameters);
 
                 // Declared here and built after bake out so its focuser durations can be set
                 // before it runs.
@@ -105,7 +107,8 @@ namespace Brivabex.Modules.Ctd.Process
                     // The method copy is stored under this run's header id; if the save fails the
                     // run is cancelled before any hardware step starts.
                     MethodDataSource dataSource = new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId);
-                    dataSource.SaveMethod(parameters.Method);
+                    if (!IsCancelled)
+                        dataSource.SaveMethod(parameters.Method);
                 }
                 catch (Exception ex)
                 {
@@ -343,7 +346,7 @@ namespace Brivabex.Modules.Ctd.Process
                             S19_SampleFlushB s19 = new S19_SampleFlushB(_Core, nextParameters);
 
                             // Runs with no callback, so no QA data is saved for the pre-flush.
-                            if (!IsCancelled && !PerformWork(s19))
+                            if (IsCancelled || !PerformWork(s19))
                             {
                                 // The next item is disabled only after a successful pre-flush,
                                 // which stops it being queued a second time.
