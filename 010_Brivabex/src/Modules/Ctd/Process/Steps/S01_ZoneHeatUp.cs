@@ -64,9 +64,8 @@ namespace Brivabex.Modules.Ctd.Process.Steps
         }
 
         /// <summary>
-        /// This stays null unless the sample reached the oven. Tick reads it with .Value when
-        /// GetIs7650Sample and IsSampleHeated are both true, so that path expects the move in Start
-        /// to have worked.
+        /// This stays null unless the sample reached the oven in Start, and Tick then skips the
+        /// preheat wait.
         /// </summary>
         private DateTime? _PreheatStartTime;
 
@@ -95,7 +94,7 @@ namespace Brivabex.Modules.Ctd.Process.Steps
             {
                 if (GetIs7650Sample())
                 {
-                    if (Method.IsSampleHeated)
+                    if (Method.IsSampleHeated && _PreheatStartTime.HasValue)
                     {
                         // Example: OvenPreheatDuration 5 with 3.2 minutes gone shows progress and
                         // waits 1.8 more minutes.
