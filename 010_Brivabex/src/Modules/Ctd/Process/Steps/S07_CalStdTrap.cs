@@ -136,6 +136,9 @@ namespace Brivabex.Modules.Ctd.Process.Steps
                     {
                         SetError("Cal.Std. Timed Out. Continuing on", false);
                         FlowEnding();
+                        _CurrentOperation = CurrentOperation.Finishing;
+                        StopTimer();
+                        return;
                     }
                     else
                     {
