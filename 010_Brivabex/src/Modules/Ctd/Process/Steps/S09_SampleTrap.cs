@@ -396,7 +396,7 @@ namespace Brivabex.Modules.Ctd.Process.Steps
                         // further draw.
                         if (_EvacCount > Method.PulseEvacAttempts)
                         {
-                            _CurrentOperation = CurrentOperation.Finishing;
+                            _CurrentOperation = CurrentOperation.FlowEnding;
                             return;
                         }
 
