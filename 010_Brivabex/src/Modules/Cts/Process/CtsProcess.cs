@@ -99,8 +99,13 @@ namespace Brivabex.Modules.Cts.Process
                 // The header must exist before any step runs, because step readings and the method
                 // copy are stored against this HeaderId.
                 parameters.HeaderId = CreateHeader(parameters);
-                SaveOtherDataPoints(parameters);
-                new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId).SaveMethod(parameters.Method);
+                isCancelled = parameters.HeaderId == 0;
+
+                if (!isCancelled)
+                    SaveOtherDataPoints(parameters);
+
+                if (!isCancelled)
+                    new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId).SaveMethod(parameters.Method);
 
                 #region steps
 
@@ -315,13 +320,15 @@ namespace Brivabex.Modules.Cts.Process
                             var ssflush = new S18_SampleFlush(_Core, nextQueuedParameters);
                             // When the pre-flush succeeds the next item is disabled; when the run
                             // is already cancelled it is neither flushed nor disabled.
-                            if (isCancelled == false && 
-                                PerformWork(ssflush) == false)
-                                isCancelled = true;
-                            else
+                            if (isCancelled == false)
                             {
-                                // Mark as disabled
-                                nextItem.IsEnabled = false;
+                                if (PerformWork(ssflush) == false)
+                                    isCancelled = true;
+                                else
+                                {
+                                    // Mark as disabled
+                                    nextItem.IsEnabled = false;
+                                }
                             }
                         }
                         else
