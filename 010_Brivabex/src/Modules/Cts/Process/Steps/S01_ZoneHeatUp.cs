@@ -128,11 +128,11 @@ namespace Brivabex.Modules.Cts.Process.Steps
                 if (GetIs7650Sample())
                 {
                     //Check for oven preheat completion
-                    if (Method.IsSampleHeated)
+                    if (Method.IsSampleHeated && _PreheatStartTime.HasValue)
                     {
                         // This uses the preheat start time, which is set only when the oven move
                         // succeeded in Start; if the sample was already in the oven it is null and
-                        // Value throws.
+                        // the preheat wait is skipped.
                         if (DateTime.Now.Subtract(_PreheatStartTime.Value).TotalMinutes < Method.OvenPreheatDuration)
                         {
                             SetStatusByMinutes("Preheating Sample", DateTime.Now.Subtract(_PreheatStartTime.Value).TotalMinutes, Method.OvenPreheatDuration); return;
