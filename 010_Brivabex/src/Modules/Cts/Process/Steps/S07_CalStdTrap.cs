@@ -135,6 +135,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                     {
                         SetError("Cal. Std. Timed Out. Continuing on", false);
                         FlowEnding();
+                        _CurrentOperation = CurrentOperation.Finishing;
                     }
                     else
                     {
