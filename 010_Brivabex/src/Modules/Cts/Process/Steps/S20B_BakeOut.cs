@@ -119,7 +119,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
             Instrument.Instrument7200.TemperatureZones.M1BulkHead.Controller.SetHeaterMax(255);
             Instrument.Instrument7200.TemperatureZones.M1BulkHead.Controller.SetSetpoint(Method.BulkHead1TrappingTemperature);
             Instrument.Instrument7200.TemperatureZones.M2BulkHead.Controller.SetHeaterMax(255);
-            Instrument.Instrument7200.TemperatureZones.M2BulkHead.Controller.SetSetpoint(Method.BulkHead1TrappingTemperature);
+            Instrument.Instrument7200.TemperatureZones.M2BulkHead.Controller.SetSetpoint(Method.BulkHead2TrappingTemperature);
             Instrument.Instrument7200.TemperatureZones.FrontRotary.Controller.SetHeaterMax(255);
             Instrument.Instrument7200.TemperatureZones.FrontRotary.Controller.SetSetpoint(Method.RotaryValveBlockTemperature);
             Instrument.Instrument7200.TemperatureZones.BackRotary.Controller.SetHeaterMax(255);
