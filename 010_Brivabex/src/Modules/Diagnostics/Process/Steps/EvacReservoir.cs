@@ -33,7 +33,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 			if (_FinalPressure < _InitialPressure - 0.1)
 				status = StatusTypes.Passed;
 
-			string message = string.Format("Evac Reservoir Status I: {1}psia F: {2}psia. Status: {0}", status.ToString(), _InitialPressure.Value.ToString("N2"), _FinalPressure.ToString("N2"));
+			string message = string.Format("Evac Reservoir Status I: {1}psia F: {2}psia. Status: {0}", status.ToString(), _InitialPressure.HasValue ? _InitialPressure.Value.ToString("N2") : "--", _FinalPressure.ToString("N2"));
 			ValveResultEventArgs result = new ValveResultEventArgs(status, ValveTypes.EvacReservoir, message);
 			this.AddResult(result);
 		}
