@@ -69,7 +69,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 						_Count++;
 						return;
 					}
-					else if (_Count < 5 && since.TotalSeconds < 5)
+					else if (_Count <= 5 && since.TotalSeconds <= 5)
 					{
 						this.SetStatus(string.Format("Waiting Loop Select Voltage: {0}", this.VoltageSensors.Loop.Value.ToString()));
 						return;
