@@ -62,13 +62,13 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 					_Count++;
 					return;
 				}
-				else if (_Count < 5 && since.TotalSeconds < 5)
+				else if (_Count <= 5 && since.TotalSeconds <= 5)
 				{
 					this.SetStatus(string.Format("Waiting Stream Select Voltage: {0}", this.VoltageSensors.Stream.Value.ToString()));
 					return;
 				}
 
-				// With _Count at 5, the wait branch no longer applies, so the step can end less
+				// With _Count past 5, the wait branch no longer applies, so the step can end less
 				// than 5 seconds after the fifth move.
 				this.StopTimer();
 			}
