@@ -27,14 +27,14 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 
 		protected override void GenerateResults()
 		{
-			_FinalPressure = PressureSensors.Reservoir.Value;
+			_FinalPressure = PressureSensors.System.Value;
 			StatusTypes statusTypes = StatusTypes.Failed;
 			// Needs a drop of more than 0.1 psia, e.g. initial 14.70 requires a final below 14.60.
 			if (_FinalPressure < _InitialPressure - 0.1)
 			{
 				statusTypes = StatusTypes.Passed;
 			}
-			string statusText = $"System Evac I: {_InitialPressure.Value.ToString("N2")}psia F: {_FinalPressure.ToString("N2")}psia. Status: {statusTypes.ToString()}";
+			string statusText = $"System Evac I: {(_InitialPressure.HasValue ? _InitialPressure.Value.ToString("N2") : "--")}psia F: {_FinalPressure.ToString("N2")}psia. Status: {statusTypes.ToString()}";
 			var result = new ValveResultEventArgs(statusTypes, ValveTypes.EvacControlValve, statusText);
 			var result1 = new ValveResultEventArgs(statusTypes, ValveTypes.PumpIsoValve, statusText);
 			AddResult(result);
