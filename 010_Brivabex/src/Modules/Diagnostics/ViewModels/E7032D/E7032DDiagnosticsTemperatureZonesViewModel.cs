@@ -128,7 +128,8 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
 
         private void UnsubscribeFromEvents()
         {
-            TemperatureZones.PropertyChanged -= TemperatureZones_PropertyChanged;
+            if (TemperatureZones != null)
+                TemperatureZones.PropertyChanged -= TemperatureZones_PropertyChanged;
         }
 
         private void TemperatureZones_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -175,7 +176,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
                 if (disposing)
                 {
                     // Unsubscribing happens before the zones view model is disposed; in a
-                    // design-time instance TemperatureZones is null, and this call throws.
+                    // design-time instance TemperatureZones is null, and this call does nothing.
                     UnsubscribeFromEvents();
 
                     TemperatureZones?.Dispose();
