@@ -76,7 +76,10 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
 
         private void UnsubscribeFromEvents()
         {
-            Valves.PropertyChanged -= Valves_PropertyChanged;
+            if (Valves != null)
+            {
+                Valves.PropertyChanged -= Valves_PropertyChanged;
+            }
         }
 
         /// <summary>
