@@ -92,18 +92,25 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 
 		/// <summary>
 		/// Only "True" or "False" (any case) from the parameter starts or stops mixing; any other
-		/// text does nothing. A null parameter throws, and this method has no catch.
+		/// text, or a null parameter, does nothing. Failures are published as errors.
 		/// </summary>
 		private void MixExecute(object obj)
 		{
-			if (bool.TryParse(obj.ToString(), out var paramBool))
+			try
 			{
-				// Mixing always starts at the fixed value 50.0. Failures from Start or Stop reach
-				// the caller because nothing here catches them.
-				if (paramBool)
-					_Instrument.MixingOven.Start(50.0);
-				else
-					_Instrument.MixingOven.Stop();
+				if (bool.TryParse(obj?.ToString(), out var paramBool))
+				{
+					// Mixing always starts at the fixed value 50.0. Failures from Start or Stop are
+					// published like those of the other commands.
+					if (paramBool)
+						_Instrument.MixingOven.Start(50.0);
+					else
+						_Instrument.MixingOven.Stop();
+				}
+			}
+			catch (Exception e)
+			{
+				_ErrorPublisher.SetValue(e.Message);
 			}
 		}
 
