@@ -116,14 +116,14 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 	        {
 	            _Instrument.RobotCommands.ClearStalls();
 	        }
-	        catch (Exception)
+	        catch (Exception e)
 	        {
+	            _ErrorPublisher.SetValue( e.Message);
 	        }
 	    }
 
 		/// <summary>
-		/// ClearStallsCommand is not refreshed here, so its enabled state may lag behind the
-		/// communication state.
+		/// Refreshes the enabled state of all commands when the communication state changes.
 		/// </summary>
 		private void CommunicationEventCallBack(MultiUnicardCommunicationEventArgs obj)
 		{
@@ -131,6 +131,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 			HomeCommand.RaiseCanExecuteChanged();
 			MoveXRelativeCommand.RaiseCanExecuteChanged();
 			MoveYRelativeCommand.RaiseCanExecuteChanged();
+			ClearStallsCommand.RaiseCanExecuteChanged();
 		}
 
 	    /// <summary>
