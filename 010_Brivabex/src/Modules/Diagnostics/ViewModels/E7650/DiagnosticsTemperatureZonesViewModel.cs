@@ -114,7 +114,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 		}
 
 		/// <summary>
-		/// The Aux1, Aux2 and Junction commands are not refreshed here.
+		/// All zone commands, including Aux1, Aux2 and Junction, are refreshed here.
 		/// </summary>
 		private void CommunicationEventCallBack(MultiUnicardCommunicationEventArgs obj)
 		{
@@ -123,6 +123,9 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 			OvenCommand.RaiseCanExecuteChanged();
 			TransferLineTo7200Command.RaiseCanExecuteChanged();
 			LoopCommand.RaiseCanExecuteChanged();
+			Aux1Command.RaiseCanExecuteChanged();
+			Aux2Command.RaiseCanExecuteChanged();
+			JunctionCommand.RaiseCanExecuteChanged();
 		}
   
 		/// <summary>
