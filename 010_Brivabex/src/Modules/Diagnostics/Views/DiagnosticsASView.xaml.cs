@@ -28,8 +28,8 @@ namespace Brivabex.Modules.Diagnostics.Views
         void DiagnosticsASView_Loaded(object sender, RoutedEventArgs e)
         {
             // Returning before the unsubscribe keeps this handler attached, so a later Loaded
-            // retries once a DataContext exists.
-            if (this.DataContext == null) return;
+            // retries once an E7016ViewModel DataContext exists.
+            if (_E7016ViewModel == null) return;
 
             _E7016ViewModel.PropertyChanged += E7016ViewModel_PropertyChanged;
             SetInitialSelectedTab();
