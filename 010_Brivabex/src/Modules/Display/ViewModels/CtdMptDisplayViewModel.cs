@@ -68,7 +68,7 @@ namespace Brivabex.Modules.Display.ViewModels
 
         private void UnsubscribeFromEvents()
         {
-            _Configuration.PropertyChanged -= _Configuration_PropertyChanged;
+            if (_Configuration != null) _Configuration.PropertyChanged -= _Configuration_PropertyChanged;
         }
 
         private void SetIsVisible()
