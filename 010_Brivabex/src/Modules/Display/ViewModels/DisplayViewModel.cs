@@ -188,6 +188,7 @@ namespace Brivabex.Modules.Display.ViewModels
     /// </summary>
     private void UnsubscribeFromEvents()
     {
+      if (Temperatures == null || Valves == null) return;
       Temperatures.Trap1.PropertyChanged -= Trap1_PropertyChanged;
       Temperatures.Trap2.PropertyChanged -= Trap2_PropertyChanged;
       Temperatures.C2Trap.PropertyChanged -= C2Trap_PropertyChanged;
