@@ -66,6 +66,7 @@ namespace Brivabex.Modules.FlowRate.Process
             }
             catch (Exception ex)
             {
+                hasError = true;
                 SetError(ex.Message);
 
                 DebugLog.WriteToLog(Paths.Current.Logs, ex);
