@@ -56,6 +56,7 @@ namespace Brivabex.Modules.FlowRate.Process.Steps
             FlowController.StopFlowing();
             Valves.ProportionalValveDAC = 0;
             StopFlow();
+            if (Configuration.E7200Value == E7200Types.Is7200Cts) Valves.M1DesorbIn = false;
 
             StopTimer();
 
@@ -161,6 +162,7 @@ namespace Brivabex.Modules.FlowRate.Process.Steps
                     
                     Valves.ProportionalValveDAC = 0;
                     StopFlow();
+                    if (Configuration.E7200Value == E7200Types.Is7200Cts) Valves.M1DesorbIn = false;
 
                     _CurrentOperation = CurrentOperation.Finishing;
                     return;
