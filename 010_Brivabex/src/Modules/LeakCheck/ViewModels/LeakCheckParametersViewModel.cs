@@ -26,6 +26,7 @@ namespace Brivabex.Modules.LeakCheck.ViewModels
         {
             Voltages = new VoltageSensorsViewModel();
             LeakCheckViewModel = new Brivabex.ViewModels.LeakCheck.LeakCheckViewModel();
+            _OwnsLeakCheckViewModel = true;
         }
 
         /// <summary>
@@ -72,8 +73,8 @@ namespace Brivabex.Modules.LeakCheck.ViewModels
         #region IDisposable
 
         /// <summary>
-        /// Disposing this also disposes LeakCheckViewModel, which the internal constructor takes
-        /// from the process that still uses it.
+        /// Disposing this disposes LeakCheckViewModel only when it was created here; the one the
+        /// internal constructor takes from the process stays with the process.
         /// </summary>
         public void Dispose()
         {
@@ -83,13 +84,18 @@ namespace Brivabex.Modules.LeakCheck.ViewModels
 
         private bool _Disposed;
 
+        private readonly bool _OwnsLeakCheckViewModel;
+
         private void Dispose(bool disposing)
         {
             if (!_Disposed)
             {
                 if (disposing)
                 {
-                    LeakCheckViewModel?.Dispose();
+                    if (_OwnsLeakCheckViewModel)
+                    {
+                        LeakCheckViewModel?.Dispose();
+                    }
                     Voltages?.Dispose();
                 }
 
