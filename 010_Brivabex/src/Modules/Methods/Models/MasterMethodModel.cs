@@ -13,7 +13,7 @@ namespace Brivabex.Modules.Methods.Models
     /// </summary>
     public class MasterMethodModel : GenericPubBindableBase<MethodTypeChangedEvent, MethodTypeChangedEventArgs, MethodTypes>, IRefreshable
     {
-        private readonly HideBehaviorUnfilteredPublisher<MethodTypes> _SelectedMethodHideBehaviorPublisher;
+        private HideBehaviorUnfilteredPublisher<MethodTypes> _SelectedMethodHideBehaviorPublisher;
 
         /// <summary>
         /// Without an event aggregator the hide publisher stays null, so changes here reach only
@@ -67,6 +67,7 @@ namespace Brivabex.Modules.Methods.Models
         internal void SetEventAggregatorAfterDeserialization(IEventAggregator eventAggregator)
         {
             SetEventAggregator(eventAggregator);
+            _SelectedMethodHideBehaviorPublisher = new HideBehaviorUnfilteredPublisher<MethodTypes>(eventAggregator, nameof(CurrentSelectedMethod));
         }
 
 
