@@ -55,6 +55,7 @@ namespace Brivabex.Modules.Methods.ViewModels.C2
             _Configuration = new ConfigurationSub(eventAggregator, configuration);
 
             Initialize();
+            UpdateIsMixingOvenVisible();
         }
 
         #region Implementation of IC2MethodModel
@@ -909,13 +910,13 @@ namespace Brivabex.Modules.Methods.ViewModels.C2
         }
 
         /// <summary>
-        /// The mixing oven settings are shown only for the T7650 oven type. This runs only when
-        /// OvenType changes, not when the view model is created.
+        /// The mixing oven settings are shown only for the T7650 oven type. This runs when
+        /// OvenType changes and when the view model is created with a configuration.
         /// </summary>
         private void UpdateIsMixingOvenVisible()
         {
             // This assumes _Configuration is set. It is reached only from the configuration
-            // handler, which exists only when _Configuration does.
+            // handler and the constructor that creates _Configuration.
             if (this._Configuration.OvenType == OvenTypes.Mixing) 
                 this.IsMixingOvenVisible = true;
             else
