@@ -667,6 +667,8 @@ namespace Brivabex.Modules.Methods.ViewModels.Ctd
         /// </summary>
         void SubscribeToEvents()
         {
+            if (_Configuration != null)
+                UpdateIsMixingOvenVisible();
             PropertyChanged += MethodViewModel_PropertyChanged;
             if (_Configuration != null)
                 _Configuration.PropertyChanged += _Configuration_PropertyChanged;
