@@ -59,6 +59,7 @@ namespace Brivabex.Modules.Methods.ViewModels.Cts
             _Configuration = new ConfigurationSub(eventAggregator,configuration);
 
             Initialize();
+            UpdateIsMixingOvenVisible();
         }
         #endregion
 
@@ -848,8 +849,8 @@ namespace Brivabex.Modules.Methods.ViewModels.Cts
         #region Private Event Handlers
 
         /// <summary>
-        /// Only a change of OvenType reaches UpdateIsMixingOvenVisible. Visibility is not computed
-        /// when the view model is built; it first changes when the configuration raises OvenType.
+        /// Only a change of OvenType reaches UpdateIsMixingOvenVisible from here. Visibility is also
+        /// computed once when the view model is built with a configuration.
         /// </summary>
         private void _Configuration_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
