@@ -610,10 +610,10 @@ namespace Brivabex.Modules.Methods.ViewModels.Mpt
 			DefaultFolder = Infrastructure.Directories.Paths.Current.Methods;
 			PreventInvalidValuesOnFileLoad();
 			Model = new MptMethodModel();
-			// IsMixingOvenVisible is recomputed only when the configuration raises an OvenType
-			// change. Nothing in this class sets it at construction, so it starts false until such
-			// a change arrives.
+			// IsMixingOvenVisible is set from the configuration at construction and recomputed
+			// when the configuration raises an OvenType change. Without a configuration it stays false.
 			SubscribeToEvents();
+			if( null != _Configuration ) UpdateIsMixingOvenVisible();
 		} //end: Initialize()
 		private void SubscribeToEvents()
 		{
@@ -655,7 +655,7 @@ namespace Brivabex.Modules.Methods.ViewModels.Mpt
 			FileSavedAt = string.Empty;
 		} //end: Model_PropertyChanged()
 		/// <summary>
-		/// Called only from the OvenType change handler, which runs only when _Configuration
+		/// Called from the OvenType change handler and from Initialize, both only when _Configuration
 		/// exists, so _Configuration is not null here. The mixing oven fields are shown only for
 		/// OvenTypes.Mixing.
 		/// </summary>
