@@ -135,7 +135,7 @@ namespace Brivabex.Modules.Mil.Process.Steps
                                         DateTime.Now.Subtract((DateTime)_GCDelayStartTime).TotalMinutes.ToString("N2"), Method.GCStartDelayDuration));
                                     return;
                                 }
-                                else
+                                else if (_EquilibrationStartTime3 == null)
                                 {
                                     // Inject loop
                                     SequenceItem.InjectTime = DateTime.Now;
