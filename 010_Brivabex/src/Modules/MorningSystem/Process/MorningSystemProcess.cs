@@ -60,8 +60,9 @@ namespace Brivabex.Modules.MorningSystem.Process
             }
             catch (Exception e)
             {
-                // An exception leaves IsCancelled false, so CleanUp clears the status even though
-                // an error was set.
+                // An exception marks the run as cancelled, so CleanUp keeps the status and the
+                // error stays visible.
+                IsCancelled = true;
                 SetError(e.Message);
                 Belrador.Logging.DebugLog.WriteToLog(Paths.Current.Logs, e, "");
             }
