@@ -73,9 +73,13 @@ namespace Brivabex.Modules.Mpt.Process
                 // The header must exist before any step runs, because the step callbacks and
                 // SaveInjectionTime key their rows on HeaderId.
                 parameters.HeaderId = CreateHeader(parameters);
-                SaveOtherDataPoints(parameters);
+                isCancelled = parameters.HeaderId == 0;
 
-                new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId).SaveMethod(parameters.Method);
+                if (!isCancelled)
+                    SaveOtherDataPoints(parameters);
+
+                if (!isCancelled)
+                    new MethodDataSource("BrivabexSQL2015Entities", parameters.HeaderId).SaveMethod(parameters.Method);
 
                 #region Step 1
 
@@ -292,7 +296,7 @@ namespace Brivabex.Modules.Mpt.Process
 
                                 // This runs without OnCallBack, so the pre-flush writes no QA/QC
                                 // rows under any header.
-                                if (!isCancelled && !PerformWork(step))
+                                if (isCancelled || !PerformWork(step))
                                 {
                                     isCancelled = true;
                                 }
@@ -572,8 +576,8 @@ namespace Brivabex.Modules.Mpt.Process
 
                 context.Headers.Add(header);
                 
-                // Save errors are swallowed here, and HeaderId is returned regardless of whether
-                // the insert succeeded.
+                // Save errors are reported through SetError, and zero is returned when the
+                // insert fails.
                 try
                 {
                     context.SaveChanges();
@@ -581,11 +585,15 @@ namespace Brivabex.Modules.Mpt.Process
                 catch (System.Data.Entity.Validation.DbEntityValidationException ex)
                 {
                     List<string> errorMessages = EntityFrameworkExceptionHandler.GetListOfDbEntityValidationErrors(ex, true);
+                    SetError(string.Join(Environment.NewLine, errorMessages));
+                    return 0;
                 }
                 catch (Exception ex)
                 {
                     System.Diagnostics.Debug.WriteLine(ex.Message);
                     System.Diagnostics.Debug.WriteLine(ex.StackTrace);
+                    SetError(ex.Message);
+                    return 0;
                 }
 
                 return header.HeaderId;
