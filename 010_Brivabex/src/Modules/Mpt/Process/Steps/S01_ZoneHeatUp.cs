@@ -61,8 +61,8 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                     {
                         Parameters.IsSampleInOven = true;
                         Instrument.Instrument7650.MixingOven.Start(Method.MixingOvenPercentage);
-                        // A failed move leaves this unset, so a later Tick that reaches the
-                        // preheat check will read an empty value and throw.
+                        // A failed move leaves this unset, so a later Tick skips the preheat
+                        // wait.
                         if (!_PreheatStartTime.HasValue) _PreheatStartTime = DateTime.Now;
                     }
                 }
@@ -121,10 +121,10 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                 // samples finish as soon as the 7200 zones are ready.
                 if (GetIs7650Sample())
                 {
-                    if (Method.IsSampleHeated)
+                    if (Method.IsSampleHeated && _PreheatStartTime.HasValue)
                     {
-                        // This relies on _PreheatStartTime having been set in Start. If the method
-                        // heats the sample but the move never happened, this line throws.
+                        // _PreheatStartTime is set in Start. If the method heats the sample but
+                        // the move never happened, the preheat wait is skipped.
                         if (DateTime.Now.Subtract(_PreheatStartTime.Value).TotalMinutes < Method.OvenPreheatDuration)
                         {
                             SetStatusByMinutes("Preheating Sample", DateTime.Now.Subtract(_PreheatStartTime.Value).TotalMinutes, Method.OvenPreheatDuration);
