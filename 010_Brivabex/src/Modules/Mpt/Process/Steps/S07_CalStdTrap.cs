@@ -118,6 +118,8 @@ namespace Brivabex.Modules.Mpt.Process.Steps
 
                         Valves.ResIsoValve = false;
                         FlowController.StopFlowing();
+                        FlowEnding();
+                        _CurrentOperation = CurrentOperation.Finishing;
                     }
                     else
                     {
