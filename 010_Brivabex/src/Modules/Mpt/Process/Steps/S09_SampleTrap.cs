@@ -203,8 +203,8 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                     else
                     {
                         // With continue-on-error below the minimum, the sample is flagged as
-                        // errored instead of stopping the run. This returns each tick without
-                        // changing state.
+                        // errored instead of stopping the run. Any active flow then ends and
+                        // timeout checks stop.
                         if (Configuration.IsContinueOnErrorEnabled && !GetIsSampleWithinRange())
                         {
                             var s1 = string.Format("SSV: {0} TV: {1} LV: {2}",
@@ -220,6 +220,13 @@ namespace Brivabex.Modules.Mpt.Process.Steps
                                                     s1), false);
 
                             Parameters.IsSampleErrored = true;
+
+                            Valves.ResIsoValve = false;
+
+                            if (_CurrentOperation == CurrentOperation.Flowing)
+                                _CurrentOperation = CurrentOperation.FlowEnding;
+
+                            _CheckForTimeOut = false;
                             return;
                         }
 
@@ -393,7 +400,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
 
                         if (_EvacCount > Method.PulseEvacAttempts)
                         {
-                            _CurrentOperation = CurrentOperation.Finishing;
+                            _CurrentOperation = CurrentOperation.FlowEnding;
                         }
                         else
                         {
