@@ -12,7 +12,8 @@ namespace Brivabex.Modules.Mpt.Process.Steps
     {
         public S21_Delay(Brivabex.Models.Core.Base.CoreBase core, MptParameters parameters) : base(core, parameters, "21")
         {
-            // The timeout is the delay plus ten minutes. There is no floor here. For example, a 15
+            // The timeout is the delay plus ten minutes, extended in Tick by the focuser bake
+            // phases when enabled. There is no floor here. For example, a 15
             // minute delay gives 25.
             TimeOutMinutes = Method.PostInjectDelayDuration + 10.0;
         }
@@ -59,6 +60,9 @@ namespace Brivabex.Modules.Mpt.Process.Steps
 
         protected override void Tick()
         {
+            if (IsFocuserBakeForLastRunEnabled())
+                TimeOutMinutes = Method.PostInjectDelayDuration + FocuserBakeOutDelayDuration + FocuserBakeOutDuration + 10.0;
+
             Valves.MasterCryoValve = false;
 
             if (!SetValvesAndGetSuccess(
