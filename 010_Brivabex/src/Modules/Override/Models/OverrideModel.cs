@@ -304,6 +304,7 @@ namespace Brivabex.Modules.Override.Models
       YAxisComport = 0;
 
       IMSComport7200 = 0;
+      IMSComport7410 = 0;
 
       IMSComportTower1 = 0;
       IMSComportTower2 = 0;
@@ -318,6 +319,7 @@ namespace Brivabex.Modules.Override.Models
       IsOverride7032 = false;
       IsOverride7032D = false;
       IsOverrideTowers = false;
+      IsOverride7410 = false;
     }
 
     /// <summary>
