@@ -227,10 +227,17 @@ namespace Brivabex.Modules.Sequence.Process
                             isError = true;
                         }
 
-                        // Only inlet one is checked here; ValidateInlet2 and ValidateInlet3 are
-                        // not called from this method.
+                        // Each inlet is checked by its own validation method.
                         if (item.Inlet == InletPositionTypes.One)
                             if (!ValidateInlet1(item))
+                                isError = true;
+
+                        if (item.Inlet == InletPositionTypes.Two)
+                            if (!ValidateInlet2(item))
+                                isError = true;
+
+                        if (item.Inlet == InletPositionTypes.Three)
+                            if (!ValidateInlet3(item))
                                 isError = true;
 
                         if (!isError)
@@ -290,8 +297,9 @@ namespace Brivabex.Modules.Sequence.Process
             }
             catch (Exception ex)
             {
-                // An exception does not set isError, so the method returns false and CleanUp
-                // reports normal completion after an exception.
+                // An exception sets isError, so the method returns true and CleanUp reports the
+                // run as cancelled.
+                isError = true;
                 SetError(ex.Message);
                 DebugLog.WriteToLog(Paths.Current.Logs, ex);
             }
