@@ -56,12 +56,13 @@ namespace Brivabex.Modules.Sequence.Validation
             double? minutesTimeAwayFromBeforeHour = null;
             if (hourBefore.HasValue)
             {
-                // Distance is not wrapped across midnight: 23:50 against 00:10 measures about 1420
-                // minutes and is accepted, though only 20 minutes apart.
+                // Distance is wrapped across midnight: 23:50 against 00:10 measures 20 minutes.
                 if (time > hourBefore.Value)
                     minutesTimeAwayFromBeforeHour = (time - hourBefore.Value).TotalMinutes;
                 else
                     minutesTimeAwayFromBeforeHour = (hourBefore.Value - time).TotalMinutes;
+                if (minutesTimeAwayFromBeforeHour > 720)
+                    minutesTimeAwayFromBeforeHour = 1440 - minutesTimeAwayFromBeforeHour;
             }
             // For example 10:30 is rejected if 9:45 is held (45 minutes) but accepted if 9:20 is
             // held (70 minutes).
@@ -75,6 +76,8 @@ namespace Brivabex.Modules.Sequence.Validation
                     minutesTimeAwayFromAfterHour = (time - hourAfter.Value).TotalMinutes;
                 else
                     minutesTimeAwayFromAfterHour = (hourAfter.Value - time).TotalMinutes;
+                if (minutesTimeAwayFromAfterHour > 720)
+                    minutesTimeAwayFromAfterHour = 1440 - minutesTimeAwayFromAfterHour;
             }
             if (minutesTimeAwayFromAfterHour.HasValue && minutesTimeAwayFromAfterHour < 60) //if any other time is already within 60 minutes
                 return false;
@@ -101,7 +104,7 @@ namespace Brivabex.Modules.Sequence.Validation
         private void UpdateTimeRemoved(IEnumerable<SequenceItem> allItems)
         {
             // Times held in the table but no longer on any item are freed. If no item has a time
-            // at all, nothing is freed.
+            // at all, every held time is freed.
             List<TimeSpan> hoursWithRealTimes = _TimesUsedByHour.Values.Where(q => q.HasValue).Select(q => q.Value).ToList();
             if (hoursWithRealTimes == null || !hoursWithRealTimes.Any())
                 return; //no hours to update anything
@@ -109,6 +112,8 @@ namespace Brivabex.Modules.Sequence.Validation
             try
             {
                 List<TimeSpan> allItemTimes = allItems.Where(q => q.RealTime.HasValue).Select(q => q.RealTime.Value.TimeOfDay).ToList();
+                if (!allItemTimes.Any())
+                    hoursWithRealTimes.ForEach(RemoveTime);
                 if (allItemTimes.Any())
                 {
                     // Matches on exact TimeOfDay, so a time differing only in seconds counts as a
