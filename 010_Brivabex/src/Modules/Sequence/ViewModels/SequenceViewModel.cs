@@ -775,6 +775,10 @@ namespace Brivabex.Modules.Sequence.ViewModels
             {
                 fileName = dialog.FileName;
             }
+            else
+            {
+                return;
+            }
 
             foreach (SequenceItem item in this.SelectedItems)
             {
