@@ -241,7 +241,7 @@ namespace Belrador.Common.Data.E7200.Models.Reports.QAQCs
 
 
             // METHODS
-            fck.ReportParameters["COE"].Value = OtherDataPoints.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").First().OtherDataPointTypeId).First().Value;
+            fck.ReportParameters["COE"].Value = OtherDataPoints?.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").FirstOrDefault()?.OtherDataPointTypeId).FirstOrDefault()?.Value;
 
 
             // The sample start and end times come from the step "9" event loaded with the other
