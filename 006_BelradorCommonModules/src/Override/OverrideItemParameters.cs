@@ -147,7 +147,7 @@ namespace Belrador.Common.Modules.Override
 
         /// <summary>
         /// Computed the same way as OverrideItem.GetHashCode, so equal parameter sets and items
-        /// produce the same hash when their children are in the same order.
+        /// produce the same hash.
         /// </summary>
         public override int GetHashCode()
         {
@@ -161,7 +161,7 @@ namespace Belrador.Common.Modules.Override
             hash = (hash * HashingMultiplier) + this.Port.GetHashCode();
             hash = (hash * HashingMultiplier) + this.IsParent.GetHashCode();
 
-            this.Children.ForEach(q => { hash = (hash * HashingMultiplier) + q.GetHashCode(); });
+            this.Children.Distinct().ToList().ForEach(q => { hash += q.GetHashCode(); });
 
             return hash;
         }
