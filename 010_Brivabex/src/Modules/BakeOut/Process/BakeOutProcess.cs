@@ -77,9 +77,8 @@ namespace Brivabex.Modules.BakeOut.Process
             }
             catch (Exception e)
             {
+                isCancelled = true;
                 SetError(e.Message);
-                // An exception is logged and reported, but isCancelled stays false unless a step
-                // had already failed.
                 Belrador.Logging.DebugLog.WriteToLog(Paths.Current.Logs, e, "");
             }
             finally
