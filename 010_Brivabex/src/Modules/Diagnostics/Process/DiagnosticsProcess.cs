@@ -66,6 +66,7 @@ namespace Brivabex.Modules.Diagnostics.Process
             }
             catch (Exception ex)
             {
+                isCancelled = true;
                 SetError(ex.Message);
                 Logging.DebugLog.WriteToLog(Directories.Paths.Current.Logs, ex, "");
             }
