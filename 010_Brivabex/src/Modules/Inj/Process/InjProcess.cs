@@ -70,13 +70,13 @@ namespace Brivabex.Modules.Inj.Process
             }
             catch (Exception e)
             {
+                isCancelled = true;
                 this.SetError(e.Message);
                 DebugLog.WriteToLog(Paths.Current.Logs, e);
             }
             finally
             {
-                // The loop ends only with isCancelled true. CleanUp therefore clears the status
-                // only when an exception ended the run early.
+                // The loop and an exception both end with isCancelled true.
                 CleanUp(isCancelled);
                 _Core.IdleSetpoints();
             }
