@@ -158,6 +158,7 @@ namespace Brivabex.Modules.LeakCheck.Process
             }
             catch (Exception ex)
             {
+                isCancelled = true;
                 SetError(ex.Message);
                 DebugLog.WriteToLog(Paths.Current.Logs, ex);
             }
@@ -168,7 +169,6 @@ namespace Brivabex.Modules.LeakCheck.Process
                 CleanUp(isCancelled);
                 _Core.IdleSetpoints();
             }
-            // An exception does not set isCancelled, so a faulted run returns false.
             return isCancelled;
         }
 
