@@ -193,8 +193,7 @@ namespace Brivabex.Modules.SixLTray.Process
             }
             catch (Exception e)
             {
-                // An exception leaves isCancelled as it was when thrown. The caller does not see
-                // the exception as a cancellation.
+                isCancelled = true;
                 this.SetError(e.Message);
                 Belrador.Logging.DebugLog.WriteToLog(Paths.Current.Logs, e);
             }
