@@ -161,8 +161,7 @@ namespace Brivabex.Modules.ValveCalibration.Process
             }
             catch (Exception ex)
             {
-                // An exception is reported as an error but leaves isCancelled false, so the caller
-                // gets false as for a normal run.
+                isCancelled = true;
                 base.SetError(ex.Message);
                 DebugLog.WriteToLog(Paths.Current.Logs, ex, "");
             }
