@@ -191,8 +191,7 @@ namespace Brivabex.Modules.Cts.Process.Steps
                     else
                     {
                         // With continue-on-error enabled but too little volume trapped, the sample
-                        // is marked as errored. Because this path returns without clearing
-                        // _CheckForTimeOut, it repeats on every tick.
+                        // is marked as errored. Any active flow then ends and timeout checks stop.
                         if (Configuration.IsContinueOnErrorEnabled && !GetIsSampleWithinRange())
                         {
                             string endVoltage = String.Format("SSV: {0} TV: {1} LV: {2}", VoltageSensors.Stream.Value, VoltageSensors.Trap.Value, VoltageSensors.Loop.Value);
@@ -203,6 +202,10 @@ namespace Brivabex.Modules.Cts.Process.Steps
                                                    endVoltage), false);
                             Parameters.IsSampleErrored = true;
 
+                            if (_CurrentOperation == CurrentOperation.Flowing)
+                                _CurrentOperation = CurrentOperation.FlowEnding;
+
+                            _CheckForTimeOut = false;
                             return;
                         }
 
@@ -362,9 +365,9 @@ namespace Brivabex.Modules.Cts.Process.Steps
                         _EvacCount++;
 
                         // For example, with 3 attempts, the fourth completed evacuation moves to
-                        // Finishing instead of flowing again.
+                        // FlowEnding instead of flowing again.
                         if (_EvacCount > Method.PulseEvacAttempts)
-                            _CurrentOperation = CurrentOperation.Finishing;
+                            _CurrentOperation = CurrentOperation.FlowEnding;
                         else
                             _CurrentOperation = CurrentOperation.Stablizing;
                         return;
