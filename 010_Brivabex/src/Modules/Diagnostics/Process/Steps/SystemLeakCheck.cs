@@ -35,13 +35,13 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 		{
 			_FinalPressure = PressureSensors.System.Value;
 			// Band around the reading taken after stabilizing, e.g. 5.00 psia gives 4.90 to 5.10.
-			var val = new Range(_InitialPressure.Value - 0.1, _InitialPressure.Value + 0.1);
+			var val = new Range((_InitialPressure ?? double.NaN) - 0.1, (_InitialPressure ?? double.NaN) + 0.1);
 			StatusTypes statusTypes = StatusTypes.Failed;
 			if (val.ContainsValue(_FinalPressure, true))
 			{
 				statusTypes = StatusTypes.Passed;
 			}
-			string statusText = $"System Leak Check I: {_InitialPressure.Value.ToString("N2")}psia F: {_FinalPressure.ToString("N2")}psia. Status: {statusTypes.ToString()}";
+			string statusText = $"System Leak Check I: {(_InitialPressure.HasValue ? _InitialPressure.Value.ToString("N2") : "--")}psia F: {_FinalPressure.ToString("N2")}psia. Status: {statusTypes.ToString()}";
 			var result = new PressureSensorResultEventArgs(statusTypes, PressureSensorTypes.System, statusText);
 			AddResult(result);
 		}
