@@ -39,12 +39,12 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 
 			// Inclusive band of 0.1 psia either side of the baseline: with a baseline of 5.00,
 			// readings from 4.90 to 5.10 pass.
-			Range range = new Range(_InitialPressure.Value - 0.1, _InitialPressure.Value + 0.1);
+			Range range = new Range((_InitialPressure ?? double.NaN) - 0.1, (_InitialPressure ?? double.NaN) + 0.1);
 			StatusTypes status = StatusTypes.Failed;
 			if (range.ContainsValue(_FinalPressure, true))
 				status = StatusTypes.Passed;
 
-			string message = string.Format("Reservoir Leak Check I: {1}psia F: {2}psia. Status: {0}", status.ToString(), _InitialPressure.Value.ToString("N2"), _FinalPressure.ToString("N2"));
+			string message = string.Format("Reservoir Leak Check I: {1}psia F: {2}psia. Status: {0}", status.ToString(), _InitialPressure.HasValue ? _InitialPressure.Value.ToString("N2") : "--", _FinalPressure.ToString("N2"));
 			PressureSensorResultEventArgs result = new PressureSensorResultEventArgs(status, PressureSensorTypes.Reservoir, message);
 			this.AddResult(result);
 		}
