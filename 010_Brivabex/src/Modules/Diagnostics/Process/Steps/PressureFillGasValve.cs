@@ -34,8 +34,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
             Infrastructure.StatusTypes status = Infrastructure.StatusTypes.Failed;
 
             // Comparing against the nullable lifts the result, so if no initial reading was taken
-            // the comparison is false and the check fails. The .Value access below would then
-            // throw.
+            // the comparison is false and the check fails.
             if (_FinalPressure > _InitialPressure + 0.1)
                 status = Infrastructure.StatusTypes.Passed;
 
@@ -43,7 +42,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
             // as I, F and then Status.
             string description = string.Format("PressureFillGasValve Status I: {1}psia F: {2}psia. Status: {0}",
                 status.ToString(),
-                _InitialPressure.Value.ToString("N2"),
+                _InitialPressure.HasValue ? _InitialPressure.Value.ToString("N2") : "--",
                 _FinalPressure.ToString("N2"));
 
             Events.ValveResultEventArgs result = new Events.ValveResultEventArgs(status, Enums.ValveTypes.PressureFillGasValve, description);
