@@ -115,18 +115,19 @@ namespace Brivabex.Tests.Program.Runs
         /// <summary>
         /// RUN takes the first queued row; one that fails its checks is cancelled with the code's
         /// error and ends the run before anything is stored: a row queued from ADVANCED with no
-        /// method, a sample drawn through a 7410 inlet with no position.
+        /// method, a sample drawn through a 7410 inlet, or a 7016D on inlet two, with no position.
         /// </summary>
         [DatabaseFact]
         public void RowThatFailsItsChecksIsRefused()
         {
-            using (var bench = new SequenceBench(E7200Types.Is7200WithLoop, c => c.InletOneValue = InletTypes.E7410))
+            using (var bench = new SequenceBench(E7200Types.Is7200WithLoop, c => { c.InletOneValue = InletTypes.E7410; c.InletTwoValue = InletTypes.E7016D; }))
             {
                 var noMethod = bench.Sequence.Collection[0];
                 bench.Sequence.SelectedItems.Add(noMethod);
                 bench.Press(TopNavButtonType.Sequence, "Queue");
                 Assert.True(SpinWait.SpinUntil(() => noMethod.Status == SequenceStatus.Queue, Waits.UpperBound));
                 var noPosition = bench.Queue("CTD3", r => { r.Inlet = InletPositionTypes.One; r.SampleVolume = 5; });
+                var noPositionOnInletTwo = bench.Queue("CTD3", r => { r.Inlet = InletPositionTypes.Two; r.SampleVolume = 5; });
 
                 bench.RunToEnd();
                 Assert.Equal(ErrorDictionary.GetErrorMessage(ErrorNumber.E108), noMethod.Error);
@@ -137,6 +138,10 @@ namespace Brivabex.Tests.Program.Runs
                 Assert.Equal(TrayTypes.P, noPosition.Tray);
                 Assert.Equal("Error P-1001: Position not selected", noPosition.Error);
                 Assert.Equal(SequenceStatus.Canceled, noPosition.Status);
+
+                bench.RunToEnd();
+                Assert.Equal("Error P-1001: Position not selected", noPositionOnInletTwo.Error);
+                Assert.Equal(SequenceStatus.Canceled, noPositionOnInletTwo.Status);
                 Assert.Equal(0, SequenceBench.Read(db => db.Headers.Count()));
             }
         }

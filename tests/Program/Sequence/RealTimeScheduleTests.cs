@@ -40,6 +40,11 @@ namespace Brivabex.Tests.Program.Sequence
                 test.Press("Clear All Scheduled Times");
 
                 Assert.All(rows, r => Assert.Null(r.RealTime));
+
+                // Cleared times are free again, so a new schedule gives all eight hours.
+                test.Press("Schedule 1 hour intervals for 8 Hours");
+                var again = rows[0].RealTime.Value;
+                Assert.Equal(Enumerable.Range(0, 8).Select(h => (DateTime?)again.AddHours(h)), rows.Take(8).Select(r => r.RealTime));
             }
         }
 
@@ -67,6 +72,12 @@ namespace Brivabex.Tests.Program.Sequence
                 test.Press("Clear All Scheduled Times");
                 Assert.Equal(taken, rows[0].RealTime);
                 Assert.All(rows.Skip(1), r => Assert.Null(r.RealTime));
+
+                // Twenty minutes apart across midnight is within the hour too.
+                rows[1].RealTime = taken.Date.AddHours(23).AddMinutes(50);
+                rows[2].RealTime = taken.Date.AddDays(1).AddMinutes(10);
+                Assert.NotNull(rows[1].RealTime);
+                Assert.Null(rows[2].RealTime);
             }
         }
     }
