@@ -20,7 +20,6 @@ namespace Brivabex.Modules.Ctd.Process.Steps
 			// The timeout is the desorb duration plus 5 minutes, with a minimum of 5. A zero or
 			// negative duration still gets 5 minutes.
 			this.TimeOutMinutes = Math.Round(this.Method.Trap2DesorbDuration + 5, 2);
-			// Fix For issue #9304
 			if (this.TimeOutMinutes < 5) this.TimeOutMinutes = 5;
 		}
 
@@ -28,7 +27,6 @@ namespace Brivabex.Modules.Ctd.Process.Steps
 		{
 			RecordEndOfStepData();
 
-			// Fix for Issue #9669
 			if (this.Method.IsExtendedGCSplitValveEnabled)
 			{
 				Valves.GCSplitValve = true;
