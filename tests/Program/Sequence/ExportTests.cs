@@ -15,7 +15,7 @@ namespace Brivabex.Tests.Program.Sequence
     using Views = Brivabex.Infrastructure.Enums.Views;
 
     /// <summary>
-    /// J4: "Export as PDF/XLS" builds the report of the table and renders it (the file is then
+    /// "Export as PDF/XLS" builds the report of the table and renders it (the file is then
     /// named in a save dialog, which cannot be shown here).
     /// </summary>
     public class ExportTests

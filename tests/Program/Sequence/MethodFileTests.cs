@@ -17,7 +17,7 @@ namespace Brivabex.Tests.Program.Sequence
 {
     using Views = Brivabex.Infrastructure.Enums.Views;
 
-    /// <summary>J5: the METHOD screens edit the method of the configured type, saved and loaded as a file.</summary>
+    /// <summary>The METHOD screens edit the method of the configured type, saved and loaded as a file.</summary>
     public class MethodFileTests
     {
         [Fact]

@@ -10,7 +10,7 @@ namespace Brivabex.Tests.Program.Sequence
 {
     using Views = Brivabex.Infrastructure.Enums.Views;
 
-    /// <summary>J3: SEQUENCE "SCHEDULE RT" of a CTS-C2 with real time gives blank rows hourly start times.</summary>
+    /// <summary>SEQUENCE "SCHEDULE RT" of a CTS-C2 with real time gives blank rows hourly start times.</summary>
     public class RealTimeScheduleTests
     {
         static ProgramUnderTest StartCtsC2() => new ProgramUnderTest(configuration =>

@@ -11,7 +11,7 @@ namespace Brivabex.Tests.Program.Sequence
 {
     using Views = Brivabex.Infrastructure.Enums.Views;
 
-    /// <summary>J2: the SEQUENCE left bar edits the sequence table, which is saved and loaded back.</summary>
+    /// <summary>The SEQUENCE left bar edits the sequence table, which is saved and loaded back.</summary>
     public class SequenceTableTests
     {
         static readonly string Method = $"{Paths.Current.Methods}Default.CTD3";
