@@ -99,18 +99,18 @@ namespace Belrador.Common.Data.E7200.Models.Reports.QAQCs
         {
             // A fresh report instance is built per call, so parameter values never carry over
             // between runs.
-            var fck = new CTSQAQCReport();
+            var report = new CTSQAQCReport();
 
 
             // The export file name becomes the run's header id.
-            fck.DocumentName = Header.HeaderId.ToString();
+            report.DocumentName = Header.HeaderId.ToString();
 
 
 
             // Any method setting whose key equals a parameter name fills that parameter first. The
             // fixed assignments below run afterwards and overwrite any method value that shares
             // their name.
-            foreach (ReportParameter rp in fck.ReportParameters)
+            foreach (ReportParameter rp in report.ReportParameters)
             {
 
                 // AllowNull lets parameters stay null when a reading is absent, for example an
@@ -119,143 +119,143 @@ namespace Belrador.Common.Data.E7200.Models.Reports.QAQCs
                 rp.AllowNull = true;
                 try
                 {
-                    if (MethodDictionary.ContainsKey(rp.Name)) fck.ReportParameters[rp.Name].Value = MethodDictionary[rp.Name];
+                    if (MethodDictionary.ContainsKey(rp.Name)) report.ReportParameters[rp.Name].Value = MethodDictionary[rp.Name];
                 }
                 catch (Exception)
                 {
 
                     // A failed lookup or assignment marks just that parameter as "Error" and lets
                     // the rest of the loop continue.
-                    fck.ReportParameters[rp.Name].Value = "Error";
+                    report.ReportParameters[rp.Name].Value = "Error";
                 }
             }
 
-            fck.ReportParameters["HeaderId"].Value = Header.HeaderId;
-            fck.ReportParameters["UniqueGuid"].Value = Header.UniqueGuid;
-            fck.ReportParameters["SequenceId"].Value = Header.SequenceID;
-            fck.ReportParameters["MethodName"].Value = Header.MethodName;
-            fck.ReportParameters["SampleName"].Value = Header.SampleName;
-            fck.ReportParameters["InjectTime"].Value = Header.InjectTime;
-            fck.ReportParameters["SoftwareVersion"].Value = Header.SoftwareVersion;
-            fck.ReportParameters["SystemId"].Value = Header.SystemID;
-            fck.ReportParameters["SerialNumber"].Value = Header.SerialNumber;
-            fck.ReportParameters["Inlet"].Value = Header.Inlet;
-            fck.ReportParameters["AutoSampler"].Value = Header.AutoSampler;
-            fck.ReportParameters["AutoSamplerPosition"].Value = Header.AutoSamplerPosition;
+            report.ReportParameters["HeaderId"].Value = Header.HeaderId;
+            report.ReportParameters["UniqueGuid"].Value = Header.UniqueGuid;
+            report.ReportParameters["SequenceId"].Value = Header.SequenceID;
+            report.ReportParameters["MethodName"].Value = Header.MethodName;
+            report.ReportParameters["SampleName"].Value = Header.SampleName;
+            report.ReportParameters["InjectTime"].Value = Header.InjectTime;
+            report.ReportParameters["SoftwareVersion"].Value = Header.SoftwareVersion;
+            report.ReportParameters["SystemId"].Value = Header.SystemID;
+            report.ReportParameters["SerialNumber"].Value = Header.SerialNumber;
+            report.ReportParameters["Inlet"].Value = Header.Inlet;
+            report.ReportParameters["AutoSampler"].Value = Header.AutoSampler;
+            report.ReportParameters["AutoSamplerPosition"].Value = Header.AutoSamplerPosition;
 
             // M1
 
             // IS - INTERNAL STANDARD
 
-            fck.ReportParameters["IntStdVolume"].Value = FormattedValue(IntStdFlow.Volume, IntStdFlow.VolumeSetpoint, 1);
-            fck.ReportParameters["IntStdFlow"].Value = FormattedValue(IntStdFlow.FlowRate, IntStdFlow.FlowRateSetpoint, 1);
+            report.ReportParameters["IntStdVolume"].Value = FormattedValue(IntStdFlow.Volume, IntStdFlow.VolumeSetpoint, 1);
+            report.ReportParameters["IntStdFlow"].Value = FormattedValue(IntStdFlow.FlowRate, IntStdFlow.FlowRateSetpoint, 1);
             // Durations are stored in seconds and shown in minutes with two decimals. For example,
             // 90 s gives "1.50".
-            fck.ReportParameters["IntStdTime"].Value = TimeSpan.FromSeconds(IntStdFlow.DurationInSeconds).TotalMinutes.ToString("N2");
-            fck.ReportParameters["IntStdSysPsiaInit"].Value = IntStdFlow.InitialSystemPressure.RoundNullables(2);
-            fck.ReportParameters["IntStdSysPsiaFinal"].Value = IntStdFlow.FinalSystemPressure.RoundNullables(2);
-            fck.ReportParameters["IntStdResPsiaInit"].Value = IntStdFlow.InitialReservoirPressure.RoundNullables(2);
-            fck.ReportParameters["IntStdResPsiaFinal"].Value = IntStdFlow.FinalReservoirPressure.RoundNullables(2);
+            report.ReportParameters["IntStdTime"].Value = TimeSpan.FromSeconds(IntStdFlow.DurationInSeconds).TotalMinutes.ToString("N2");
+            report.ReportParameters["IntStdSysPsiaInit"].Value = IntStdFlow.InitialSystemPressure.RoundNullables(2);
+            report.ReportParameters["IntStdSysPsiaFinal"].Value = IntStdFlow.FinalSystemPressure.RoundNullables(2);
+            report.ReportParameters["IntStdResPsiaInit"].Value = IntStdFlow.InitialReservoirPressure.RoundNullables(2);
+            report.ReportParameters["IntStdResPsiaFinal"].Value = IntStdFlow.FinalReservoirPressure.RoundNullables(2);
 
 
             // CS
 
-            fck.ReportParameters["CalStdVolume"].Value = FormattedValue(CalStdFlow.Volume, CalStdFlow.VolumeSetpoint, 1);
-            fck.ReportParameters["CalStdFlow"].Value = FormattedValue(CalStdFlow.FlowRate, CalStdFlow.FlowRateSetpoint, 1);
-            fck.ReportParameters["CalStdTime"].Value = TimeSpan.FromSeconds(CalStdFlow.DurationInSeconds).TotalMinutes.ToString("N2");
-            fck.ReportParameters["CalStdSysPsiaInit"].Value = CalStdFlow.InitialSystemPressure.RoundNullables(2);
-            fck.ReportParameters["CalStdSysPsiaFinal"].Value = CalStdFlow.FinalSystemPressure.RoundNullables(2);
-            fck.ReportParameters["CalStdResPsiaInit"].Value = CalStdFlow.InitialReservoirPressure.RoundNullables(2);
-            fck.ReportParameters["CalStdResPsiaFinal"].Value = CalStdFlow.FinalReservoirPressure.RoundNullables(2);
+            report.ReportParameters["CalStdVolume"].Value = FormattedValue(CalStdFlow.Volume, CalStdFlow.VolumeSetpoint, 1);
+            report.ReportParameters["CalStdFlow"].Value = FormattedValue(CalStdFlow.FlowRate, CalStdFlow.FlowRateSetpoint, 1);
+            report.ReportParameters["CalStdTime"].Value = TimeSpan.FromSeconds(CalStdFlow.DurationInSeconds).TotalMinutes.ToString("N2");
+            report.ReportParameters["CalStdSysPsiaInit"].Value = CalStdFlow.InitialSystemPressure.RoundNullables(2);
+            report.ReportParameters["CalStdSysPsiaFinal"].Value = CalStdFlow.FinalSystemPressure.RoundNullables(2);
+            report.ReportParameters["CalStdResPsiaInit"].Value = CalStdFlow.InitialReservoirPressure.RoundNullables(2);
+            report.ReportParameters["CalStdResPsiaFinal"].Value = CalStdFlow.FinalReservoirPressure.RoundNullables(2);
 
             // SA - SAMPLE
 
-            fck.ReportParameters["SampleVolume"].Value = FormattedValue(SampleFlow.Volume, SampleFlow.VolumeSetpoint, 1);
-            fck.ReportParameters["SampleFlow"].Value = FormattedValue(SampleFlow.FlowRate, SampleFlow.FlowRateSetpoint, 1);
-            fck.ReportParameters["SampleTime"].Value = TimeSpan.FromSeconds(SampleFlow.DurationInSeconds).TotalMinutes.ToString("N2");
-            fck.ReportParameters["SampleSysPsiaInit"].Value = SampleFlow.InitialSystemPressure.RoundNullables(2);
-            fck.ReportParameters["SampleSysPsiaFinal"].Value = SampleFlow.FinalSystemPressure.RoundNullables(2);
-            fck.ReportParameters["SampleResPsiaInit"].Value = SampleFlow.InitialReservoirPressure.RoundNullables(2);
-            fck.ReportParameters["SampleResPsiaFinal"].Value = SampleFlow.FinalReservoirPressure.RoundNullables(2);
+            report.ReportParameters["SampleVolume"].Value = FormattedValue(SampleFlow.Volume, SampleFlow.VolumeSetpoint, 1);
+            report.ReportParameters["SampleFlow"].Value = FormattedValue(SampleFlow.FlowRate, SampleFlow.FlowRateSetpoint, 1);
+            report.ReportParameters["SampleTime"].Value = TimeSpan.FromSeconds(SampleFlow.DurationInSeconds).TotalMinutes.ToString("N2");
+            report.ReportParameters["SampleSysPsiaInit"].Value = SampleFlow.InitialSystemPressure.RoundNullables(2);
+            report.ReportParameters["SampleSysPsiaFinal"].Value = SampleFlow.FinalSystemPressure.RoundNullables(2);
+            report.ReportParameters["SampleResPsiaInit"].Value = SampleFlow.InitialReservoirPressure.RoundNullables(2);
+            report.ReportParameters["SampleResPsiaFinal"].Value = SampleFlow.FinalReservoirPressure.RoundNullables(2);
 
             // SP - SWEEP PURGE
 
-            fck.ReportParameters["SweepPurgeVolume"].Value = FormattedValue(SweepPurgeFlow.Volume, SweepPurgeFlow.VolumeSetpoint, 1);
-            fck.ReportParameters["SweepPurgeFlow"].Value = FormattedValue(SweepPurgeFlow.FlowRate, SweepPurgeFlow.FlowRateSetpoint, 1);
-            fck.ReportParameters["SweepPurgeTime"].Value = TimeSpan.FromSeconds(SweepPurgeFlow.DurationInSeconds).TotalMinutes.ToString("N2");
-            fck.ReportParameters["SweepPurgeSysPsiaInit"].Value = SweepPurgeFlow.InitialSystemPressure.RoundNullables(2);
-            fck.ReportParameters["SweepPurgeSysPsiaFinal"].Value = SweepPurgeFlow.FinalSystemPressure.RoundNullables(2);
-            fck.ReportParameters["SweepPurgeResPsiaInit"].Value = SweepPurgeFlow.InitialReservoirPressure.RoundNullables(2);
-            fck.ReportParameters["SweepPurgeResPsiaFinal"].Value = SweepPurgeFlow.FinalReservoirPressure.RoundNullables(2);
+            report.ReportParameters["SweepPurgeVolume"].Value = FormattedValue(SweepPurgeFlow.Volume, SweepPurgeFlow.VolumeSetpoint, 1);
+            report.ReportParameters["SweepPurgeFlow"].Value = FormattedValue(SweepPurgeFlow.FlowRate, SweepPurgeFlow.FlowRateSetpoint, 1);
+            report.ReportParameters["SweepPurgeTime"].Value = TimeSpan.FromSeconds(SweepPurgeFlow.DurationInSeconds).TotalMinutes.ToString("N2");
+            report.ReportParameters["SweepPurgeSysPsiaInit"].Value = SweepPurgeFlow.InitialSystemPressure.RoundNullables(2);
+            report.ReportParameters["SweepPurgeSysPsiaFinal"].Value = SweepPurgeFlow.FinalSystemPressure.RoundNullables(2);
+            report.ReportParameters["SweepPurgeResPsiaInit"].Value = SweepPurgeFlow.InitialReservoirPressure.RoundNullables(2);
+            report.ReportParameters["SweepPurgeResPsiaFinal"].Value = SweepPurgeFlow.FinalReservoirPressure.RoundNullables(2);
 
             // MM
 
-            fck.ReportParameters["M1M2TransferVolume"].Value = FormattedValue(M1M2TransferFlow.Volume, M1M2TransferFlow.VolumeSetpoint, 1);
-            fck.ReportParameters["M1M2TransferFlow"].Value = FormattedValue(M1M2TransferFlow.FlowRate, M1M2TransferFlow.FlowRateSetpoint, 1);
-            fck.ReportParameters["M1M2TransferTime"].Value = TimeSpan.FromSeconds(M1M2TransferFlow.DurationInSeconds).TotalMinutes.ToString("N2");
-            fck.ReportParameters["M1M2TransferSysPsiaInit"].Value = M1M2TransferFlow.InitialSystemPressure.RoundNullables(2);
-            fck.ReportParameters["M1M2TransferSysPsiaFinal"].Value = M1M2TransferFlow.FinalSystemPressure.RoundNullables(2);
-            fck.ReportParameters["M1M2TransferResPsiaInit"].Value = M1M2TransferFlow.InitialReservoirPressure.RoundNullables(2);
-            fck.ReportParameters["M1M2TransferResPsiaFinal"].Value = M1M2TransferFlow.FinalReservoirPressure.RoundNullables(2);
+            report.ReportParameters["M1M2TransferVolume"].Value = FormattedValue(M1M2TransferFlow.Volume, M1M2TransferFlow.VolumeSetpoint, 1);
+            report.ReportParameters["M1M2TransferFlow"].Value = FormattedValue(M1M2TransferFlow.FlowRate, M1M2TransferFlow.FlowRateSetpoint, 1);
+            report.ReportParameters["M1M2TransferTime"].Value = TimeSpan.FromSeconds(M1M2TransferFlow.DurationInSeconds).TotalMinutes.ToString("N2");
+            report.ReportParameters["M1M2TransferSysPsiaInit"].Value = M1M2TransferFlow.InitialSystemPressure.RoundNullables(2);
+            report.ReportParameters["M1M2TransferSysPsiaFinal"].Value = M1M2TransferFlow.FinalSystemPressure.RoundNullables(2);
+            report.ReportParameters["M1M2TransferResPsiaInit"].Value = M1M2TransferFlow.InitialReservoirPressure.RoundNullables(2);
+            report.ReportParameters["M1M2TransferResPsiaFinal"].Value = M1M2TransferFlow.FinalReservoirPressure.RoundNullables(2);
 
 
 
 
             // The trap zone is resolved on every property read, so zone "7" or "9" is chosen again
             // for each field according to the header's calibration standard volume.
-            fck.ReportParameters["TrapM1"].Value = FormattedValue(TrapZoneTemperature.M1, TrapZoneTemperature.M1Setpoint);
-            fck.ReportParameters["TrapM1BulkHead"].Value = FormattedValue(TrapZoneTemperature.M1BulkHead, TrapZoneTemperature.M1BulkHeadSetpoint);
-            fck.ReportParameters["TrapM2"].Value = FormattedValue(TrapZoneTemperature.M2, TrapZoneTemperature.M2Setpoint);
-            fck.ReportParameters["TrapM2BulkHead"].Value = FormattedValue(TrapZoneTemperature.M2BulkHead, TrapZoneTemperature.M2BulkHeadSetpoint);
+            report.ReportParameters["TrapM1"].Value = FormattedValue(TrapZoneTemperature.M1, TrapZoneTemperature.M1Setpoint);
+            report.ReportParameters["TrapM1BulkHead"].Value = FormattedValue(TrapZoneTemperature.M1BulkHead, TrapZoneTemperature.M1BulkHeadSetpoint);
+            report.ReportParameters["TrapM2"].Value = FormattedValue(TrapZoneTemperature.M2, TrapZoneTemperature.M2Setpoint);
+            report.ReportParameters["TrapM2BulkHead"].Value = FormattedValue(TrapZoneTemperature.M2BulkHead, TrapZoneTemperature.M2BulkHeadSetpoint);
             // M3 has no setpoint, so the raw reading is passed through without the "(setpoint)"
             // suffix.
-            fck.ReportParameters["TrapM3"].Value = TrapZoneTemperature.M3; // no setpoint
+            report.ReportParameters["TrapM3"].Value = TrapZoneTemperature.M3; // no setpoint
             // Only the front plate setpoint is shown. The back plate reading shares it.
-            fck.ReportParameters["TrapRotaryValvePlate"].Value = FormattedRotaryValve(TrapZoneTemperature.FrontRotaryValvePlate, TrapZoneTemperature.BackRotaryValvePlate, TrapZoneTemperature.FrontRotaryValvePlateSetpoint);
-            fck.ReportParameters["Trap4SampleLine"].Value = FormattedValue(TrapZoneTemperature.SampleTransferLine, TrapZoneTemperature.SampleTransferLineSetpoint);
-            fck.ReportParameters["M1M2M1"].Value = FormattedValue(M1M2TransferZoneTemperature.M1, M1M2TransferZoneTemperature.M1Setpoint);
-            fck.ReportParameters["M1M2M1BulkHead"].Value = FormattedValue(M1M2TransferZoneTemperature.M1BulkHead, M1M2TransferZoneTemperature.M1BulkHeadSetpoint);
-            fck.ReportParameters["M1M2M2"].Value = FormattedValue(M1M2TransferZoneTemperature.M2, M1M2TransferZoneTemperature.M2Setpoint);
-            fck.ReportParameters["M1Preheat"].Value = FormattedValue(M1PreheatZoneTemperature.M1, M1PreheatZoneTemperature.M1Setpoint);
-            fck.ReportParameters["M2PreheatM2"].Value = FormattedValue(M2PreheatZoneTemperature.M2, M2PreheatZoneTemperature.M2Setpoint);
-            fck.ReportParameters["LN2FocusM2"].Value = FormattedValue(M2HoldZoneTemperature.M2, M2HoldZoneTemperature.M2Setpoint);
-            fck.ReportParameters["LN2FocusM2BulkHead"].Value = FormattedValue(M2HoldZoneTemperature.M2BulkHead, M2HoldZoneTemperature.M2BulkHeadSetpoint);
-            fck.ReportParameters["LN2FocusM3"].Value = FormattedValue(M2HoldZoneTemperature.M3, M2HoldZoneTemperature.M3Setpoint);
-            fck.ReportParameters["InjectM3"].Value = FormattedValue(InjectZoneTemperature.M3, InjectZoneTemperature.M3Setpoint);
-            fck.ReportParameters["InjectGCTransferLine"].Value = FormattedValue(InjectZoneTemperature.GCTransferLine, InjectZoneTemperature.GCTransferLineSetpoint);
-            fck.ReportParameters["BakeOutM1"].Value = FormattedValue(BakeOutZoneTemperature.M1, BakeOutZoneTemperature.M1Setpoint);
-            fck.ReportParameters["BakeOutM1BulkHead"].Value = FormattedValue(BakeOutZoneTemperature.M1BulkHead, BakeOutZoneTemperature.M1BulkHeadSetpoint);
-            fck.ReportParameters["BakeOutM2"].Value = FormattedValue(BakeOutZoneTemperature.M2, BakeOutZoneTemperature.M2Setpoint);
-            fck.ReportParameters["BakeOutM2BulkHead"].Value = FormattedValue(BakeOutZoneTemperature.M2BulkHead, BakeOutZoneTemperature.M2BulkHeadSetpoint);
-            fck.ReportParameters["BakeOutM3"].Value = BakeOutZoneTemperature.M3; // no setpoint
-            fck.ReportParameters["BakeOutRotaryValvePlate"].Value = FormattedRotaryValve(BakeOutZoneTemperature.FrontRotaryValvePlate, BakeOutZoneTemperature.BackRotaryValvePlate, BakeOutZoneTemperature.FrontRotaryValvePlateSetpoint);
+            report.ReportParameters["TrapRotaryValvePlate"].Value = FormattedRotaryValve(TrapZoneTemperature.FrontRotaryValvePlate, TrapZoneTemperature.BackRotaryValvePlate, TrapZoneTemperature.FrontRotaryValvePlateSetpoint);
+            report.ReportParameters["Trap4SampleLine"].Value = FormattedValue(TrapZoneTemperature.SampleTransferLine, TrapZoneTemperature.SampleTransferLineSetpoint);
+            report.ReportParameters["M1M2M1"].Value = FormattedValue(M1M2TransferZoneTemperature.M1, M1M2TransferZoneTemperature.M1Setpoint);
+            report.ReportParameters["M1M2M1BulkHead"].Value = FormattedValue(M1M2TransferZoneTemperature.M1BulkHead, M1M2TransferZoneTemperature.M1BulkHeadSetpoint);
+            report.ReportParameters["M1M2M2"].Value = FormattedValue(M1M2TransferZoneTemperature.M2, M1M2TransferZoneTemperature.M2Setpoint);
+            report.ReportParameters["M1Preheat"].Value = FormattedValue(M1PreheatZoneTemperature.M1, M1PreheatZoneTemperature.M1Setpoint);
+            report.ReportParameters["M2PreheatM2"].Value = FormattedValue(M2PreheatZoneTemperature.M2, M2PreheatZoneTemperature.M2Setpoint);
+            report.ReportParameters["LN2FocusM2"].Value = FormattedValue(M2HoldZoneTemperature.M2, M2HoldZoneTemperature.M2Setpoint);
+            report.ReportParameters["LN2FocusM2BulkHead"].Value = FormattedValue(M2HoldZoneTemperature.M2BulkHead, M2HoldZoneTemperature.M2BulkHeadSetpoint);
+            report.ReportParameters["LN2FocusM3"].Value = FormattedValue(M2HoldZoneTemperature.M3, M2HoldZoneTemperature.M3Setpoint);
+            report.ReportParameters["InjectM3"].Value = FormattedValue(InjectZoneTemperature.M3, InjectZoneTemperature.M3Setpoint);
+            report.ReportParameters["InjectGCTransferLine"].Value = FormattedValue(InjectZoneTemperature.GCTransferLine, InjectZoneTemperature.GCTransferLineSetpoint);
+            report.ReportParameters["BakeOutM1"].Value = FormattedValue(BakeOutZoneTemperature.M1, BakeOutZoneTemperature.M1Setpoint);
+            report.ReportParameters["BakeOutM1BulkHead"].Value = FormattedValue(BakeOutZoneTemperature.M1BulkHead, BakeOutZoneTemperature.M1BulkHeadSetpoint);
+            report.ReportParameters["BakeOutM2"].Value = FormattedValue(BakeOutZoneTemperature.M2, BakeOutZoneTemperature.M2Setpoint);
+            report.ReportParameters["BakeOutM2BulkHead"].Value = FormattedValue(BakeOutZoneTemperature.M2BulkHead, BakeOutZoneTemperature.M2BulkHeadSetpoint);
+            report.ReportParameters["BakeOutM3"].Value = BakeOutZoneTemperature.M3; // no setpoint
+            report.ReportParameters["BakeOutRotaryValvePlate"].Value = FormattedRotaryValve(BakeOutZoneTemperature.FrontRotaryValvePlate, BakeOutZoneTemperature.BackRotaryValvePlate, BakeOutZoneTemperature.FrontRotaryValvePlateSetpoint);
            
-            fck.ReportParameters["AS7650Gripper"].Value = FormattedValue(AS7650.Gripper, AS7650.GripperSetpoint);
-            fck.ReportParameters["AS7650TransferLine"].Value = FormattedValue(AS7650.TransferLine, AS7650.TransferLineSetpoint);
-            fck.ReportParameters["AS7650Oven"].Value = FormattedValue(AS7650.Oven, AS7650.OvenSetpoint);
-            fck.ReportParameters["AS7650LoopValve"].Value = FormattedValue(AS7650.LoopValve, AS7650.LoopValveSetpoint);
+            report.ReportParameters["AS7650Gripper"].Value = FormattedValue(AS7650.Gripper, AS7650.GripperSetpoint);
+            report.ReportParameters["AS7650TransferLine"].Value = FormattedValue(AS7650.TransferLine, AS7650.TransferLineSetpoint);
+            report.ReportParameters["AS7650Oven"].Value = FormattedValue(AS7650.Oven, AS7650.OvenSetpoint);
+            report.ReportParameters["AS7650LoopValve"].Value = FormattedValue(AS7650.LoopValve, AS7650.LoopValveSetpoint);
 
-            fck.ReportParameters["RotASRotaryValve"].Value = FormattedValue(ASRotary.RotaryValve, ASRotary.RotaryValveSetpoint);
-            fck.ReportParameters["RotASTransferLine"].Value = FormattedValue(ASRotary.TransferLine, ASRotary.TransferLineSetpoint);
-            fck.ReportParameters["RotASSample"].Value = FormattedValue(ASRotary.Sample, ASRotary.SampleSetpoint);
+            report.ReportParameters["RotASRotaryValve"].Value = FormattedValue(ASRotary.RotaryValve, ASRotary.RotaryValveSetpoint);
+            report.ReportParameters["RotASTransferLine"].Value = FormattedValue(ASRotary.TransferLine, ASRotary.TransferLineSetpoint);
+            report.ReportParameters["RotASSample"].Value = FormattedValue(ASRotary.Sample, ASRotary.SampleSetpoint);
 
 
             // METHODS
-            fck.ReportParameters["COE"].Value = OtherDataPoints?.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").FirstOrDefault()?.OtherDataPointTypeId).FirstOrDefault()?.Value;
+            report.ReportParameters["COE"].Value = OtherDataPoints?.Where(x => x.OtherDataPointTypeId == _OtherDataPointTypes.Where(i => i.Value == "IsContinueOnErrorEnabled").FirstOrDefault()?.OtherDataPointTypeId).FirstOrDefault()?.Value;
 
 
             // The sample start and end times come from the step "9" event loaded with the other
             // detail data.
-            fck.ReportParameters["SampleStartTime"].Value = Step9.StartTime;
-            fck.ReportParameters["SampleEndTime"].Value = Step9.EndTime;
+            report.ReportParameters["SampleStartTime"].Value = Step9.StartTime;
+            report.ReportParameters["SampleEndTime"].Value = Step9.EndTime;
 
 
             // The autosampler X and Y positions use the same "actual (setpoint)" layout as the
             // temperatures, with no decimals.
-            fck.ReportParameters["AS_X"].Value = FormattedValue(AS7650.X, AS7650.XSetpoint);
-            fck.ReportParameters["AS_Y"].Value = FormattedValue(AS7650.Y, AS7650.YSetpoint);
+            report.ReportParameters["AS_X"].Value = FormattedValue(AS7650.X, AS7650.XSetpoint);
+            report.ReportParameters["AS_Y"].Value = FormattedValue(AS7650.Y, AS7650.YSetpoint);
 
-            return fck;
+            return report;
 
         }
 
