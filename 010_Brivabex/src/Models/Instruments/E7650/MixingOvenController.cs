@@ -45,7 +45,7 @@ namespace Brivabex.Models.Instruments.E7650
 		{
 			_Percentage = percentage;
 
-			var d = ((double)_Percentage) / 100d;
+			var d = _Percentage / 100d;
 
 			// 0 to 100 percent maps onto 0 to 255; e.g. 50 percent gives 127.5, rounded to even as
 			// 128. Values outside 0 to 100 do not fit in a byte.
