@@ -347,8 +347,7 @@ namespace Belrador.SL2.Controllers.TemperatureZones
         private TimeSpan ConvertFailCountIntoTimeSpan(int failCount)
         {
             double seconds = UNICARD_COMM_CONVERT_COUNT_TO_SECONDS * failCount;
-            var timeSpan = TimeSpan.FromSeconds(seconds);
-            return timeSpan;
+            return TimeSpan.FromSeconds(seconds);
         }
 
         /// <summary>

@@ -109,8 +109,7 @@ namespace Brivabex.Infrastructure.Enums
             (BackFillPressurize backFillValue)
         {
             // A duration applies only to N2 and InternalStandards.
-            bool enabled = IsDurationEnabled(backFillValue);
-            return enabled;
+            return IsDurationEnabled(backFillValue);
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ namespace Belrador.Common.Collections.YesNoCollection.Converters
                 try
                 {
                     var boolValue = (bool)value;
-                    var volumeValue = YesNoTypesConverter.ToYesNoTypes(boolValue);
-                    return volumeValue;
+                    return YesNoTypesConverter.ToYesNoTypes(boolValue);
                 }
                 catch (Exception er)
                 {
@@ -40,8 +39,7 @@ namespace Belrador.Common.Collections.YesNoCollection.Converters
                 try
                 {
                     var yesNoType = (YesNoTypes)value;
-                    var boolean = YesNoTypesConverter.ToBoolean(yesNoType);
-                    return boolean;
+                    return YesNoTypesConverter.ToBoolean(yesNoType);
                 }
                 catch (Exception er)
                 {

@@ -58,8 +58,7 @@ namespace Brivabex.Models.Instruments.E7410
                     if (bit.Count > 1)
                     {
                         // Input bit 1 is active low: the gripper is raised when that bit is clear.
-                        bool result = !bit[1];
-                        return result;
+                        return !bit[1];
                     }
                 }
 
