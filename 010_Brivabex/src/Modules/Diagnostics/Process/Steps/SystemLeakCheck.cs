@@ -55,9 +55,9 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 		{
 			try
 			{
-				if (Elapsed.TotalSeconds < 15.0)
+				if (Elapsed.TotalSeconds < STABILIZE)
 				{
-					SetStatus($"System Stablizing {Elapsed.TotalSeconds.ToString("N0")} ({15})");
+					SetStatus($"System Stablizing {Elapsed.TotalSeconds.ToString("N0")} ({STABILIZE})");
 					// Returning here delays the initial reading until stabilizing is over.
 					return;
 				}
@@ -68,7 +68,7 @@ namespace Brivabex.Modules.Diagnostics.Process.Steps
 				// 30 seconds is the 15-second stabilize period plus the 15-second leak check.
 				if (Elapsed.TotalSeconds < 30.0)
 				{
-					SetStatus($"Leak Checking System {(Elapsed.TotalSeconds - 15.0).ToString("N0")} ({15})");
+					SetStatus($"Leak Checking System {(Elapsed.TotalSeconds - STABILIZE).ToString("N0")} ({LEAKCHECK})");
 				}
 				else
 				{
