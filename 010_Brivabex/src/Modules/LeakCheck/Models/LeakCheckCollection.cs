@@ -50,7 +50,7 @@ namespace Brivabex.Modules.LeakCheck.Models
 
         private void Add7650Positions()
         {
-            // Tray F adds only position 3 (ID "F3"). Trays C and D add positions 1 to 9 (IDs "C1"
+            // Tray F adds positions 3 to 5 (IDs "F3" to "F5"). Trays C and D add positions 1 to 9 (IDs "C1"
             // to "D9"). All of them start disabled.
             AddInletPositions(7650, 3, 3, "F", false);
             AddInletPositions(7650, 1, 9, "C", false);
