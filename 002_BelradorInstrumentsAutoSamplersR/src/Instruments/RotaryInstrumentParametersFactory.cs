@@ -249,8 +249,9 @@ namespace Belrador.Instruments.AutoSamplers.Rotary.Instruments
             else
             {
                 // The device name is fixed here rather than taken from GetInstrumentName, so the
-                // lookup does not depend on the inlet type's display name.
-                var name = "E7032H";
+                // lookup does not depend on the inlet type's display name. The board number is
+                // part of it, so two 7032D boards get separate ports.
+                var name = $"E7032H {boardNumber}";
 
                 // Channel A gives the unicard port, C the valve port and D the two-way valve port.
                 // Channel B is not used.
