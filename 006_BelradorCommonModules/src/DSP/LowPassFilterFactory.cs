@@ -10,6 +10,7 @@ namespace Belrador.Common.Modules.DSP
     public static class LowPassFilterFactory
     {
         private const double DEFAULT_FREQUENCY_PERCENT = 0.05;
+        private const double MAX_FREQUENCY_PERCENT = 0.49;
         private const int PARTIAL_SEED_COUNT = 5;
         private const int RATE_PER_HOUR_SECS = 3600;
         private const int SEED_MATCH_COUNT = 20;
@@ -68,14 +69,15 @@ namespace Belrador.Common.Modules.DSP
         }
 
         /// <summary>
-        /// Cutoff is the given share of the sample rate, capped at half of it. For example, 60
-        /// samples/hour at 0.05 gives 3.0. At 0.8 it would give 48, which is capped to 30.
+        /// Cutoff is the given share of the sample rate, capped just below half of it, where the
+        /// filter's pre-warped tangent reaches its pole. For example, 60 samples/hour at 0.05
+        /// gives 3.0. At 0.8 it would give 48, which is capped to 29.4.
         /// </summary>
         private static double GetFrequency(int sampleRate, double frequencyPercent)
         {
             double result = sampleRate * frequencyPercent;
 
-            double maxPossible = sampleRate / 2.0;
+            double maxPossible = sampleRate * MAX_FREQUENCY_PERCENT;
 
             if (result > maxPossible) return maxPossible;
 
