@@ -16,10 +16,10 @@ namespace Belrador.Common.Modules.Process
         public static void AddProcessToGroup(ProcessBase process)
         {
             if (process == null) return;
-            // The list for a name is created the first time a process with that name is added.
-            if (!_ProcessGroupsByName.ContainsKey(process.Name)) _ProcessGroupsByName.Add(process.Name, new List<ProcessBase>());
             lock (_Lock)
             {
+                // The list for a name is created the first time a process with that name is added.
+                if (!_ProcessGroupsByName.ContainsKey(process.Name)) _ProcessGroupsByName.Add(process.Name, new List<ProcessBase>());
                 // The same instance is never registered twice.
                 if (!_ProcessGroupsByName[process.Name].Contains(process))
                 {
@@ -42,9 +42,9 @@ namespace Belrador.Common.Modules.Process
         public static bool GetIsAnyProcessBusy(string name)
         {
             if (string.IsNullOrWhiteSpace(name)) return false;
-            if (_ProcessGroupsByName.ContainsKey(name))
+            lock (_Lock)
             {
-                lock (_Lock)
+                if (_ProcessGroupsByName.ContainsKey(name))
                 {
                     return _ProcessGroupsByName[name].Any(q => q.IsBusy);
                 }
@@ -56,9 +56,9 @@ namespace Belrador.Common.Modules.Process
         {
             if (string.IsNullOrWhiteSpace(name)) return false;
             if (string.IsNullOrWhiteSpace(processGroup)) return false;
-            if (_ProcessGroupsByName.ContainsKey(name))
+            lock (_Lock)
             {
-                lock (_Lock)
+                if (_ProcessGroupsByName.ContainsKey(name))
                 {
                     // Group matching uses ordinal, case-sensitive string equality.
                     return _ProcessGroupsByName[name]?.Where(q => q.ProcessGroup == processGroup).Any(q => q.IsBusy) ?? false;
@@ -70,9 +70,9 @@ namespace Belrador.Common.Modules.Process
         public static void RemoveProcessFromGroup(ProcessBase process)
         {
             if (process == null) return;
-            if (_ProcessGroupsByName.ContainsKey(process.Name))
+            lock (_Lock)
             {
-                lock (_Lock)
+                if (_ProcessGroupsByName.ContainsKey(process.Name))
                 {
                     if (_ProcessGroupsByName[process.Name].Contains(process))
                     {

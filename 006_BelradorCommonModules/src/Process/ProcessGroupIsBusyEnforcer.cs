@@ -19,13 +19,11 @@ namespace Belrador.Common.Modules.Process
 		{
 			if (process == null) return;
 
-			// This check and add runs outside the lock.
-			if (!_ProcessGroupsByGroupName.ContainsKey(process.ProcessGroup))
-				_ProcessGroupsByGroupName.Add(process.ProcessGroup, new List<ProcessBase>());
-
-
 			lock (_Lock)
 			{
+				if (!_ProcessGroupsByGroupName.ContainsKey(process.ProcessGroup))
+					_ProcessGroupsByGroupName.Add(process.ProcessGroup, new List<ProcessBase>());
+
 				// A process already in the group is not added or subscribed twice.
 				if (!_ProcessGroupsByGroupName[process.ProcessGroup].Contains(process))
 				{
@@ -70,24 +68,24 @@ namespace Belrador.Common.Modules.Process
 		{
 			if (string.IsNullOrWhiteSpace(groupName)) return false;
 
-			if (_ProcessGroupsByGroupName.ContainsKey(groupName))
+			lock (_Lock)
 			{
-				lock (_Lock)
+				if (_ProcessGroupsByGroupName.ContainsKey(groupName))
 				{
 					return _ProcessGroupsByGroupName[groupName].Any(q => q.IsBusy);
 				}
+				else
+					return false;
 			}
-			else
-				return false;
 		}
 
 		public static void RemoveProcessFromGroup(ProcessBase process)
 		{
 			if (process == null) return;
 
-			if (_ProcessGroupsByGroupName.ContainsKey(process.ProcessGroup))
+			lock (_Lock)
 			{
-				lock (_Lock)
+				if (_ProcessGroupsByGroupName.ContainsKey(process.ProcessGroup))
 				{
 					if (_ProcessGroupsByGroupName[process.ProcessGroup].Contains(process))
 					{
