@@ -42,6 +42,16 @@ namespace Brivabex.Tests.MVVM
         protected override void SetModelDefaultValues() => Model.SetDefaultValues();
     }
 
+    public class SampleFileViewModel : BelradorFileViewModelBase<SampleModel>
+    {
+        public SampleFileViewModel(params string[] extensions)
+        {
+            SetDefaultExtensionAndExportFormat(extensions[0]);
+            foreach (var extension in extensions)
+                AddExtensionAndExportFormat(extension);
+        }
+    }
+
     public class FileViewModelTests
     {
         [Fact]
@@ -104,6 +114,38 @@ namespace Brivabex.Tests.MVVM
                 IFileViewModelBase vm = new SampleViewModel(dir.Path + "/");
                 Assert.False(vm.LoadFromPath(Path.Combine(dir.Path, "none.Sample")));
                 Assert.Contains("does not exist", vm.FileErrorMessage);
+            }
+        }
+
+        /// <summary>
+        /// A save keeps the extension that ends the chosen name, whatever other extension text the
+        /// name or its folder holds; with no default folder the whole name is shown.
+        /// </summary>
+        [Fact]
+        public void SaveKeepsTheNamesOwnExtension()
+        {
+            using (var dir = new TestDirectory())
+            {
+                var vm = new SampleFileViewModel("CTS", "CTSC2");
+                var path = Path.Combine(dir.Path, "run.CTSC2");
+                Assert.True(vm.SaveToPath(path));
+                Assert.True(File.Exists(path));
+                Assert.Equal(path, vm.ShortFileName);
+
+                Directory.CreateDirectory(Path.Combine(dir.Path, "old.CTS"));
+                Assert.True(vm.SaveToPath(Path.Combine(dir.Path, "old.CTS", "run.CTS.CTS")));
+                Assert.Equal(Path.Combine(dir.Path, "old.CTS", "run.CTS"), vm.FileName);
+            }
+        }
+
+        [Fact]
+        public void FailedLoadEndsTheLoad()
+        {
+            using (var dir = new TestDirectory())
+            {
+                var vm = new SampleFileViewModel("Sample");
+                Assert.False(vm.LoadFromPath(Path.Combine(dir.Path, "none.Sample")));
+                Assert.False(vm.IsFileLoading);
             }
         }
     }

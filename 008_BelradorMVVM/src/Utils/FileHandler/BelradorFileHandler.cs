@@ -197,9 +197,8 @@ namespace Belrador.MVVM.Utils.FileHandler
                 }
                 else
                 {
-                    // An empty DefaultFolder makes Replace throw, and a null one throws
-                    // ArgumentNullException, whenever a file name is set.
-                    var tempF = FileName.Replace(DefaultFolder, "");
+                    // With no default folder the whole name is shown.
+                    var tempF = string.IsNullOrEmpty(DefaultFolder) ? FileName : FileName.Replace(DefaultFolder, "");
                     temp = $"{tempF}";
                 }
                 return temp;
@@ -326,9 +325,10 @@ namespace Belrador.MVVM.Utils.FileHandler
                 FileErrorMessage = $"LoadFromPath {path} Error: {ex.Message}";
                 Trace.WriteLine(FileErrorMessage);
                 Trace.WriteLine(ex.StackTrace);
+                IsFileLoading = false;
             }
 
-            // On failure IsFileLoading stays true and the loaded state is left as it was.
+            // On failure the loaded state is left as it was.
             // Listeners receive the model before FileName and IsFileLoaded change.
             if (success)
             {
@@ -568,11 +568,12 @@ namespace Belrador.MVVM.Utils.FileHandler
             const char dot = '.';
             bool foundMatch = false;
             string matchingKey = "";
+            string namePart = fileName.Substring(fileName.LastIndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }) + 1);
             foreach (var fileExt in _Extensions.Keys)
             {
-                // This is a substring test anywhere in the name, and the first key in dictionary
-                // order wins.
-                if (fileName.Contains(fileExt))
+                // Only the extension that ends the file name matches; the first such key in
+                // dictionary order wins.
+                if (namePart.EndsWith(dot + fileExt))
                 {
                     foundMatch = true;
                     matchingKey = fileExt;
@@ -585,9 +586,9 @@ namespace Belrador.MVVM.Utils.FileHandler
             var withDotForReplacing = dot + matchingKey;
 
 
-            // Every occurrence of ".ext" is removed and a single one is appended. For example,
-            // "a.xml.xml" becomes "a.xml"; a folder named "x.xml\" would also lose that text.
-            var temp = fileName.Replace(withDotForReplacing, "");
+            // Every occurrence of ".ext" in the file name is removed and a single one is appended.
+            // For example, "a.xml.xml" becomes "a.xml"; a folder named "x.xml\" keeps its name.
+            var temp = fileName.Substring(0, fileName.Length - namePart.Length) + namePart.Replace(withDotForReplacing, "");
             return temp + withDotForReplacing;
         }
 
