@@ -145,6 +145,9 @@ namespace Brivabex.Modules.Configuration.Collections
                 this.InletTwo = CollectionViewSource.GetDefaultView(_InletTwo);
                 this.InletThree = CollectionViewSource.GetDefaultView(_InletThree);
                 this.InletFour = CollectionViewSource.GetDefaultView(_InletFour);
+
+                // Each view shows only the options that are visible.
+                this.InletOne.Filter = this.InletTwo.Filter = this.InletThree.Filter = this.InletFour.Filter = q => ((InletOption)q).IsVisible;
             });
         }
 
