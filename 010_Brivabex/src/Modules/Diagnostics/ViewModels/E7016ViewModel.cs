@@ -763,14 +763,11 @@ namespace Brivabex.Modules.Diagnostics.ViewModels
 				{
 					UnsubscribeFromEvents();
 
-					// The inlets come from the instrument, yet this view model disposes them along
-					// with its own zone view models.
+					// The inlets belong to the instrument, which shuts them down; only this view
+					// model's own zone view models are disposed.
 					_SubConfig?.Dispose();
-					Inlet1?.Dispose();
 					Inlet1TemperatureZones?.Dispose();
-					Inlet2?.Dispose();
 					Inlet2TemperatureZones?.Dispose();
-					Inlet3?.Dispose();
 					Inlet3TemperatureZones?.Dispose();
 				}
 

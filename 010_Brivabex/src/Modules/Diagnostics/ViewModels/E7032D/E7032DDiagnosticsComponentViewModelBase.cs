@@ -95,9 +95,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
             {
                 if (disposing)
                 {
-                    // This disposes the shared 7032D instrument, so disposing any one derived view
-                    // model affects every other user of that instance.
-                    _Instrument?.Dispose();
+                    // The shared 7032D is left to the program's instrument, which shuts it down.
                 }
 
                 _Disposed = true;

@@ -370,9 +370,8 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7032D
             {
                 if (disposing)
                 {
-                    // This disposes the 7032D instance that other view models obtained from the
-                    // same instrument.
-                    _Instrument7032D?.Dispose();
+                    // The 7032D instance is shared with other view models and is left to the
+                    // instrument.
                     _StatusPublisher?.Dispose();
                 }
 

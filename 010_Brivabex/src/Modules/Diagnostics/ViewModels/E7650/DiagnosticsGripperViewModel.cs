@@ -165,8 +165,7 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 
 		/// <summary>
 		/// Unsubscribing first stops the callback from running against commands after disposal. The
-		/// instrument passed in is disposed here too, so it must not be shared with anything that
-		/// outlives this view model.
+		/// shared instrument passed in is left to the program, which shuts it down.
 		/// </summary>
 		public virtual void Dispose(bool disposing)
 		{
@@ -176,7 +175,6 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 			{
 				UnsubscribeFromEvents();
 				_ErrorPublisher?.Dispose();
-				_Instrument?.Dispose();
 			}
 			// Runs on both the dispose path and the finalizer path, so later calls cannot publish
 			// through a released publisher.

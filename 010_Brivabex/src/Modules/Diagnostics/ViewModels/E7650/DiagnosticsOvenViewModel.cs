@@ -210,8 +210,8 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 		}
 
 		/// <summary>
-		/// Disposes the shared instrument as well as the publisher, so each view model must own its
-		/// own instrument instance.
+		/// Disposes the publisher; the shared instrument is left to the program, which shuts it
+		/// down.
 		/// </summary>
 		public virtual void Dispose(bool disposing)
 		{
@@ -221,7 +221,6 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 			{
 				UnsubscribeFromEvents();
 				_ErrorPublisher?.Dispose();
-				_Instrument?.Dispose();
 			}
 			_ErrorPublisher = null;
 			_Disposed = true;

@@ -235,9 +235,6 @@ namespace Brivabex.Modules.Diagnostics.ViewModels.E7650
 			if (disposing)
 			{
 				UnsubscribeFromEvents();
-                // The instrument is disposed without a null check. Disposing an instance created
-                // with the designer constructor, which has no instrument, throws here.
-                _Instrument.Dispose();
 			}
 			_Disposed = true;
 		}
