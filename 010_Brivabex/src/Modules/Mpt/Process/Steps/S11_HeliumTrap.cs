@@ -205,7 +205,7 @@ namespace Brivabex.Modules.Mpt.Process.Steps
         {
             if (Method.FlushVolume > 0.0)
             {
-                if (GetIs7410Sample())
+                if (GetIs7650Sample())
                 {
                     if (Configuration.E7200Value == E7200Types.Is7200WithLoop)
                     {
