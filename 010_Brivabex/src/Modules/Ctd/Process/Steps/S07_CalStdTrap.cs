@@ -318,10 +318,9 @@ namespace Brivabex.Modules.Ctd.Process.Steps
             RecordFlowRateData(FlowTypes.CalibrationStandard);
             QAQCModel.Flow.FlowRate = 0;
             QAQCModel.Flow.FlowRateSetpoint = 0;
-            // The loop path records the sequence item's SampleVolume, not CalStdVolume, and zeros
-            // the flow rates.
-            QAQCModel.Flow.Volume = Math.Round(Parameters.SequenceItem.SampleVolume, 2);
-            QAQCModel.Flow.VolumeSetpoint = Math.Round(Parameters.SequenceItem.SampleVolume, 2);
+            // The loop path records the sequence item's CalStdVolume and zeros the flow rates.
+            QAQCModel.Flow.Volume = Math.Round(Parameters.SequenceItem.CalStdVolume, 2);
+            QAQCModel.Flow.VolumeSetpoint = Math.Round(Parameters.SequenceItem.CalStdVolume, 2);
         }
 
         private void GetFlowRateParameters(double flowrate)

@@ -352,9 +352,9 @@ namespace Brivabex.Modules.Cts.Process.Steps
             RecordFlowRateData(FlowTypes.CalibrationStandard);
             QAQCModel.Flow.FlowRate = Math.Round(0.0, 2);
             QAQCModel.Flow.FlowRateSetpoint = Math.Round(0.0, 2);
-            // SampleVolume is used here, not CalStdVolume, for both the volume and its setpoint.
-            QAQCModel.Flow.Volume = Math.Round(Parameters.SequenceItem.SampleVolume, 2);
-            QAQCModel.Flow.VolumeSetpoint = Math.Round(Parameters.SequenceItem.SampleVolume, 2);
+            // CalStdVolume is used for both the volume and its setpoint.
+            QAQCModel.Flow.Volume = Math.Round(Parameters.SequenceItem.CalStdVolume, 2);
+            QAQCModel.Flow.VolumeSetpoint = Math.Round(Parameters.SequenceItem.CalStdVolume, 2);
         }
 
         private bool IsEvacuatingReservoirNecessary()
