@@ -239,7 +239,8 @@ namespace Belrador.SL2.Models
         #region Calibration
         /// <summary>
         /// Writes the gain and zero of every calibrated component (analog ins, pressure and
-        /// voltage sensors, temperature zones) to the board's calibration file.
+        /// voltage sensors, temperature zones) to the board's calibration file; a failed write
+        /// throws.
         /// </summary>
         public void SaveCalibrationData()
         {
@@ -248,7 +249,9 @@ namespace Belrador.SL2.Models
             collections.CalibrationItems.AddRange(_PressureSensors.Values.Select(q => q.GetCalibrationItem()));
             collections.CalibrationItems.AddRange(_VoltageSensors.Values.Select(q => q.GetCalibrationItem()));
             collections.CalibrationItems.AddRange(_TemperatureZones.Values.Select(q => q.GetCalibrationItem()));
-            new BelradorFileSerializationHelper().Serialize(CalibrationFilePath, collections);
+            var result = new BelradorFileSerializationHelper().Serialize(CalibrationFilePath, collections);
+            if (!result.WasSuccessful)
+                throw new Exception($"Calibration not saved to {CalibrationFilePath}: {result.ErrorMessage}");
         }
 
         /// <summary>

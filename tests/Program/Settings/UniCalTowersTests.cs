@@ -1,3 +1,6 @@
+using System.IO;
+using System.Threading;
+using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.UnicardCalibration.ViewModels;
 using Brivabex.ViewModels.Instruments;
@@ -30,6 +33,14 @@ namespace Brivabex.Tests.Program.Settings
                     Run(screen.ResetToDefaultCommand);
                     Assert.Equal((1200, 180), (sample.Gain.Setpoint, sample.Zero.Setpoint));
                     Assert.Equal((1100, 150), (sample.Gain.Value, sample.Zero.Value));
+
+                    // A save that cannot write inlet one's board file (board 7) is shown as an error.
+                    var file = Paths.Current.Calibration + "Unicard7.xml";
+                    File.Delete(file);
+                    Directory.CreateDirectory(file);
+                    Press(program, "Save Rotary Autosamplers Calibration");
+                    Assert.True(SpinWait.SpinUntil(() => program.ApplicationStatusViewModel.Error?.Contains("Unicard7.xml") == true, Wait));
+                    Directory.Delete(file);
 
                     Press(program, "Save Rotary Autosamplers Calibration");
                 }

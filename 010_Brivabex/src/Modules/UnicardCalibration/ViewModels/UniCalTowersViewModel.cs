@@ -1,3 +1,4 @@
+using Belrador.Common.Modules.ApplicationStatus.Publishers;
 using Belrador.Instruments.AutoSamplers.Rotary;
 using Belrador.Instruments.AutoSamplers.Rotary.Configuration;
 using Belrador.Instruments.AutoSamplers.Rotary.Enums;
@@ -37,6 +38,8 @@ namespace Brivabex.Modules.UnicardCalibration.ViewModels
 		#region Data Members
 
 		private bool _RequireSave;
+
+		private readonly ErrorPublisher _ErrorPublisher;
 
 		private readonly RotaryAutoSamplers _RotaryAutoSamplers;
 
@@ -78,6 +81,7 @@ namespace Brivabex.Modules.UnicardCalibration.ViewModels
 				return;
 
 			_RotaryAutoSamplers = instrument.RotaryAutoSamplers;
+			_ErrorPublisher = new ErrorPublisher(eventAggregator, nameof(UniCalTowersViewModel), "Default");
 
 			Initialize();
 		}
@@ -140,7 +144,7 @@ namespace Brivabex.Modules.UnicardCalibration.ViewModels
 		}
 
 		/// <summary>
-		/// A failed save is only written to debug output, and RequireSave keeps its value.
+		/// A failed save is shown as an error, and RequireSave keeps its value.
 		/// </summary>
 		private void SaveCalibrationDataCommandExecute(object arg)
 		{
@@ -151,6 +155,7 @@ namespace Brivabex.Modules.UnicardCalibration.ViewModels
 			}
 			catch (Exception ex)
 			{
+				_ErrorPublisher.SetValue(ex.Message);
 				Debug.WriteLine(ex.Message);
 				Debug.WriteLine(ex.StackTrace);
 			}
