@@ -168,6 +168,24 @@ namespace Brivabex.Tests.Program.Runs
         }
 
         /// <summary>
+        /// Sends board 6's frame with its zones at 25 °C and the encoders of the stream, trap and
+        /// loop valves (analog ins 1 to 3, gain 1220 and zero 1 as the board sets them) at the given
+        /// voltages.
+        /// </summary>
+        internal byte[] SendValveVoltages(double stream, double trap, double loop)
+        {
+            var frame = Frame(6, 25, 25, 25, 25);
+            var voltages = new[] { stream, trap, loop };
+            for (int i = 0; i < 3; i++)
+            {
+                var count = (int)Math.Ceiling((voltages[i] * 1000 + 1) / 1.22) * 16;
+                frame[10 + 2 * i] = (byte)count;
+                frame[11 + 2 * i] = (byte)(count >> 8);
+            }
+            return Send(6, frame);
+        }
+
+        /// <summary>
         /// A board's frame with its four zones at the given temperatures (above 0 °C, as the
         /// installed calibration, gain 1200 and zero 180, reads them).
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
+using Belrador.Common.Data.E7200;
 using Belrador.Common.Data.E7200.Enums;
 using Belrador.Common.Globalization.Dictionaries;
 using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
@@ -9,6 +10,7 @@ using Belrador.Common.Modules.Sequence.Enums;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Modules.Methods.Models.C2;
 using Brivabex.Modules.Method.Models.Ctd;
+using Brivabex.Modules.Methods.ViewModels.Ctd;
 using Brivabex.Modules.Methods.Models.Cts;
 using Brivabex.Modules.Method.Models.Mpt;
 using Brivabex.Tests.Data;
@@ -77,6 +79,49 @@ namespace Brivabex.Tests.Program.Runs
         [DatabaseFact]
         public void Mpt3RowRunsTheMptProcess() =>
             RowRunsItsFirstStepUntilStopped(E7200Types.Is7200WithLoop, "MPT3", MethodTypes.MPT, typeof(MptMethodModel));
+
+        /// <summary>
+        /// A CTD row of 2 cc calibration standard and a 100 cc sample, its method without the M3
+        /// bake of step 3: with the zones and traps at their setpoints and the valve encoders
+        /// reading the stream valve at M1S2L2 and the loop at Flush, then Off once the loop
+        /// equilibrates, step 7 traps the standard through the loop. The calibration-standard flow
+        /// it stores for step 7 carries the row's cal std volume, 2, as volume and setpoint, not the
+        /// sample volume; STOP then ends the run.
+        /// </summary>
+        [DatabaseFact]
+        public void Ctd3CalStdTrappedThroughTheLoopStoresItsOwnVolume()
+        {
+            using (var bench = new SequenceBench(E7200Types.Is7200WithLoop))
+            {
+                var row = bench.Queue("CTD3", r => { r.Inlet = InletPositionTypes.One; r.CalStdVolume = 2; r.SampleVolume = 100; });
+                using (var method = new CtdMethodViewModel())
+                {
+                    Assert.True(method.LoadFromPath(row.MethodName), method.FileErrorMessage);
+                    method.Trap3Step3BakeOutDuration = 0;
+                    Assert.True(method.SaveToPath(row.MethodName), method.FileErrorMessage);
+                }
+                bench.Press(TopNavButtonType.Sequence, "RUN");
+                var header = bench.WaitForHeader();
+
+                foreach (var step in new[] { "3 Running", "6 Running", "7 Running", "7 Complete" })
+                    Assert.True(SpinWait.SpinUntil(() =>
+                    {
+                        bench.SendAtSetpoints(4);
+                        bench.SendAtSetpoints(5);
+                        bench.SendValveVoltages(4.79, 0, bench.Statuses.Any(s => s.StartsWith("Equilibrating")) ? 1.58 : 1.15);
+                        return bench.Steps.Contains(step);
+                    }, Waits.UpperBound), $"{step}: {bench.Statuses.LastOrDefault()} {string.Join(", ", bench.Errors)}");
+
+                Flow flow = null;
+                Assert.True(SpinWait.SpinUntil(() => (flow = SequenceBench.Read(db => db.Flows.SingleOrDefault(f => f.HeaderId == header.HeaderId && f.Step == "7"))) != null, Waits.UpperBound));
+                Assert.Equal((long)FlowTypes.CalibrationStandard, flow.FlowTypeId);
+                Assert.Equal(2.0, flow.Volume);
+                Assert.Equal(2.0, flow.VolumeSetpoint);
+
+                bench.Press(TopNavButtonType.View, "STOP");
+                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
+            }
+        }
 
         /// <summary>
         /// A Millionaire row on a 7650 inlet (at a fixed position, so the robot is not homed first,
