@@ -12,6 +12,7 @@ using Belrador.Common.Modules.Navigation.LeftNavBar.Item.ItemContainer;
 using Belrador.Common.Modules.Navigation.TopNavBar.Enums;
 using Belrador.Common.Modules.Sequence.Enums;
 using Belrador.Common.Modules.StepStatus.Events;
+using Belrador.IMS.Models;
 using Belrador.MVVM.Commands;
 using Belrador.SL2.Controllers;
 using Belrador.SL2.Lib;
@@ -19,6 +20,7 @@ using Belrador.SL2.Models;
 using Brivabex.Infrastructure.Directories;
 using Brivabex.Infrastructure.Enums;
 using Brivabex.Models.Instruments;
+using Brivabex.Models.Instruments.E7200.Multi;
 using Brivabex.Modules.Configuration.ViewModels;
 using Brivabex.Modules.Sequence.Models;
 using Brivabex.Modules.Sequence.ViewModels;
@@ -183,6 +185,26 @@ namespace Brivabex.Tests.Program.Runs
                 frame[11 + 2 * i] = (byte)(count >> 8);
             }
             return Send(6, frame);
+        }
+
+        /// <summary>
+        /// Has the 7200's rotary valve controller check the valves as it does out of test mode: a
+        /// valve counts as at the position asked for only while board 6's encoder voltage reads it
+        /// there; one that does not is commanded to move, to a drive that is not connected. False
+        /// goes back to test mode, where every valve counts as moved at once.
+        /// </summary>
+        internal void CheckValvesOnEncoders(bool isChecked = true) =>
+            typeof(RVController).GetField("_IsTestMode", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(Instrument.Instrument7200.RotaryValveController, !isChecked);
+
+        /// <summary>
+        /// Processes the status replies of the 7650's X and Y drives (NAME=value pairs: P the
+        /// position in counts, 4000 an inch; on Y, I2 the gripper raised and I11 a vial detected).
+        /// </summary>
+        internal void SendRobotStatus(string x, string y)
+        {
+            ((IMSModel)Member(Member(Instrument.Instrument7650, "_IMSControllerX"), "_Model")).Process(x, true);
+            ((IMSModel)Member(Member(Instrument.Instrument7650, "_IMSControllerY"), "_Model")).Process(y, true);
         }
 
         /// <summary>

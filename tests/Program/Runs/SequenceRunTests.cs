@@ -13,6 +13,7 @@ using Brivabex.Modules.Method.Models.Ctd;
 using Brivabex.Modules.Methods.ViewModels.Ctd;
 using Brivabex.Modules.Methods.Models.Cts;
 using Brivabex.Modules.Method.Models.Mpt;
+using Brivabex.Modules.Methods.ViewModels.Mpt;
 using Brivabex.Tests.Data;
 using Xunit;
 
@@ -154,6 +155,56 @@ namespace Brivabex.Tests.Program.Runs
                 Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
                 Assert.Equal(SequenceStatus.Canceled, row.Status);
                 Assert.Equal(0, SequenceBench.Read(db => db.Headers.Count()));
+            }
+        }
+
+        /// <summary>
+        /// An MPT row of a 2 cc sample in vial F2 of a 7650 on inlet one (the robot reporting
+        /// itself there, gripper raised, vial detected, so it never moves), its method flushing
+        /// 75 cc and without the M3 bake of step 3 or the sample preflush: with the zones at their
+        /// setpoints and the valve encoders reading the stream valve at position 5 and the trap at
+        /// M2M3, the sample is trapped through the loop (Flush, then Off once it equilibrates).
+        /// From step 10's helium preflush on, the valves count as moved only when their encoders
+        /// read the position asked for, the loop reading Inline: step 11 goes on to its flush
+        /// (stabilizing before the flow) on the stream valve at position 5, where the 7650's sample
+        /// flushes, not the default position 2. STOP then ends the run.
+        /// </summary>
+        [DatabaseFact]
+        public void Mpt3RowOfA7650SampleFlushesThroughPosition5InTheHeliumTrap()
+        {
+            using (var bench = new SequenceBench(E7200Types.Is7200WithLoop, c => c.InletOneValue = InletTypes.E7650))
+            {
+                var row = bench.Queue("MPT3", r => { r.Inlet = InletPositionTypes.One; r.Position = "2"; r.SampleVolume = 2; });
+                row.Tray = TrayTypes.F;
+                using (var method = new MptMethodViewModel())
+                {
+                    Assert.True(method.LoadFromPath(row.MethodName), method.FileErrorMessage);
+                    Assert.Equal(75, method.FlushVolume);
+                    method.Trap3Step3BakeOutDuration = 0;
+                    method.SamplePreflushDuration = 0;
+                    method.FlushPreFlushDuration = 3;
+                    Assert.True(method.SaveToPath(row.MethodName), method.FileErrorMessage);
+                }
+                bench.SendRobotStatus("P=0 MV=0", "P=3320 MV=0 I2=1 I11=1");
+                bench.Press(TopNavButtonType.Sequence, "RUN");
+
+                bool RunsUntil(string status) => SpinWait.SpinUntil(() =>
+                {
+                    foreach (byte board in new byte[] { 4, 5, 16, 17 })
+                        bench.SendAtSetpoints(board);
+                    bench.SendValveVoltages(1.88, 1.36, bench.Steps.Contains("10 Running") ? 2.00
+                        : bench.Statuses.Any(s => s.StartsWith("Equilibrating")) ? 1.58 : 1.15);
+                    return bench.Statuses.Any(s => s.StartsWith(status));
+                }, Waits.UpperBound);
+
+                Assert.True(RunsUntil("Preflushing with Sweep Purge Gas"), $"{bench.Statuses.LastOrDefault()} {string.Join(", ", bench.Errors)}");
+                bench.CheckValvesOnEncoders();
+                Assert.True(RunsUntil("Stabilizing"), $"{bench.Statuses.LastOrDefault()} {string.Join(", ", bench.Errors)}");
+                Assert.Equal("11 Running", bench.Steps.Last());
+
+                bench.CheckValvesOnEncoders(false);
+                bench.Press(TopNavButtonType.View, "STOP");
+                Assert.True(SpinWait.SpinUntil(() => !bench.Run.IsBusy, Waits.UpperBound));
             }
         }
 
